@@ -1,0 +1,25 @@
+namespace coregame.engine.action {
+    using System;
+    using coregame.engine.action.impl;
+    using coregame.engine.ctx;
+    using utils.SimpleJSON;
+
+    /// <summary>
+    /// Base of engine actions; Apply runs an action against a context and returns its chainable.
+    /// </summary>
+    public abstract class Action {
+     
+        public abstract Chainable Apply(Context ctx);
+
+        public static Action FromJson(JSONNode config) {
+            // Only "heal" is recognised; any other type, including trap, throws
+            // InvalidOperationException.
+            switch (config["type"].Value) {
+                case "heal":
+                    return new ActionHeal(config);
+            }
+
+            throw new InvalidOperationException();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using coregame.engine.mapobject;
+using coregame.engine.tile;
+using utils.random;
+
+namespace coregame.engine.clinq {
+    public class Map {
+        /// <summary>
+        /// Each access returns a new query, so filters set on one never affect another.
+        /// </summary>
+        public static CQuery<MapObject> Q {
+            get {
+                return new CQuery<MapObject>();
+            }
+        }
+    }
+}

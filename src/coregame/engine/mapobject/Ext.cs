@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
+using utils.lang;
+
+namespace coregame.engine.mapobject {
+/// <summary>
+/// Matches exact runtime types only; subclasses of T1 or T2 are not included.
+/// </summary>
+public static class Ext {
+    public static List<MapObject> FilterTypes<T1>(this List<MapObject> source) =>
+        StreamUtils.Filter(source, el => el.GetType() == typeof(T1)).ToList();
+
+    public static List<MapObject> FilterTypes<T1, T2>(this List<MapObject> source) =>
+        StreamUtils.Filter(source, el => el.GetType() == typeof(T1) || el.GetType() == typeof(T2)).ToList();
+}
+}

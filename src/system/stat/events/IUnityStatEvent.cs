@@ -1,0 +1,10 @@
+namespace system.stat.events
+{
+    public interface IUnityStatEvent
+    {
+        /// <summary>
+        /// Same signature as ICustomStatEvent.TouchUnity, so one implementation satisfies both.
+        /// </summary>
+        void TouchUnity();
+    }
+}

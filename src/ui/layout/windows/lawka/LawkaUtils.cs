@@ -1,0 +1,7 @@
+namespace ui.layout.windows.lawka {
+    /// <summary>
+    /// Holds no members yet.
+    /// </summary>
+    public class LawkaUtils {
+    }
+}

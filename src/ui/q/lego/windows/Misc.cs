@@ -1,0 +1,13 @@
+using rules.resources;
+using state;
+using state.items;
+
+namespace ui.q.lego.windows
+{
+	public class Misc
+	{
+		public static void ShowJournal()
+		{
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using ui.x.iface;
+
+namespace ui.x.prop {
+    public enum NodeState {
+        Valid,
+        Modified,
+        Unknown
+    }
+
+    /// <summary>
+    /// Lets a node be attached to an IObj parent and destroyed on its own.
+    /// </summary>
+    public interface IDynamicNode {
+        void AttachToParent(IObj parent);
+        void Destroy();
+    }
+}
