@@ -7,7 +7,6 @@ using coregame.engine.input;
 using coregame.engine.inventory;
 using coregame.engine.ext;
 using coregame.engine.kino;
-using coregame.engine.log;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject.pool;

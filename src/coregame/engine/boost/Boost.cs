@@ -1,7 +1,6 @@
 using coregame.engine.ctx;
 using JetBrains.Annotations;
 using UnityEngine;
-using Logger=coregame.engine.log.Logger;
 
 namespace coregame.engine.boost {
     /// <summary>

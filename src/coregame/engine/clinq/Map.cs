@@ -1,6 +1,5 @@
 using coregame.engine.mapobject;
 using coregame.engine.tile;
-using utils.random;
 
 namespace coregame.engine.clinq {
     public class Map {

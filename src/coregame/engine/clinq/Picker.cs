@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using coregame.engine.ctx;
-using utils.random;
 
 namespace coregame.engine.clinq {
     /// <summary>

@@ -5,7 +5,6 @@ using JetBrains.Annotations;
 using coregame.engine.boost.impl;
 using coregame.engine.clinq;
 using coregame.engine.effect;
-using coregame.engine.effect.factory;
 using coregame.engine.ctx;
 using coregame.engine.ext;
 using coregame.engine.mapobject.impl;

@@ -7,7 +7,6 @@ using coregame.engine.effect;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
 using coregame.engine.tile;
-using coregame.engine.tile.path;
 using coregame.pvp;
 using utils.lang;
 using utils.SimpleJSON;

@@ -7,7 +7,6 @@ using coregame.engine.effect;
 using coregame.engine.ext;
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
-using coregame.engine.path;
 using coregame.pvp;
 using coregame.pvp.fmod;
 using utils.SimpleJSON;

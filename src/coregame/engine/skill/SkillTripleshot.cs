@@ -8,7 +8,6 @@ using coregame.engine.effect;
 using coregame.engine.ext;
 using coregame.engine.mapobject;
 using coregame.engine.tile;
-using coregame.engine.tile.path;
 using coregame.pvp;
 using utils.SimpleJSON;
 

@@ -6,8 +6,6 @@ using coregame.engine.tile;
 using coregame.model.tile;
 using JetBrains.Annotations;
 using UnityEngine;
-using Logger=coregame.engine.log.Logger;
-using Vector3=coregame.engine.geometry.Vector3;
 
 namespace coregame.engine.action.impl {
     /// <summary>

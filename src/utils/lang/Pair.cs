@@ -1,0 +1,19 @@
+namespace utils.lang
+{
+    public class Pair<TA, TB>
+    {
+        public TA First;
+        public TB Second;
+
+        public Pair(TA first, TB second)
+        {
+            First = first;
+            Second = second;
+        }
+
+        public override string ToString()
+        {
+            return "(" + First + ", " + Second + ")";
+        }
+    }
+}

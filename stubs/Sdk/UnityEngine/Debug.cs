@@ -1,0 +1,46 @@
+// Stand-in for UnityEngine.Debug: writes the game's log lines to standard error.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool Quiet;
+
+        public static void Log(object message)
+        {
+            Write("", message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write("warning: ", message);
+        }
+
+        public static void LogError(object message)
+        {
+            Write("error: ", message);
+        }
+
+        public static void LogException(Exception e)
+        {
+            Write("exception: ", e);
+        }
+
+        public static void LogFormat(string format, params object[] args)
+        {
+            Write("", string.Format(format, args));
+        }
+
+        public static void LogErrorFormat(string format, params object[] args)
+        {
+            Write("error: ", string.Format(format, args));
+        }
+
+        private static void Write(string kind, object message)
+        {
+            if (!Quiet)
+                Console.Error.WriteLine(kind + message);
+        }
+    }
+}
