@@ -1,0 +1,10 @@
+// Stand-in for TMPro.TMP_FontAsset: a named font with no glyphs.
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TMP_FontAsset : Object
+    {
+        public Material material { get; set; }
+    }
+}

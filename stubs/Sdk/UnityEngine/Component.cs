@@ -1,0 +1,90 @@
+// Stand-in for UnityEngine.Component and Behaviour: a part of a GameObject; Behaviour adds the enabled flag.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        private GameObject _gameObject;
+
+        internal void Attach(GameObject go)
+        {
+            _gameObject = go;
+        }
+
+        public GameObject gameObject
+        {
+            get { return _gameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return _gameObject == null ? null : _gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return _gameObject == null ? base.name : _gameObject.name; }
+            set { if (_gameObject == null) base.name = value; else _gameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return _gameObject.tag; }
+            set { _gameObject.tag = value; }
+        }
+
+        public T GetComponent<T>()
+        {
+            return _gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return _gameObject.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return _gameObject.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return _gameObject.GetComponentInChildren<T>();
+        }
+
+        internal override void OnDestroyed()
+        {
+            if (this is Transform && _gameObject != null && !_gameObject.Destroyed)
+            {
+                Object.DestroyImmediate(_gameObject);
+                return;
+            }
+            Host.ComponentDestroyed(this);
+            base.OnDestroyed();
+            if (_gameObject != null) _gameObject.Components.Remove(this);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool _enabled = true;
+
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value) return;
+                _enabled = value;
+                Host.EnabledChanged(this, value);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject != null && gameObject.activeInHierarchy; }
+        }
+    }
+}

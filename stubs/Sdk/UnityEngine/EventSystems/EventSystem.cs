@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine.EventSystems.EventSystem, UIBehaviour and BaseRaycaster: the component bases of the UI; no input is polled.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+
+        public GameObject currentSelectedGameObject { get; private set; }
+        public int pixelDragThreshold { get; set; } = 10;
+        public bool sendNavigationEvents { get; set; } = true;
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            currentSelectedGameObject = selected;
+        }
+
+        public bool IsPointerOverGameObject()
+        {
+            return false;
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            return false;
+        }
+
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            foreach (GameObject go in GameObject.All())
+                foreach (BaseRaycaster r in go.GetComponents<BaseRaycaster>())
+                    if (r.isActiveAndEnabled) r.Raycast(eventData, raycastResults);
+        }
+    }
+
+    public abstract class BaseRaycaster : UIBehaviour
+    {
+        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
+
+        public virtual Camera eventCamera
+        {
+            get { return null; }
+        }
+    }
+}

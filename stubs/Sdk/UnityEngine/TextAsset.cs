@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.TextAsset: text or bytes read from a file.
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private readonly byte[] _bytes;
+
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            _bytes = Encoding.UTF8.GetBytes(text ?? "");
+        }
+
+        public TextAsset(byte[] bytes)
+        {
+            _bytes = bytes ?? new byte[0];
+        }
+
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(_bytes); }
+        }
+
+        public byte[] bytes
+        {
+            get { return _bytes; }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+}

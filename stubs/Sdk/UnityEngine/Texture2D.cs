@@ -1,0 +1,88 @@
+// Stand-in for UnityEngine.Texture, Texture2D and their enums: a size only; LoadImage keeps the bytes and reads the size from a PNG header, drawing nothing.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public int anisoLevel { get; set; } = 1;
+    }
+
+    public sealed class Texture2D : Texture
+    {
+        private byte[] _data;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+        }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
+        {
+        }
+
+        public static Texture2D whiteTexture
+        {
+            get { return new Texture2D(4, 4); }
+        }
+
+        /// <summary>Keeps the bytes; a PNG header gives the size, anything else keeps the current size.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            return LoadImage(data, false);
+        }
+
+        public bool LoadImage(byte[] data, bool markNonReadable)
+        {
+            _data = data;
+            if (data != null && data.Length >= 24 && data[0] == 0x89 && data[1] == 0x50 && data[2] == 0x4E && data[3] == 0x47)
+            {
+                width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+                height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+                return true;
+            }
+            return data != null && data.Length > 0;
+        }
+
+        public byte[] EncodeToPNG()
+        {
+            return _data ?? new byte[0];
+        }
+
+        public void Apply()
+        {
+        }
+
+        public void Resize(int w, int h)
+        {
+            width = w;
+            height = h;
+        }
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat = 0,
+        Clamp = 1,
+        Mirror = 2,
+        MirrorOnce = 3
+    }
+
+    public enum FilterMode
+    {
+        Point = 0,
+        Bilinear = 1,
+        Trilinear = 2
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+}

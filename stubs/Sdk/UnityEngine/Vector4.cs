@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.Vector4: a plain 4D float vector.
+namespace UnityEngine
+{
+    public struct Vector4
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
+
+        public override string ToString() { return "(" + x + ", " + y + ", " + z + ", " + w + ")"; }
+    }
+}
