@@ -74,7 +74,7 @@ namespace coregame
         
         Chainable ShowStoryDialog(string textKey, string npcAssetKey, bool left);
 
-        Chainable ShowEffect(UiEffect effect, Tile where);
+        Chainable ShowEffect(UiEffect effect, Tile where = null);
 
         Chainable HealCharacter(MapObject character);
 

@@ -188,7 +188,7 @@ namespace coregame.pvp
             }
             ExtraArmor = extraArmor;
             // Fire outranks stun when both are present.
-            Effect = fire ? CharacterEffect.Highlight : stun ? CharacterEffect.Shadow : CharacterEffect.None;
+            Effect = fire ? CharacterEffect.Fire : stun ? CharacterEffect.Stun : CharacterEffect.None;
             CurTeam = CurrentTeam;
             MapManager.UpdateFlags(this);
             return ctx.Renderer.UpdateMapObject(this);

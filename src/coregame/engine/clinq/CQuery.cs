@@ -16,6 +16,16 @@ namespace coregame.engine.clinq {
     /// call. Each filter kind may be set once.
     /// </summary>
     public class CQuery<T> where T : MapObject {
+        /// <summary>
+        /// The values of _shape, as MapDb reads them.
+        /// </summary>
+        public static class AreaType {
+            public const int SingleCell = 0;
+            public const int Circle = 1;
+            public const int Square = 2;
+            public const int XRay = 3;
+        }
+
         public Tile _origin;
         /// <summary>
         /// Shape 0 means no shape limit; 1 circle, 2 square, 3 napalm tiles, each using _radius.
@@ -266,7 +276,10 @@ namespace coregame.engine.clinq {
             }
         }
 
-        public Pair<T, Tile> ClosestAttackable(Tile src, int radius, [CanBeNull] Func<T, int> extraMaxBy = null) {
+        /// <summary>
+        /// Radius 0 (the default) means reaching the target's own cell, as a bump or a pick-up does.
+        /// </summary>
+        public Pair<T, Tile> ClosestAttackable(Tile src, int radius = 0, [CanBeNull] Func<T, int> extraMaxBy = null) {
             return MapManager.ClosestAttackable(this, src, radius, extraMaxBy);
         }
 

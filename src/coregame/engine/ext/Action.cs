@@ -11,9 +11,9 @@ namespace coregame.engine.ext {
 
 		/// <summary>
 		/// Removes fog in a square or circle of the given radius and shows the objects on each
-		/// newly opened tile.
+		/// newly opened tile. Radius 0 (the default) opens only the location itself.
 		/// </summary>
-		public static Chainable OpenMap(Tile location, int radius, bool square = true) {
+		public static Chainable OpenMap(Tile location, int radius = 0, bool square = true) {
 			CQuery<MapObject> query = square ? location.Qu.Square(radius) : location.Qu.Circle(radius);
 
 			Chainable result = Q.Null;
@@ -30,7 +30,7 @@ namespace coregame.engine.ext {
 			return result;
 		}
 
-		public static Chainable DamageEnemy(Enemy enemy, int damage) {
+		public static Chainable DamageEnemy(this Enemy enemy, int damage) {
 			// Clamps damage to remaining health, so with 3 health a 10 damage hit shows and
 			// subtracts 3.
 			if (damage > enemy.Health) damage = enemy.Health;

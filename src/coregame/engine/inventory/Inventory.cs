@@ -8,7 +8,7 @@ namespace coregame.engine.inventory {
 
 		private Dictionary<int, int> _content = new Dictionary<int, int>();
 
-		public void Put(int protoId, int amount) {
+		public void Put(int protoId, int amount = 1) {
 			if (_content.ContainsKey(protoId)) {
 				// Negative amounts subtract, and nothing keeps the total at or above zero.
 				_content[protoId] += amount;

@@ -3,6 +3,7 @@ using coregame.engine.ctx;
 using coregame.engine.effect;
 using coregame.engine.ext;
 using coregame.engine.tile;
+using coregame.model.tile;
 using Action = coregame.engine.ext.Action;
 
 namespace coregame.engine.mapobject.impl {

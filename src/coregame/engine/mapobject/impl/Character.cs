@@ -120,9 +120,9 @@ public abstract class Character : MapObject {
         bool stun = Boosts.Any(boost => boost.GetBoostType() == BoostType.Stun);
         bool fire = Boosts.Any(b => b.GetBoostType() == BoostType.Fire);
         GoldArmor = Boosts.Any(b => b.GetBoostType() == BoostType.ExtraArmor);
-        // Effect priority is Boss, then Fire, then Stun, then None.
+        // Effect priority is boss Armor, then Fire, then Stun, then None.
         effect = BossArmor
-            ? CharacterEffect.Boss
+            ? CharacterEffect.Armor
             : fire ? CharacterEffect.Fire : stun ? CharacterEffect.Stun : CharacterEffect.None;
     }
 

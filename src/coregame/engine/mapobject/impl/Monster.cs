@@ -54,7 +54,7 @@ namespace coregame.engine.mapobject.impl
             {
                 // Each trigger fires at most once. It is cleared even when the random chance
                 // fails, so the bubble is rolled only once.
-                if (_bubbleTrigger.TriggerType == TriggerType.Onscreen && ctx.PathFinder.IsInsideScreenArea(ctx.Hero.Location, Location))
+                if (_bubbleTrigger.TriggerType == TriggerType.Show && ctx.PathFinder.IsInsideScreenArea(ctx.Hero.Location, Location))
                 {
                     if (ctx.RandomBool(_bubbleChance))
                     {

@@ -1,6 +1,7 @@
 using coregame.engine.ctx;
 using coregame.engine.effect;
 using coregame.engine.tile;
+using coregame.model.tile;
 using utils.SimpleJSON;
 
 namespace coregame.engine.mapobject.impl

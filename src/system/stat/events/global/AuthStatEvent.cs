@@ -1,5 +1,3 @@
-using Facebook.Unity;
-
 namespace system.stat.events.global
 {
     public class AuthStatEvent : BasicEvent, IYandexStatEvent, IUnityStatEvent

@@ -1,5 +1,3 @@
-using ui.windows.rewards;
-
 namespace system.stat.events.global
 {
     public class ErrorStatEvent : BasicEvent, IYandexStatEvent

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Facebook.Unity;
 using system.storage;
 using utils;
 

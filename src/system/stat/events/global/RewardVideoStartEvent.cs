@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ui.windows.rewards;
 
 namespace system.stat.events.global
 {

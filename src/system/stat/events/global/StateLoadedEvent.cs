@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Facebook.Unity;
 
 namespace system.stat.events.global
 {

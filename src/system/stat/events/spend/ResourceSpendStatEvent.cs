@@ -1,5 +1,3 @@
-using Facebook.Unity;
-
 namespace system.stat.events.spend
 {
     public class ResourceSpendStatEvent : BasicEvent, IFacebookStatEvent

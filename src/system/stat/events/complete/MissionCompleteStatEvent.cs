@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace system.stat.events.complete
+{
+    public class MissionCompleteStatEvent : BasicEvent, IYandexStatEvent
+    {
+        private const string EventName = "CompleteMission";
+        private readonly int _missionId;
+        private readonly bool _win;
+
+        public MissionCompleteStatEvent(int missionId, bool win)
+        {
+            _missionId = missionId;
+            _win = win;
+        }
+
+        public void TouchYandex()
+        {
+            var statParams = new Dictionary<string, object>();
+            statParams["missionId"] = _missionId;
+            statParams["win"] = _win;
+            AppMetrica.Instance.ReportEvent(EventName, statParams);
+        }
+    }
+}
