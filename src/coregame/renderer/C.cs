@@ -11,6 +11,12 @@ namespace coregame.renderer {
 	/// by Conf.TileSize, so x = 2 gives left = 288 pixels.
 	/// </summary>
 	public static class C {
+		/// <summary>
+		/// Base z-index of what the reward controller puts on the pane, at the controls layer so it
+		/// shows above the field.
+		/// </summary>
+		public const int PaneZ = Z.Controls;
+
 		public static IObj DivTiled(double x, double y) {
 			return X.DivFixed(
 				left: x * Conf.TileSize,

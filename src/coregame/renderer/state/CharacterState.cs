@@ -44,14 +44,14 @@ namespace coregame.renderer.state
 
             // The shaman effect overlay is shown only while _enchanted is true.
             Content.Add(X.Div(_enchanted, null, null, 0, 0, 0, 0, null, 1, 1, 1,
-                children: C.AniInfinite("ani.shaman.effect", C.AniFps, 0, 0, 1401)
+                children: C.AniInfinite("ani.shaman.effect", Conf.DefaultFps, 0, 0, 1401)
             ));
-            _heart = C.ImgAnchored("coregame.attribute.health", Anchor.RightBottom, Z.Attr);
+            _heart = C.ImgAnchored("coregame.attribute.health", Anchor.RightBottom, Z.CharacterAttrBase);
             _health.Set(character.Health);
             // The key must be set before AddArmor runs, because the armour image reads it.
             _armorKey.Set("coregame.attribute.armor");
 
-            var amountText = C.AttrText(_health.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(_health.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(Ext.Then(Ext.Then(Ext.Then(
                     M.Create(Frame, Content),
                     AddArmor(Anchor.LeftBottom, character.Armor, _armor)),
@@ -67,10 +67,10 @@ namespace coregame.renderer.state
         {
             // The image is bound to _armorKey, so Update can switch between the normal and gold
             // armour icons without building the image again.
-            var armor = X.ImgFixed(_armorKey, null, null, 0, 0, 0, 0, null, null, -50, 50, 1, 1, 0, Z.Attr);
+            var armor = X.ImgFixed(_armorKey, null, null, 0, 0, 0, 0, null, null, -50, 50, 1, 1, 0, Z.CharacterAttrBase);
 
             value.Set(curValue);
-            var amountText = C.AttrText(value.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(value.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(M.Create(Frame, armor), M.Create(armor, amountText));
             return subActionAni;
         }
@@ -124,15 +124,15 @@ namespace coregame.renderer.state
                 {
                     if (effect == CharacterEffect.Stun)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.stun", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.stun", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
                     if (effect == CharacterEffect.Fire)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.burn", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.burn", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
                     if (effect == CharacterEffect.Armor)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.armor", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.armor", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
 
                     var showStatusAni = M.Create(Frame, _boost);

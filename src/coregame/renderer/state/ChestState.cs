@@ -24,7 +24,7 @@ namespace coregame.renderer.state
         protected override Chainable ShowContent()
         {
             // Lock icon visibility is bound to _lock.
-            var lockObj = X.Img("coregame.tile.lock", _lock, 0, Z.Attr);
+            var lockObj = X.Img("coregame.tile.lock", _lock, 0, Z.CharacterAttrBase);
             return Ext.Then(base.ShowContent(), M.Create(Frame, lockObj));
         }
 

@@ -56,15 +56,15 @@ namespace coregame.renderer.state
             // _enchanted is true.
             Content = C.ImgTiled(_fighter.AssetKeyCharacter, 0, 0, 600,
             children: X.Div(_enchanted, null, null, 0, 0, 0, 0, null, 1, 1, 1,
-                children: C.AniInfinite("ani.shaman.effect", C.AniFps, 0, 0, 1401)
+                children: C.AniInfinite("ani.shaman.effect", Conf.DefaultFps, 0, 0, 1401)
             ));
 
-            _heart = C.ImgAnchored("coregame.attribute.health", Anchor.RightBottom, Z.Attr);
+            _heart = C.ImgAnchored("coregame.attribute.health", Anchor.RightBottom, Z.CharacterAttrBase);
             _health.Set(_fighter.Health);
             // The key must be set before AddArmor builds the image bound to it.
             _armorKey.Set("coregame.attribute.armor");
 
-            var amountText = C.AttrText(_health.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(_health.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(Ext.Then(Ext.Then(Ext.Then(
                     M.Create(Frame, Content),
                     AddArmor(Anchor.LeftBottom, _fighter.Armor, _armor)),
@@ -78,11 +78,11 @@ namespace coregame.renderer.state
 
         protected Chainable AddArmor(Anchor anchor, int curValue, AVar<int> value)
         {
-            var armor = X.ImgFixed(_armorKey, null, null, 0, 0, 0, 0, null, null, -50, 50, 1, 1, 0, Z.Attr);
+            var armor = X.ImgFixed(_armorKey, null, null, 0, 0, 0, 0, null, null, -50, 50, 1, 1, 0, Z.CharacterAttrBase);
 
             value.Set(curValue);
 
-            var amountText = C.AttrText(value.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(value.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(M.Create(Frame, armor), M.Create(armor, amountText));
             return subActionAni;
         }
@@ -106,15 +106,15 @@ namespace coregame.renderer.state
                 {
                     if (effect == CharacterEffect.Stun)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.stun", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.stun", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
                     if (effect == CharacterEffect.Fire)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.burn", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.burn", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
                     if (effect == CharacterEffect.Armor)
                     {
-                        _boost = C.ImgAnchored("coregame.attribute.armor", Anchor.LeftTop, Z.Attr);
+                        _boost = C.ImgAnchored("coregame.attribute.armor", Anchor.LeftTop, Z.CharacterAttrBase);
                     }
 
                     var showStatusAni = M.Create(Frame, _boost);

@@ -65,7 +65,7 @@ namespace coregame.renderer.state
                 // frames.
                 if (color == -1 && _fire == null)
                 {
-                    _fire = C.AniInfinite("ani.fire", C.AniFps, 0, 0, 399);
+                    _fire = C.AniInfinite("ani.fire", Conf.DefaultFps, 0, 0, 399);
                     _base.Add(_fire);
                 }
             });

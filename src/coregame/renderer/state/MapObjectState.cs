@@ -123,11 +123,11 @@ namespace coregame.renderer.state
 
         protected Chainable AddAttr(string baseAssetKey, Anchor anchor, int curValue, AVar<int> value)
         {
-            var baseImg = C.ImgAnchored(baseAssetKey, anchor, Z.Attr);
+            var baseImg = C.ImgAnchored(baseAssetKey, anchor, Z.CharacterAttrBase);
 
             value.Set(curValue);
 
-            var amountText = C.AttrText(value.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(value.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(M.Create(Frame, baseImg), M.Create(baseImg, amountText));
             return subActionAni;
         }
