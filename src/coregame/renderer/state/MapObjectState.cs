@@ -4,7 +4,6 @@ using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject.mod;
 using coregame.engine.tile;
 using coregame.renderer.maneuver;
-using coregame.renderer.state.mods;
 using state.items;
 using system.localization;
 using ui.q.abstraction;

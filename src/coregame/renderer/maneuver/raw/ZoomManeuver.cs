@@ -1,6 +1,4 @@
 using coregame.engine.input;
-using coregame.engine.team.unit;
-using coregame.renderer.unit;
 
 namespace coregame.renderer.maneuver.raw
 {
