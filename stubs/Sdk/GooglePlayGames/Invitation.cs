@@ -1,0 +1,7 @@
+// Stand-in for the sign-in SDK's multiplayer invitation (GooglePlayGames.BasicApi.Multiplayer): never received.
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public class Invitation
+    {
+    }
+}
