@@ -24,7 +24,7 @@ namespace ui.resolution {
     private ResolutionList                                        DetermineResolution() {
       if        (Screen.width >= 1080) {
         if      (Screen.width >= 1340) {
-          return ResolutionList.SuperXhd;
+          return ResolutionList.Xxxhd;
         } else {
           return ResolutionList.Xxhd;
         }
@@ -33,7 +33,7 @@ namespace ui.resolution {
       } else if (Screen.width >= 600) {
         return ResolutionList.iHd;
       } else {
-        return ResolutionList.Hdr;
+        return ResolutionList.Hd;
       }
     }
 

@@ -20,7 +20,7 @@ namespace ui.resolution {
     public static                                                 double         Scale {
       get {
         switch (Resolution.CurrentResolution()) {
-          case ResolutionList.Hdr:                               return 0.5;
+          case ResolutionList.Hd:                                return 0.5;
           case ResolutionList.iHd:                               return 0.75;
           case ResolutionList.Xhd:                               return 1d;
           case ResolutionList.Xxhd:                              return 1.5;

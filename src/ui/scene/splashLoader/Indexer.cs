@@ -14,6 +14,7 @@ using ui.scene.splashLoader.indexer;
 using utils;
 using utils.lang;
 using utils.SimpleJSON;
+using UiR = api.R;
 using Application = UnityEngine.Application;
 using Debug = UnityEngine.Debug;
 using WaitUntil = UnityEngine.WaitUntil;
