@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using system.network.task;
+using TaskStatus = system.network.task.TaskStatus;
 using Debug = UnityEngine.Debug;
 
 namespace system.network.manager
