@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using library.settings.settingsAlliance;
 using ui.rpc;
 using ui.scene;
 using ui.x;

@@ -8,6 +8,7 @@ using utils;
 using utils.lang;
 
 namespace state.daily {
+    using utils = global::utils;
     public class DailyQuestState {
         public static System.Collections.Generic.List<DailyQuest> DailyQuests;
         public readonly AVar<system.localization.L> TimeToNext = new AVar<system.localization.L>(null);

@@ -107,7 +107,7 @@ namespace state.equip
         /// </summary>
         private static bool IsSameClass(HeroPirateClass pirateClass, HeroEquipType equipClass)
         {
-            return (pirateClass == HeroPirateClass.Defence && equipClass == HeroEquipType.Defence)
+            return (pirateClass == HeroPirateClass.Warrior && equipClass == HeroEquipType.Warrior)
                    || (pirateClass == HeroPirateClass.Range && equipClass == HeroEquipType.Range)
                    || (pirateClass == HeroPirateClass.Support && equipClass == HeroEquipType.Support);
         }

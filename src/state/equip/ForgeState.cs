@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using api.R;
-using library.c_state.unlock;
 using library.item.libraryItem.heroItem;
-using state.commoditiy;
 using state.items;
 using state.reject;
 using ui.managers;
-using ui.managers.data;
 using ui.rpc;
 using ui.x.prop;
 using utils.lang;

@@ -93,7 +93,7 @@ namespace state.items
 
 			// Recomputed whenever the team list changes, so team membership never has to be set
 			// here directly.
-			IsInTeam = Map(Team, t => t.Contains(TypeId));
+			IsInTeam = Ext.Map(Team, t => t.Contains(TypeId));
 
 			switch (LibItem.HeroPirateClass)
 			{
@@ -117,7 +117,7 @@ namespace state.items
 		public void InitMarker()
 		{
 			// True when any present skill is neither at max level nor blocked on its next level.
-			var hasUpgradeableSkill = Map(AList<bool>.Of(Skills.Where(s => s != null).Select<SSkill, Prop<bool>>(s =>
+			var hasUpgradeableSkill = Ext.Map(AList<bool>.Of(Skills.Where(s => s != null).Select<SSkill, Prop<bool>>(s =>
 				Of(s.IsMaxLevel, s.IsNextLevelRejected, (max, rej) => !max && !rej)
 			).ToList()), v => v.Contains(true));
 

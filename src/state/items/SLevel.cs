@@ -39,7 +39,7 @@ namespace state.items
 			LevelInfo = new Upgradable<HeroLevel>(LibItem.Levels,
 				lvl => lvl.Level,
 				NumValue,
-				lvl => lvl.Requirements);
+				lvl => lvl.Requirements, null);
 
 			var maxLevel = LibItem.Levels.Max(lvl => lvl.Level);
 			// Indexed by level number, so entry 0 and any gaps stay 0.
@@ -48,7 +48,7 @@ namespace state.items
 			LibItem.Levels.ForEach(lvl => exp[lvl.Level] = lvl.Experience);
 
 			// At max level the next threshold is 0 instead of reading past the array.
-			NextLevelExp = Map(NumValue, lvl => lvl == maxLevel ? 0 : exp[lvl + 1]);
+			NextLevelExp = Ext.Map(NumValue, lvl => lvl == maxLevel ? 0 : exp[lvl + 1]);
 			// Remaining XP; it can go negative once Xp passes the threshold.
 			NeedExp = Of(Xp, NextLevelExp, (have, next) => next - have);
 			EnoughExp = AFunc<bool>.Of(OfTypeId(16).NumValue, NeedExp, (total, need) => need <= total);

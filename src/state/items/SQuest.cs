@@ -45,9 +45,9 @@ namespace state.items
 			ShowNewMarker.Set(!LocalStorage.NotNewQuests.Contains(TypeId));
 
 
-			ShowReadyMarker = Map(NumValue, v => v == REWARD_READY);
+			ShowReadyMarker = Ext.Map(NumValue, v => v == REWARD_READY);
 			// Available covers NEW, IN_PROGRESS and REWARD_READY only.
-			Available = Map(NumValue, v => v >= NEW && v <= REWARD_READY);
+			Available = Ext.Map(NumValue, v => v >= NEW && v <= REWARD_READY);
 		}
 
 

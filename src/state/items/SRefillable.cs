@@ -58,7 +58,7 @@ namespace state.items
 			// The returned value only changes when the computed amount differs from its cached
 			// previous one.
 			var alwaysChangesOnServer = new AAttr<int>(0);
-			alwaysChangesOnServer.Listen(Cached(result, (a, b) => a != b));
+			alwaysChangesOnServer.Listen(Ext.Cached(result, (a, b) => a != b));
 
 			return alwaysChangesOnServer;
 		}

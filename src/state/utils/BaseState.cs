@@ -2,9 +2,7 @@ using library.root;
 using UnityEngine;
 using system.ws;
 using ui.scene;
-using utils.command;
 using utils.SimpleJSON;
-using state.ws;
 using ui.x.prop;
 using utils;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using system.localization;
 using system.stat;
-using system.utils;
 using api;
 using ui.scene;
 using ui.managers;

@@ -1,21 +1,15 @@
 using ui.managers;
 using system.localization;
 using system.stat;
-using ui.q.design;
 using ui.q.types;
 using ui.x;
-using ui.x.bind;
-using ui.x.fn;
 using ui.x.prop;
 using ui.x.support;
-using ui.x.pv;
 using UnityEngine;
 using ui.x.iface;
 using UnityEngine.UI;
-using ui.q.useless;
 using api;
 using library;
-using system.utils;
 using ui.scene;
 using state;
 

@@ -1,8 +1,6 @@
 using system.localization;
-using system.utils;
 using ui.managers;
 using state.items;
-using ui.q.design;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.layout.resource;
