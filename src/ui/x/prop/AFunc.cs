@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using functional;
 using utils.lang;
 
 namespace ui.x.prop {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using functional;
 using ui.q;
 using UnityEngine;
 

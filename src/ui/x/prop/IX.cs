@@ -1,12 +1,6 @@
 using ui.x.iface;
 
 namespace ui.x.prop {
-    public enum NodeState {
-        Valid,
-        Modified,
-        Unknown
-    }
-
     /// <summary>
     /// Lets a node be attached to an IObj parent and destroyed on its own.
     /// </summary>

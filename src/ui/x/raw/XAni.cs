@@ -1,10 +1,6 @@
 using ui.assets;
-using ui.profile;
-using ui.q.metrics;
 using ui.q.types;
-using ui.render.state;
 using ui.resolution;
-using ui.x.annotation;
 using ui.x.core;
 using ui.x.pool;
 using ui.x.support;

@@ -1,15 +1,6 @@
 using System;
 using tutor.tag;
-using ui.anim;
-using ui.profile;
-using ui.q.events;
-using ui.q.events.state;
-using ui.q.metrics;
-using ui.q.sound;
 using ui.q.types;
-using ui.q.types.light;
-using ui.render.state;
-using ui.x.annotation;
 using ui.x.iface;
 using ui.x.pool;
 using ui.x.prop;

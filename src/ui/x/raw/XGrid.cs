@@ -1,9 +1,5 @@
 using System;
-using ui.profile;
-using ui.q.metrics;
 using ui.q.types;
-using ui.q.types.light;
-using ui.render.state;
 using ui.x.core;
 using ui.x.support;
 

@@ -9,7 +9,7 @@ public class AniConfig {
 	public readonly double	Fps;
 	public readonly AniMode	Mode;
 	public readonly double	Delay;
-	public AniConfig (double fps, AniMode mode, double delay) {
+	public AniConfig (double fps, AniMode mode, double delay = 0) {
 		Fps = fps;
 		Mode = mode;
 		Delay = delay;

@@ -1,12 +1,14 @@
 namespace ui.x.support
 {
     /// <summary>
-    /// Animation modes. Infinite is the only mode without "Single" in its name.
+    /// Animation modes. Infinite and HideAfter are the modes without "Single" in their names; HideAfter plays once,
+    /// then hides.
     /// </summary>
     public enum AniMode
     {
         SingleLoop,
         SingleLoopWait,
-        Infinite
+        Infinite,
+        HideAfter
     }
 }

@@ -1,18 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using features.offers;
-using log;
 using state;
 using state.items;
 using system;
 using system.localization;
-using system.localization.extractor;
 using tutor.tag;
 using ui.q.lego.alias;
 using ui.q.lego.windows;
-using ui.q.lego.windows.offers;
 using ui.q.types;
-using ui.q.widgets;
 using ui.support;
 using ui.x;
 using ui.x.iface;
@@ -21,18 +16,8 @@ using ui.x.support;
 using UnityEngine;
 using UnityEngine.Events;
 using ui.q.lego.windows.brick;
-using utils.except;
-using prefabs.comp;
-using system.huds;
-using rules.resources;
-using state.crafting;
-using system.stories;
-using system.stories.actions;
-using engine;
-using state.widgets;
 using ui.layout.resource;
 using ui.layout.utils;
-using ui.support.atlas;
 using utils.lang;
 
 namespace ui.q.lego.alias 

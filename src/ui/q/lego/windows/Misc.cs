@@ -1,4 +1,3 @@
-using rules.resources;
 using state;
 using state.items;
 

@@ -1,5 +1,4 @@
 using ui.q.types;
-using ui.q.widgets;
 using ui.x;
 using ui.x.iface;
 using ui.x.support;

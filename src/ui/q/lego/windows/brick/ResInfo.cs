@@ -2,7 +2,6 @@ using state.items;
 using state.assetkey;
 using system.localization;
 using ui.q.types;
-using ui.q.widgets;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
