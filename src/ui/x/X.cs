@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using ui.q.types;
 using ui.x.core;
@@ -35,28 +36,36 @@ namespace ui.x {
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment ?? Anchor.Middle,
-                id ?? "[Div]"
+                id ?? "[Div]", false
             );
 
         /// <summary>
         /// Create a block Div representing a block element.
         /// Does not draw itself.
         /// </summary>
+        [OverloadResolutionPriority(1)]
         public static IObj Div(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use
+            Prop<bool> vis = null, U on = null, U p = null, U content = null, Anchor anchor = null,
+            double left = 0, double right = 0, double top = 0, double bottom = 0, double xpad = 0,
+            int? zIndex = null, int? level = null, IObj children = null
         ) =>
-            new XObj(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
-                Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle,
-                id ?? "[Div]"
-            );
+            vis != null
+                ? Div(vis, width ?? on ?? p, height ?? content, padL + left + xpad, padR + right + xpad, padT + top,
+                    padB + bottom, alignment ?? anchor, scaleX, scaleY, zIndex ?? level ?? z, id)[children]
+                : new XObj(
+                    width ?? on ?? p ?? U.Content,    height ?? content ?? U.Content,
+                    padL + left + xpad, padR + right + xpad, padT + top, padB + bottom,
+                    Layout.Block,
+                    Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, zIndex ?? level ?? z,
+                    alignment ?? anchor ?? Anchor.Middle,
+                    id ?? "[Div]", false
+                )[children];
 
         /// <summary>
         /// Create a fixed position Div that lets us position ourselves over the screen outside of the element's normal hierarchical position.
@@ -65,15 +74,18 @@ namespace ui.x {
             U width = null, U height = null,
             Anchor anchor = null, double x = 0, double y = 0,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
-            int z = 1, double opacity = 1, string id = null
+            int z = 1, double opacity = 1, string id = null,
+            // the same settings under the names some callers use
+            Anchor crossAnchor = null, double left = 0, double top = 0, double xpad = 0, double ypad = 0, double yy = 0,
+            int? level = null
         ) =>
             new XObj(
                 width ?? U.Content,    height ?? U.Content,
                 padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor ?? Anchor.Middle, x, y, 1, 1, 0, opacity, z,
+                anchor ?? crossAnchor ?? Anchor.Middle, x + left + xpad, y + top + ypad + yy, 1, 1, 0, opacity, level ?? z,
                 Anchor.Middle,
-                id ?? "[FDiv]"
+                id ?? "[FDiv]", false
             );
 
         /// <summary>
@@ -86,7 +98,8 @@ namespace ui.x {
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padX = 0,
             Anchor alignment = null,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            double spacingX = 0
         ) =>
             new XhDiv(
                 show,
@@ -94,7 +107,7 @@ namespace ui.x {
                 padL, padR, padT, padB,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, z,
-                alignment ?? Anchor.Middle, padX,
+                alignment ?? Anchor.Middle, padX + spacingX,
                 id ?? "[HDiv]"
             );
 
@@ -102,21 +115,35 @@ namespace ui.x {
         /// Create a horizontal div, Div representing a block element
         /// Does not draw itself.
         /// </summary>
+        [OverloadResolutionPriority(1)]
         public static IObj HDiv(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padX = 0,
             Anchor alignment = null,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use; send pads all four sides
+            Prop<bool> vis = null, U on = null, U p = null, U onParent = null, U h = null, U content = null,
+            double spacing = 0, double spacingX = 0, double gap = 0, double pad = 0, double currency = 0, double spacer = 0,
+            double left = 0, double right = 0, double top = 0, double bottom = 0, double send = 0,
+            double pl = 0, double pr = 0, double pt = 0, double pb = 0,
+            Anchor anchor = null, Anchor anchorContent = null, Anchor childAnchor = null,
+            int? zIndex = null, int? childrenSide = null
         ) =>
-            new XhDiv(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
-                Layout.Block,
-                Anchor.Middle, 0, 0, 1, 1, 0, 1, z,
-                alignment ?? Anchor.Middle, padX,
-                id ?? "[HDiv]"
-            );
+            vis != null
+                ? HDiv(vis, width ?? on ?? p, height ?? onParent ?? h ?? content,
+                    padL + left + send + pl, padR + right + send + pr, padT + top + send + pt, padB + bottom + send + pb,
+                    padX + spacing + spacingX + gap + pad + currency + spacer,
+                    alignment ?? anchor ?? anchorContent ?? childAnchor, zIndex ?? childrenSide ?? z, id)
+                : new XhDiv(
+                    width ?? on ?? p ?? U.Content,    height ?? onParent ?? h ?? content ?? U.Content,
+                    padL + left + send + pl, padR + right + send + pr, padT + top + send + pt, padB + bottom + send + pb,
+                    Layout.Block,
+                    Anchor.Middle, 0, 0, 1, 1, 0, 1, zIndex ?? childrenSide ?? z,
+                    alignment ?? anchor ?? anchorContent ?? childAnchor ?? Anchor.Middle,
+                    padX + spacing + spacingX + gap + pad + currency + spacer,
+                    id ?? "[HDiv]"
+                );
 
         /// <summary>
         /// Create a fixed position horizontal div, allows us to position ourselves over the screen outside of the element's normal hierarchical position.
@@ -126,10 +153,11 @@ namespace ui.x {
             double padL = 0, double padR = 0, double padT = 0, double padB = 0, double padX = 0,
             Anchor anchor = null, double x = 0, double y = 0,
             int z = 1, 
-            Anchor alignment = null
+            Anchor alignment = null,
+            double bottom = 0
         ) => new XhDiv(
             width ?? U.Content, height ?? U.Content,
-            padL, padR, padT, padB,
+            padL, padR, padT, padB + bottom,
             Layout.Fixed,
             anchor ?? Anchor.Middle, x, y, 1, 1, 0, 1, z,
             alignment ?? Anchor.Middle,
@@ -162,7 +190,8 @@ namespace ui.x {
             double padY = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            double spacing = 0, double gap = 0, double pad = 0, double currency = 0
         ) =>
             new XvDiv(
                 show,
@@ -170,7 +199,7 @@ namespace ui.x {
                 padL, padR, padT, padB,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle, padY,
+                alignment ?? Anchor.Middle, padY + spacing + gap + pad + currency,
                 id ?? "[VDiv]"
             );
 
@@ -191,20 +220,30 @@ namespace ui.x {
         /// <param name="z">'int' Determines where this element will be rendered in "Z space"; typically nested elements will using this value to indicate their proper rendering position.</param>
         /// <param name="id">'string' Used as our element's name in the editor.</param>
         ///<returns>An IEl that draws its children vertically, indented by some padding amounts.</returns>
+        [OverloadResolutionPriority(1)]
         public static IObj VDiv(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padY = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use
+            U on = null, U p = null, U onParent = null, U content = null,
+            double spacing = 0, double spacingY = 0, double gap = 0, double pad = 0, double currency = 0, double oy = 0,
+            double spacer = 0, double pl = 0, double pr = 0, double pt = 0, double pb = 0, double padBottom = 0,
+            Anchor anchor = null, Anchor alignContent = null, Anchor childAnchor = null,
+            double? rows = null, double? childPivot = null, double? rowMet = null, double? colMet = null,
+            double? childProportions = null, int? childrenSide = null
         ) =>
             new XvDiv(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
+                width ?? on ?? p ?? U.Content,    height ?? onParent ?? content ?? U.Content,
+                padL + pl, padR + pr, padT + pt, padB + pb + padBottom,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle, padY,
+                Anchor.Middle, 0, 0, rows ?? childPivot ?? scaleX, rowMet ?? colMet ?? childProportions ?? scaleY, 0, 1,
+                childrenSide ?? z,
+                alignment ?? anchor ?? alignContent ?? childAnchor ?? Anchor.Middle,
+                padY + spacing + spacingY + gap + pad + currency + oy + spacer,
                 id ?? "[VDiv]"
             );
 

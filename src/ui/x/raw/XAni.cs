@@ -6,7 +6,6 @@ using ui.x.pool;
 using ui.x.support;
 using UnityEngine;
 using UnityEngine.UI;
-using Color = ui.q.types.Color;
 
 namespace ui.x.raw {
     /// <summary>
