@@ -1,16 +1,11 @@
 using ui.assets;
-using ui.profile;
-using ui.q.metrics;
 using ui.q.types;
-using ui.render.state;
 using ui.resolution;
-using ui.x.annotation;
 using ui.x.core;
 using ui.x.pool;
 using ui.x.support;
 using UnityEngine;
 using UnityEngine.UI;
-using Color = ui.q.types.Color;
 
 namespace ui.x.raw {
     /// <summary>
