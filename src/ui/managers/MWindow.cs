@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using api;
-using api.R;
+using static api.R;
 using coregame.pvp;
 using state;
 using state.equip;

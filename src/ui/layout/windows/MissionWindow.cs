@@ -540,13 +540,13 @@ namespace ui.layout.windows
             // Back and close both restore the default header and pick the footer based on whether
             // the player is in the village.
             MHeader.Default();
-            MFooter.Navigation(MMain.InVillage ? NavigationKind.Village : NavigationKind.Battle);
+            MFooter.Navigation(MMain.InVillage ? NavigationKind.InVillage : NavigationKind.InMap);
         }
 
         protected override void OnClose()
         {
             MHeader.Default();
-            MFooter.Navigation(MMain.InVillage ? NavigationKind.Village : NavigationKind.Battle);
+            MFooter.Navigation(MMain.InVillage ? NavigationKind.InVillage : NavigationKind.InMap);
         }
     }
 }

@@ -24,9 +24,9 @@ namespace ui.layout.windows
 					Anchor.MiddleBottom, 0, 120
 				)[
 					X.MiniPreloaderBar(292, progress),
-					Txt.Preloader(Map(progress, (Func<double, system.localization.L>) (v => system.localization.L.Fixed((int) Math.Round(v * 100, 4) + "%"))), 20),
+					Txt.Preloader(Ext.Map(progress, (Func<double, system.localization.L>) (v => system.localization.L.Fixed((int) Math.Round(v * 100, 4) + "%"))), 20),
 					Txt.PreloaderSmall(
-						Map(message, (Func<system.localization.L, system.localization.L>) (v => v)), 20
+						Ext.Map(message, (Func<system.localization.L, system.localization.L>) (v => v)), 20
 					)],
 				X.DivFixed(
 					null, null, Anchor.MiddleBottom, 0, 0, 0, 0, 0, 20

@@ -88,7 +88,7 @@ namespace ui.layout.windows
             void MissingHandler()
             {
                 // Reports the full required amount, not the shortfall.
-                MWindow.MissingForCollection(new RejectEntry(fragmentRes, needFragments));
+                MWindow.MissingForCollection(new RejectEntry(fragmentRes, needFragments), true);
             }
         }
     }

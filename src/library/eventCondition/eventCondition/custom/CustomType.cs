@@ -6,5 +6,6 @@ namespace library.eventCondition.eventCondition.custom
         /// ArenaAttack is 0, so it is also the default value of this type.
         /// </summary>
         ArenaAttack = 0,
+        ArenaDefenseSet = 1,
     }
 }

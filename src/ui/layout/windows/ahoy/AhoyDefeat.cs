@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using api.R;
+using static api.R;
 using api.stat.robot;
 using system.fb;
 using system.localization;

@@ -15,7 +15,7 @@ using UnityEngine.Events;
 using utils.lang;
 using tutor.runner;
 using state.utils;
-using system.fb.Share;
+using static system.fb.Share;
 using state;
 using state.video;
 using system.sound;

@@ -16,7 +16,7 @@ using ui.x.utils;
 using utils.lang;
 using state;
 using state.assetkey;
-using system.fb.Share;
+using static system.fb.Share;
 using coregame.pvp;
 using state.video;
 using coregame.arena;

@@ -29,9 +29,9 @@ namespace ui.layout.windows.basic {
             // The content holder follows the window sizing: content-sized windows wrap the pane,
             // fixed ones stretch it to the parent.
             root.Add(
-                X.DivFixed(U.Parent, 60, Anchor.MiddleTop).Add(Txt.WindowTitle(Title())),
+                X.DivFixed(U.Parent, 60, Anchor.MiddleTop)[Txt.WindowTitle(Title())],
                 X.BtnFixed("splash.btn.close", CloseButton(), MWindow.Pop, null, null, Anchor.RightTop, 4, 4),
-                X.Div(Width().IsContent ? U.Content : U.Parent, Height().IsContent ? U.Content : U.Parent).Add(ContentPane()));
+                X.Div(Width().IsContent ? U.Content : U.Parent, Height().IsContent ? U.Content : U.Parent)[ContentPane()]);
 
             return root;
         }

@@ -104,8 +104,8 @@ namespace ui.layout.windows.basic {
                 .Add(
                     X.ImgTiledFixed("ui.wnd.stitch", U.Default, Height() - 90, Anchor.LeftBottom, 8, 28),
                     X.ImgTiledFixed("ui.wnd.stitch", U.Default, Height() - 90, Anchor.RightBottom, 8, 28),
-                    X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 12).Add(
-                        X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 52, Anchor.Middle, 0, 0, 90)),
+                    X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 12)[
+                        X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 52, Anchor.Middle, 0, 0, 90)],
                     X.VDiv(U.Parent, U.Parent).Add(
                         X.HDiv(U.Parent, 60, 0, 0, 0, 6, 0, null, 1, "header").Add(
                             X.BtnFixed("ui.btn.back", _depth.Map(v => v > 0), Pop, null, null, Anchor.LeftMiddle, 4),
@@ -171,12 +171,12 @@ namespace ui.layout.windows.basic {
                         X.ImgFixed("ui.wnd.tab.anchor", null, null, 0, 0, 0, 0, Anchor.MiddleBottom),
                         X.ImgFixed("ui.marker.new", newMarker ?? Ext.False, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 10, -2, 1, 1, 0, 2),
                         X.ImgFixed("ui.marker.exclaim", infoMarker ?? Ext.False, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 10, -2, 1, 1, 0, 3)),
-                    X.Div(active.Not(), null, U.Content, 0, 0, 6, 0).Add(
+                    X.Div(active.Not(), null, U.Content, 0, 0, 6, 0)[
                         X.BtnSliced("ui.wnd.tab.nonactive", activator, tabWidth, 44, 0, 0, 10, 0, Anchor.MiddleTop, 1, 1, 1, 1, "tab-inactive", false).Add(
                             X.ImgFixed("ui.marker.max", MaxMarker, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 10, -2),
                             X.ImgFixed("ui.marker.new", newMarker ?? Ext.False, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 10, -2, 1, 1, 0, 2),
                             X.ImgFixed("ui.marker.exclaim", infoMarker ?? Ext.False, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 10, -2, 1, 1, 0, 3),
-                            Txt.Tab(title))));
+                            Txt.Tab(title))]);
             }
 
             public IObj Root => _root;

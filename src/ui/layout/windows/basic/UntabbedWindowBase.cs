@@ -85,20 +85,20 @@ namespace ui.layout.windows.basic {
             root.Add(
                 X.ImgTiledFixed("ui.wnd.stitch", U.Default, Height() - 100, Anchor.LeftBottom, 8, 28),
                 X.ImgTiledFixed("ui.wnd.stitch", U.Default, Height() - 100, Anchor.RightBottom, 8, 28),
-                X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 12).Add(
-                    X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 52, Anchor.Middle, 0, 0, 90)),
-                X.DivFixed(0, 0, Anchor.MiddleTop, 0, 68).Add(
-                    X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 16, Anchor.Middle, 0, 0, 90)),
+                X.DivFixed(0, 0, Anchor.MiddleBottom, 0, 12)[
+                    X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 52, Anchor.Middle, 0, 0, 90)],
+                X.DivFixed(0, 0, Anchor.MiddleTop, 0, 68)[
+                    X.ImgTiledFixed("ui.wnd.stitch", U.Default, Width() - 16, Anchor.Middle, 0, 0, 90)],
                 X.HDivFixed(U.Parent, 60, 0, 0, 0, 0, 0, Anchor.MiddleTop, 0, 0).Add(
                     X.BtnFixed("ui.btn.back", _depth.Map(v => v > 0), Pop, null, null, Anchor.LeftTop, 4, 4, 1, 1, "Back"),
                     X.BtnFixed("splash.btn.close", MWindow.Pop, null, null, Anchor.RightTop, 4, 4, 1, 1, "Close"),
                     Txt.WindowTitle(Title())
                 ),
-                _content = X.Div(U.Parent, U.Parent, 0, 0, 0, 0, null, 1, 1, 1, "Content").Add(
-                    X.Div(_depth.Map(d => d == 0), U.Parent, U.Parent).Add(
+                _content = X.Div(U.Parent, U.Parent, 0, 0, 0, 0, null, 1, 1, 1, "Content")[
+                    X.Div(_depth.Map(d => d == 0), U.Parent, U.Parent)[
                         WindowContent()
-                    )
-                )
+                    ]
+                ]
             );
 
             OnReady();

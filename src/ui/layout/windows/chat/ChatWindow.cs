@@ -16,7 +16,6 @@ using ui.q.types;
 using UnityEngine.Events;
 using ui.q.lego.windows;
 using system.ws;
-using Language = system.localization.Language;
 
 namespace ui.layout.windows.chat {
 	/// <summary>

@@ -16,7 +16,7 @@ namespace ui.layout.windows.clans
     using state;
     using state.clan;
     using ui.layout.windows.basic;
-    using utils.SimpleJSON;
+    using global::utils.SimpleJSON;
     using x;
     using x.iface;
     using x.prop;

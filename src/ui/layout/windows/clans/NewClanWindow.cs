@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using api.R;
+using static api.R;
 using state;
 using state.clan;
 using system.localization;

@@ -44,7 +44,7 @@ namespace ui.layout.windows.overlay
 			double y = _btn.ScreenY;
 			// With no set position, a button at positive Y gets its hint above it; Top forces
 			// above. The arrow sits 150 units and the dialogue 300 units from the button.
-			bool top = _action.TutorDialogueVPos == TutorDialogueVPos.Top || _action.TutorDialogueVPos == TutorDialogueVPos.None && y > 0;
+			bool top = _action.TutorDialogueVPos == TutorDialogueVPos.Top || _action.TutorDialogueVPos == TutorDialogueVPos.Default && y > 0;
 			MakeArrow(x, top ? y - 150 : y + 150, !top);
 			if (text.Length > 0) {
 				MakeDialogue(_action.NpcAssetKey, _action.TextKey, top ? y - 300 : y + 300, false);
