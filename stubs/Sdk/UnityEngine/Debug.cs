@@ -7,6 +7,9 @@ namespace UnityEngine
     {
         public static bool Quiet;
 
+        /// <summary>False, as in a release player, unless a host or test sets it.</summary>
+        public static bool isDebugBuild { get; set; }
+
         public static void Log(object message)
         {
             Write("", message);
