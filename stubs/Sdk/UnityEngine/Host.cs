@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -153,6 +154,57 @@ namespace UnityEngine
                     Catch(() => h.OnPointerClick(data));
             }
             return handled;
+        }
+
+        /// <summary>
+        /// The live object tree, one object a line, indented by depth: name, "(off)" when not active,
+        /// and the text of a text component in quotes.
+        /// </summary>
+        public static string Dump()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in GameObject.Roots.ToArray()) Dump(root, 0, sb);
+            return sb.ToString();
+        }
+
+        private static void Dump(GameObject go, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).Append(go.name);
+            if (!go.activeSelf) sb.Append(" (off)");
+            string text = TextOf(go);
+            if (text != null) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
+            sb.Append('\n');
+            for (int i = 0; i < go.transform.childCount; i++) Dump(go.transform.GetChild(i).gameObject, depth + 1, sb);
+        }
+
+        /// <summary>The shown text of the object's text component, or null.</summary>
+        public static string TextOf(GameObject go)
+        {
+            TMPro.TMP_Text t = go.GetComponent<TMPro.TMP_Text>();
+            return t == null ? null : t.ShownText;
+        }
+
+        /// <summary>
+        /// The first active object whose name is the given one, else the first active object whose shown
+        /// text is it (or whose text holds it), else null; with a text match, the nearest object up the
+        /// tree that has a pointer handler is returned, as a tap on the text would reach it.
+        /// </summary>
+        public static GameObject Find(string nameOrText)
+        {
+            List<GameObject> all = GameObject.All();
+            foreach (GameObject go in all)
+                if (go.activeInHierarchy && go.name == nameOrText) return go;
+            GameObject byText = null;
+            foreach (GameObject go in all)
+                if (go.activeInHierarchy && TextOf(go) == nameOrText) { byText = go; break; }
+            if (byText == null)
+                foreach (GameObject go in all)
+                {
+                    string t = TextOf(go);
+                    if (go.activeInHierarchy && t != null && nameOrText.Length > 0 && t.Contains(nameOrText)) { byText = go; break; }
+                }
+            if (byText == null) return null;
+            return Handler<IPointerClickHandler>(byText) ?? Handler<IPointerUpHandler>(byText) ?? Handler<IPointerDownHandler>(byText) ?? byText;
         }
 
         /// <summary>Destroys every object and forgets all scripts, coroutines, keys and time (for tests).</summary>
