@@ -279,14 +279,15 @@ namespace ui.x {
         public static IImg Img(
             Prop<string> assetKey,
             Prop<bool> show,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -298,13 +299,14 @@ namespace ui.x {
         /// </summary>
         public static IImg Img(
             Prop<string> assetKey,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -316,14 +318,15 @@ namespace ui.x {
         public static IImg Img(
             string assetKey,
             Prop<bool> show,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -334,13 +337,14 @@ namespace ui.x {
         /// </summary>
         public static IImg Img(
             string assetKey,
-            double angle = 0, int z = 1
-        ) => new XImg(
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0, Prop<bool> vis = null
+        ) => vis != null ? Img(assetKey, vis, angle + rot, zOfs ?? image ?? level ?? z) : new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -379,19 +383,31 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
                 show,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -404,18 +420,30 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -429,19 +457,31 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
                 show,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
 
         /// <summary>
@@ -455,18 +495,30 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
         /// <summary>
         /// Create a sliced image element.  The image is loaded via FileServices.
         /// </summary>
@@ -522,12 +574,13 @@ namespace ui.x {
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
             int z = 1,
-            string id = null
+            string id = null,
+            U fixedWidth = null, double padTop = 0, double padBottom = 0, double pb = 0
         ) =>
             new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? fixedWidth ?? U.Default, height ?? U.Default,
+                padL, padR, padT + padTop, padB + padBottom + pb,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment,
@@ -568,12 +621,15 @@ namespace ui.x {
             Anchor anchor = null,
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1,
-            int z = 1)
+            int z = 1,
+            // anchorSelf and alignment name where the image itself is placed; left/right/top/bottom offset it
+            Anchor anchorSelf = null, Anchor alignment = null,
+            double left = 0, double right = 0, double top = 0, double bottom = 0)
             => new XImg(assetKey,
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, 0, 1, z,
+                anchor ?? anchorSelf ?? alignment, x + left + right, y + top + bottom, scaleX, scaleY, 0, 1, z,
                 Anchor.Middle,
                 "[Img]",
                 ImageMode.Sliced
@@ -589,14 +645,15 @@ namespace ui.x {
             double x = 0, double y = 0,
             double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            double ypad = 0
         ) =>
             new XImg(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
                 0, 0, 0, 0,
                 Layout.Fixed,
-                anchor, x, y, 1, 1, angle, 1, z,
+                anchor, x, y + ypad, 1, 1, angle, 1, z,
                 Anchor.Middle,
                 id ?? "[ImgFx]",
                 ImageMode.Tiled
@@ -781,7 +838,8 @@ namespace ui.x {
             double opacity = 1,
             string id = "[Btn]",
             int z = 1,
-            bool animate = false
+            bool animate = false,
+            int? zOfs = null, bool handleInput = false
         ) =>
             new XBtn(
                 assetKey,
@@ -789,12 +847,12 @@ namespace ui.x {
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
                 Layout.Block,
-                Anchor.Middle, 0, 0, 1, 1, 0, opacity, z,
+                Anchor.Middle, 0, 0, 1, 1, 0, opacity, zOfs ?? z,
                 alignment,
                 id,
                 ImageMode.Simple,
                 handler,
-                animate
+                animate || handleInput
             );
 
         /// <summary>
@@ -825,7 +883,8 @@ namespace ui.x {
             double opacity = 1,
             string id = "[Btn]",
             int z = 1,
-            bool animate = false
+            bool animate = false,
+            string content = null
         ) =>
             new XBtn(
                 assetKey,
@@ -834,7 +893,7 @@ namespace ui.x {
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, opacity, z,
                 alignment,
-                id,
+                content ?? id,
                 ImageMode.Simple,
                 handler,
                 animate
@@ -991,7 +1050,8 @@ namespace ui.x {
           double x = 0, double y = 0,
           double opacity = 1, int z = 1,
           string id = null,
-          bool animate = false
+          bool animate = false,
+          bool handleInput = false
         ) =>
             new XBtn(
                 assetKey,
@@ -1003,7 +1063,7 @@ namespace ui.x {
                 id ?? "[BtnFx]",
                 ImageMode.Simple,
                 handler,
-                animate
+                animate || handleInput
             );
 
         /// <summary>
@@ -1042,20 +1102,21 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false
+            bool animate = false,
+            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
         ) =>
             new XBtn(
                 assetKey,
                 show,
                 width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                padL, padR, padT, padB + marginBot + h,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, z,
+                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
                 alignment,
                 id ?? "[Btn]",
                 ImageMode.Sliced,
                 handler,
-                animate
+                animate || isInputEnabled
             );
 
         /// <summary>
@@ -1092,19 +1153,20 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false
+            bool animate = false,
+            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
         ) =>
             new XBtn(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                padL, padR, padT, padB + marginBot + h,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, z,
+                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
                 alignment,
                 id ?? "[Btn]",
                 ImageMode.Sliced,
                 handler,
-                animate
+                animate || isInputEnabled
             );
 
         /// <summary>
@@ -1145,8 +1207,9 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false)
-            => new XBtn(
+            bool animate = false,
+            IObj children = null)
+            => (IBtn) new XBtn(
                 assetKey,
                 show,
                 width ?? U.Default, height ?? U.Default,
@@ -1158,7 +1221,7 @@ namespace ui.x {
                 ImageMode.Sliced,
                 handler,
                 animate
-            );
+            )[children];
 
         /// <summary>
         /// Create a sliced Fixed_position Button_2d element which loads an image file using FileServices.
@@ -1194,8 +1257,9 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false)
-            => new XBtn(
+            bool animate = false,
+            IObj children = null)
+            => (IBtn) new XBtn(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
@@ -1206,7 +1270,7 @@ namespace ui.x {
                 ImageMode.Sliced,
                 handler,
                 animate
-            );
+            )[children];
 
 
 
@@ -1220,13 +1284,14 @@ namespace ui.x {
         /// </summary>
         public static IObj AniFixed(
             string assetKey,
-            AniConfig config,
-            Anchor anchor = null, double x = 0, double y = 0, int z = 1
+            AniConfig config = null,
+            Anchor anchor = null, double x = 0, double y = 0, int z = 1,
+            AniConfig aniConfig = null, double yd = 0, double yy = 0
         ) =>
             new XAni(
-                config,
+                config ?? aniConfig,
                 Layout.Fixed,
-                anchor, x, y, 1, 1, 0, 1, z,
+                anchor, x, y + yd + yy, 1, 1, 0, 1, z,
                 "[Ani]",
                 assetKey
             );
@@ -1239,13 +1304,14 @@ namespace ui.x {
         /// Creates a block scroll box. Width, height and alignment are required. Padding is zero,
         /// scale is 1, and z is 1.
         /// </summary>
-        public static IScroll ScrollBox(U width, U height, Anchor alignment) =>
+        public static IScroll ScrollBox(U width = null, U height = null, Anchor alignment = null,
+            U p = null, U content = null, Anchor childrenAnchor = null) =>
             new XScroll(
-                width, height,
+                width ?? p ?? U.Parent, height ?? content ?? U.Parent,
                 0, 0, 0, 0,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, 1,
-                alignment,
+                alignment ?? childrenAnchor,
                 "[Sb]"
             );
 
