@@ -174,7 +174,7 @@ namespace system.localization {
         /// becomes "19.9K", not "20K". Zero and negative values are below 10000 and are printed in
         /// full.
         /// </summary>
-        public static explicit operator L(int value) {
+        public static implicit operator L(int value) {
             // Values up to 9999 are printed in full, e.g. 9876 gives "9876".
             if (value < 10000) {
                 return new L(value.ToString());

@@ -52,7 +52,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj Accent(Prop<L> text) {
+    public static IObj Accent(this Prop<L> text) {
       return new XTxt(
         text, U.Default,  (U)28.0,
         TxtPreset.Accent, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0
@@ -83,7 +83,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentRight(Prop<L> text, U width = null) {
+    public static IObj AccentRight(this Prop<L> text, U width = null) {
       // Right alignment needs the parent width to reach the right edge; passing a narrow width
       // shifts the text left.
       return new XTxt(
@@ -106,7 +106,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.AhoyYellow</returns>
-    public static IObj AhoyYellowRight(Prop<L> text) {
+    public static IObj AhoyYellowRight(this Prop<L> text) {
       // Parent width is fixed here, not optional, so right alignment always measures from the
       // parent's edge.
       return new XTxt(
@@ -115,7 +115,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.AhoyAccent</returns>
-    public static IObj AhoyAccent(Prop<L> text) {
+    public static IObj AhoyAccent(this Prop<L> text) {
       return new XTxt(
         text, U.Default, (U)28.0,
         TxtPreset.AhoyAccent, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0
@@ -178,7 +178,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreAttr</returns>
-    public static IObj EquipAmount(Prop<L> text) {
+    public static IObj EquipAmount(this Prop<L> text) {
       // Shares the CoreAttr preset, so restyling CoreAttr also changes equipment amounts.
       return new XTxt(
         text, U.Default,
@@ -240,25 +240,25 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentMultiline(L text, U width, U height) {
+    public static IObj AccentMultiline(L text, U width = null, U height = null) {
       return new XTxt(
-        text, width,      height,
+        text, width ?? U.Default,      height ?? U.Default,
         TxtPreset.Accent, TextAlignmentOptions.MidlineLeft, Layout.Block, 0.0, 0.0
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentMultilineCenter(L text, U width, U height) {
+    public static IObj AccentMultilineCenter(this L text, U width, U height) {
       return new XTxt(
         text, width,      height,
         TxtPreset.Accent, TextAlignmentOptions.Midline, Layout.Block, 0.0, 0.0
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentMultilineGeoAligned(L text, U width, U height) {
+    public static IObj AccentMultilineGeoAligned(L text, U width = null, U height = null) {
       // MidlineGeoAligned centres by the glyphs' drawn bounds instead of line metrics; the
       // explicit 1 and false mean default z and no ellipsis.
       return new XTxt(
-				text, width, height, TxtPreset.Accent,
+				text, width ?? U.Default, height ?? U.Default, TxtPreset.Accent,
 				TextAlignmentOptions.MidlineGeoAligned, Layout.Block, 0.0, 0.0, 1, false
 			);
     }
@@ -270,7 +270,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj Accent(L text, U width = null) {
+    public static IObj Accent(this L text, U width = null) {
       // This overload defaults to U.Default width while the Prop<L> Accent always uses U.Default;
       // passing a width here is the only way to size it.
       return new XTxt(
@@ -279,7 +279,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentLeft(L text, U width = null) {
+    public static IObj AccentLeft(this L text, U width = null) {
       return new XTxt(
         text, width ?? U.Parent, (U)28.0,
         TxtPreset.Accent, TextAlignmentOptions.CaplineLeft, Layout.Block, 0.0, 0.0
@@ -293,7 +293,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentCenter(L text, U width = null) {
+    public static IObj AccentCenter(this L text, U width = null) {
       return new XTxt(
         text, width ?? U.Parent, (U)28.0,
         TxtPreset.Accent, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0
@@ -314,9 +314,9 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Normal with multiline</returns>
-    public static IObj NormalMultiline(L text, U width, U height) {
+    public static IObj NormalMultiline(L text, U width = null, U height = null) {
       return new XTxt(
-        text, width,      height,
+        text, width ?? U.Default,      height ?? U.Default,
         TxtPreset.Normal, TextAlignmentOptions.MidlineLeft, Layout.Block, 0.0, 0.0
       );
     }
@@ -343,7 +343,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Normal</returns>
-    public static IObj NormalLeft(L text, U width = null) {
+    public static IObj NormalLeft(this L text, U width = null) {
       return new XTxt(
         text, width ?? U.Parent, (U)28.0,
         TxtPreset.Normal, TextAlignmentOptions.CaplineLeft, Layout.Block, 0.0, 0.0
@@ -392,7 +392,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.AhoyAccent</returns>
-    public static IObj AhoyAccent(L text, U width = null) {
+    public static IObj AhoyAccent(this L text, U width = null) {
       // Null width means U.Default here, unlike AhoyAccentLeft and AhoyAccentRight which fall back
       // to the parent width.
       return new XTxt(
@@ -437,9 +437,9 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.AhoyNormal with multiline</returns>
-    public static IObj AhoyNormalMultiline(L text, U width, U height) {
+    public static IObj AhoyNormalMultiline(L text, U width = null, U height = null) {
       return new XTxt(
-        text, width,        height,
+        text, width ?? U.Default,        height ?? U.Default,
         TxtPreset.AhoyNormal, TextAlignmentOptions.MidlineLeft, Layout.Block, 0.0, 0.0
       );
     }
@@ -489,19 +489,19 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreAttr</returns>
-    public static IObj CoreAttr(L text, int z = 1) {
-      // As in the other CoreAttr overload, z is not forwarded.
+    public static IObj CoreAttr(L text, int z = 1, int zIndex = 1) {
+      // As in the other CoreAttr overload, z (or zIndex) is not forwarded.
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreAttr, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0
       );
     }
     /// <returns>Load from txt.CoreDamage</returns>
-    public static IObj CoreDamage(L text, double x, double y, int z) {
+    public static IObj CoreDamage(L text, double x, double y, int z = 1, int? zIndex = null) {
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreDamage, TextAlignmentOptions.Capline, Layout.Fixed,
-        x, y, z
+        x, y, zIndex ?? z
       );
     }
     /// <returns>Load from txt.CoreCritDamage</returns>
@@ -521,14 +521,14 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreAttr</returns>
-    public static IObj EquipAmount(L text) {
+    public static IObj EquipAmount(this L text) {
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreAttr, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0
       );
     }
     /// <returns>Load from txt.CoreDodge</returns>
-    public static IObj CoreDodge(L text, double x, double y, int z) {
+    public static IObj CoreDodge(L text, double x, double y, int z = 1) {
       // Fixed layout at x, y with explicit z, like the other Core stat labels.
       return new XTxt(
         text, U.Default, 

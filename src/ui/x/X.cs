@@ -1286,12 +1286,12 @@ namespace ui.x {
             string assetKey,
             AniConfig config = null,
             Anchor anchor = null, double x = 0, double y = 0, int z = 1,
-            AniConfig aniConfig = null, double yd = 0, double yy = 0
+            AniConfig aniConfig = null, double yd = 0, double yy = 0, double left = 0, double top = 0, int? zIndex = null
         ) =>
             new XAni(
                 config ?? aniConfig,
                 Layout.Fixed,
-                anchor, x, y + yd + yy, 1, 1, 0, 1, z,
+                anchor, x + left, y + yd + yy + top, 1, 1, 0, 1, zIndex ?? z,
                 "[Ani]",
                 assetKey
             );

@@ -46,6 +46,13 @@ namespace ui.x.prop {
             return src.Map(v => (L)v);
         }
 
+        /// <summary>
+        /// The same cast, for callers that name the type they show the number as.
+        /// </summary>
+        public static Prop<L> CastToT<T>(this Prop<int> src) {
+            return src.CastToT();
+        }
+
         public static Prop<bool> Not(this Prop<bool> src) {
             return src.Map(v => !v);
         }
@@ -56,7 +63,7 @@ namespace ui.x.prop {
         public static Prop<bool> True = new AVar<bool>(true);
         public static Prop<bool> False = new AVar<bool>(false);
 
-        public static Prop<bool> Bool(bool value) {
+        public static Prop<bool> Bool(this bool value) {
             return value ? True : False;
         }
     }

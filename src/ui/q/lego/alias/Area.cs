@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
@@ -38,6 +39,7 @@ namespace ui.q.lego.alias
 			);
 		}
 
+		[OverloadResolutionPriority(1)]
 		public static IObj Light(U width = null, U height = null)
 		{
 			return X.ImgSliced(

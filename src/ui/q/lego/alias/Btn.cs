@@ -25,14 +25,14 @@ namespace ui.q.lego.alias
 		/// <summary>
 		/// The fixed-colour variants have no enabled switch. They always render as a live button.
 		/// </summary>
-		public static IBtn AlwaysGreen(L title, UnityAction handler, U width)
+		public static IBtn AlwaysGreen(L title, UnityAction handler, U width = null, U w = null)
 		{
-			return (IBtn) X.BtnSliced("splash.btn.green", handler, width)[Txt.BtnGreen(title)];
+			return (IBtn) X.BtnSliced("splash.btn.green", handler, width ?? w)[Txt.BtnGreen(title)];
 		}
 		
-		public static IBtn AlwaysBlue(L title, UnityAction handler, U width)
+		public static IBtn AlwaysBlue(L title, UnityAction handler, U width = null, U maxWidth = null)
 		{
-			return (IBtn) X.BtnSliced("ui.btn.blue", handler, width)[Txt.BtnBlue(title)];
+			return (IBtn) X.BtnSliced("ui.btn.blue", handler, width ?? maxWidth)[Txt.BtnBlue(title)];
 		}
 		
 		public static IBtn AlwaysRed(L title, UnityAction handler, U width)
@@ -66,11 +66,11 @@ namespace ui.q.lego.alias
 		/// The choice is made once, at build time. A later change in enablement needs the widget
 		/// rebuilt, unlike the Prop overload.
 		/// </summary>
-		public static IObj Green(L title, bool enabled, UnityAction handler, U width, string tag = null)
+		public static IObj Green(L title, bool enabled, UnityAction handler, U width = null, string tag = null, U maxWidth = null)
 		{
 			return enabled
-				? (IObj) X.BtnSliced("splash.btn.green", handler, width).Tag(tag)[Txt.BtnGreen(title)]
-				: X.ImgSliced("ui.btn.dark", width)[Txt.BtnDisabled(title)];
+				? (IObj) X.BtnSliced("splash.btn.green", handler, width ?? maxWidth).Tag(tag)[Txt.BtnGreen(title)]
+				: X.ImgSliced("ui.btn.dark", width ?? maxWidth)[Txt.BtnDisabled(title)];
 		}
 		
 		/// <summary>
@@ -120,9 +120,9 @@ namespace ui.q.lego.alias
 			];
 		}
 		
-		public static IObj GetGems(U width, UnityAction handler)
+		public static IObj GetGems(U width, UnityAction handler = null, UnityAction action = null)
 		{
-			return X.BtnSliced("splash.btn.green", handler, width)[
+			return X.BtnSliced("splash.btn.green", handler ?? action, width)[
 				X.HDiv(U.Parent, gap: 4)[Txt.BtnGreen(L.Btn.Getrubies), X.Img(GameState.OfTypeId(2).AssetKey(AssetSize.Tiny))]
 			];
 		}
