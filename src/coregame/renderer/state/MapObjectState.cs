@@ -4,7 +4,6 @@ using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject.mod;
 using coregame.engine.tile;
 using coregame.renderer.maneuver;
-using coregame.renderer.state.mods;
 using state.items;
 using system.localization;
 using ui.q.abstraction;
@@ -123,11 +122,11 @@ namespace coregame.renderer.state
 
         protected Chainable AddAttr(string baseAssetKey, Anchor anchor, int curValue, AVar<int> value)
         {
-            var baseImg = C.ImgAnchored(baseAssetKey, anchor, Z.Attr);
+            var baseImg = C.ImgAnchored(baseAssetKey, anchor, Z.CharacterAttrBase);
 
             value.Set(curValue);
 
-            var amountText = C.AttrText(value.CastToT(), Z.HealthText);
+            var amountText = C.AttrText(value.CastToT(), Z.CharacterAttrValue);
             var subActionAni = Ext.Then(M.Create(Frame, baseImg), M.Create(baseImg, amountText));
             return subActionAni;
         }
