@@ -77,7 +77,7 @@ namespace ui.x {
             int z = 1, double opacity = 1, string id = null,
             // the same settings under the names some callers use
             Anchor crossAnchor = null, double left = 0, double top = 0, double xpad = 0, double ypad = 0, double yy = 0,
-            int? level = null
+            int? level = null, IObj children = null
         ) =>
             new XObj(
                 width ?? U.Content,    height ?? U.Content,
@@ -86,7 +86,7 @@ namespace ui.x {
                 anchor ?? crossAnchor ?? Anchor.Middle, x + left + xpad, y + top + ypad + yy, 1, 1, 0, opacity, level ?? z,
                 Anchor.Middle,
                 id ?? "[FDiv]", false
-            );
+            )[children];
 
         /// <summary>
         /// Create a horizontal div that conditionally draws its children, and allows you to specify the padding that those
@@ -1417,7 +1417,9 @@ namespace ui.x {
                 ];
         }
         /// <param name="value">progress percentage from 0.0 -> 1.0 </param>
-        public static IObj ProgressBar(double width, Prop<double> value, int z = 1) {
+        public static IObj ProgressBar(double width = 0, Prop<double> value = null, int z = 1, double w = 0, Prop<double> fill = null) {
+            width += w;
+            value = value ?? fill;
             // This has the same structure as MiniPreloaderBar but uses the ui.progressbar assets.
             // The manager is fixed with z 2, so the full pieces render over the clear track with z
             // 1. Both pieces of each cap use FilledLeft.
