@@ -146,7 +146,7 @@ namespace state.checker {
     /// </summary>
     private static T CheckLevelCount<T>(RequirementsItemHeroLevelCount req, bool autoProp) {
       if (autoProp) {
-        var list = AList<int>.Of(Enumerable.ToList(Enumerable.Select(GameState.ListAll<SHero>(), (h) => {
+        var list = AList<int>.Of(Enumerable.ToList(Enumerable.Select<SHero, Prop<int>>(GameState.ListAll<SHero>(), (h) => {
           return h.Level.NumValue;
         })));
         return (T) (object) (Ext.Map(list, (l) => {
@@ -164,7 +164,7 @@ namespace state.checker {
       if (autoProp) {
         // Fake heroes are excluded from tier counts, unlike level counts, so both branches must
         // keep the same filter to agree.
-        var list = AList<int>.Of(Enumerable.ToList(Enumerable.Select(Enumerable.Where(GameState.ListAll<SHero>(), (h) => {
+        var list = AList<int>.Of(Enumerable.ToList(Enumerable.Select<SHero, Prop<int>>(Enumerable.Where(GameState.ListAll<SHero>(), (h) => {
           return !h.IsFake;
         }), (h) => {
           return h.Tier.NumValue;

@@ -42,9 +42,9 @@ namespace state.utils
 			List<SQuest> qList = GameState.ListAll<SQuest>();
 			// A quest counts only when it is both available and flagged. The list marker is true
 			// if any quest counts.
-			MainQuestsNewMarker = AList<bool>.Of(qList.Select(q => AFunc<bool>.Of(q.Available, q.ShowNewMarker, (a,b) => a && b)).ToList()).Map((v) => v.Contains(true));
+			MainQuestsNewMarker = AList<bool>.Of(qList.Select<SQuest, Prop<bool>>(q => AFunc<bool>.Of(q.Available, q.ShowNewMarker, (a,b) => a && b)).ToList()).Map((v) => v.Contains(true));
 
-			MainQuestsReadyMarker= AList<bool>.Of(qList.Select(q => AFunc<bool>.Of(q.Available, q.ShowReadyMarker, (a,b) => a && b)).ToList()).Map((v) => v.Contains(true));
+			MainQuestsReadyMarker= AList<bool>.Of(qList.Select<SQuest, Prop<bool>>(q => AFunc<bool>.Of(q.Available, q.ShowReadyMarker, (a,b) => a && b)).ToList()).Map((v) => v.Contains(true));
 			DailyQuestsReadyMarker = AFunc<bool>.Of(GameState.DailyQuestState.Chest1Glow, GameState.DailyQuestState.Chest2Glow, GameState.DailyQuestState.Chest3Glow, (a,b,c) => a || b || c);
 			DailyBonusReadyMarker = GameState.DailyBonusState.CanFarm;
 

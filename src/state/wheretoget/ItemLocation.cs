@@ -67,7 +67,7 @@ namespace state.wheretoget
 					X.HDiv(U.Parent)[
 						Txt.Accent(L.Fixed("- ")),
 						Txt.Accent(L.Wnd.Level.Full), 
-						Txt.AccentLeft(_requiredLevel)]],
+						Txt.AccentLeft((L) _requiredLevel)]],
 				Btn.AlwaysGreen(L.Btn.Getres.Collection, () => MWindow.Collection(_col), 140)]];
 		}
 	}

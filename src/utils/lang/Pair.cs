@@ -5,6 +5,10 @@ namespace utils.lang
         public TA First;
         public TB Second;
 
+        public Pair()
+        {
+        }
+
         public Pair(TA first, TB second)
         {
             First = first;
