@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using library.item.libraryItem;
 using system.stat;
-using system.stat.DStat;
 using state.wheretoget;
 using state.reject;
 using utils.SimpleJSON;
