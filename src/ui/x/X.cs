@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using ui.q.types;
 using ui.x.core;
@@ -35,28 +36,36 @@ namespace ui.x {
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment ?? Anchor.Middle,
-                id ?? "[Div]"
+                id ?? "[Div]", false
             );
 
         /// <summary>
         /// Create a block Div representing a block element.
         /// Does not draw itself.
         /// </summary>
+        [OverloadResolutionPriority(1)]
         public static IObj Div(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use
+            Prop<bool> vis = null, U on = null, U p = null, U content = null, Anchor anchor = null,
+            double left = 0, double right = 0, double top = 0, double bottom = 0, double xpad = 0,
+            int? zIndex = null, int? level = null, IObj children = null
         ) =>
-            new XObj(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
-                Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle,
-                id ?? "[Div]"
-            );
+            vis != null
+                ? Div(vis, width ?? on ?? p, height ?? content, padL + left + xpad, padR + right + xpad, padT + top,
+                    padB + bottom, alignment ?? anchor, scaleX, scaleY, zIndex ?? level ?? z, id)[children]
+                : new XObj(
+                    width ?? on ?? p ?? U.Content,    height ?? content ?? U.Content,
+                    padL + left + xpad, padR + right + xpad, padT + top, padB + bottom,
+                    Layout.Block,
+                    Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, zIndex ?? level ?? z,
+                    alignment ?? anchor ?? Anchor.Middle,
+                    id ?? "[Div]", false
+                )[children];
 
         /// <summary>
         /// Create a fixed position Div that lets us position ourselves over the screen outside of the element's normal hierarchical position.
@@ -65,16 +74,19 @@ namespace ui.x {
             U width = null, U height = null,
             Anchor anchor = null, double x = 0, double y = 0,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
-            int z = 1, double opacity = 1, string id = null
+            int z = 1, double opacity = 1, string id = null,
+            // the same settings under the names some callers use
+            Anchor crossAnchor = null, double left = 0, double top = 0, double xpad = 0, double ypad = 0, double yy = 0,
+            int? level = null, IObj children = null
         ) =>
             new XObj(
                 width ?? U.Content,    height ?? U.Content,
                 padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor ?? Anchor.Middle, x, y, 1, 1, 0, opacity, z,
+                anchor ?? crossAnchor ?? Anchor.Middle, x + left + xpad, y + top + ypad + yy, 1, 1, 0, opacity, level ?? z,
                 Anchor.Middle,
-                id ?? "[FDiv]"
-            );
+                id ?? "[FDiv]", false
+            )[children];
 
         /// <summary>
         /// Create a horizontal div that conditionally draws its children, and allows you to specify the padding that those
@@ -86,7 +98,8 @@ namespace ui.x {
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padX = 0,
             Anchor alignment = null,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            double spacingX = 0
         ) =>
             new XhDiv(
                 show,
@@ -94,7 +107,7 @@ namespace ui.x {
                 padL, padR, padT, padB,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, z,
-                alignment ?? Anchor.Middle, padX,
+                alignment ?? Anchor.Middle, padX + spacingX,
                 id ?? "[HDiv]"
             );
 
@@ -102,21 +115,35 @@ namespace ui.x {
         /// Create a horizontal div, Div representing a block element
         /// Does not draw itself.
         /// </summary>
+        [OverloadResolutionPriority(1)]
         public static IObj HDiv(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padX = 0,
             Anchor alignment = null,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use; send pads all four sides
+            Prop<bool> vis = null, U on = null, U p = null, U onParent = null, U h = null, U content = null,
+            double spacing = 0, double spacingX = 0, double gap = 0, double pad = 0, double currency = 0, double spacer = 0,
+            double left = 0, double right = 0, double top = 0, double bottom = 0, double send = 0,
+            double pl = 0, double pr = 0, double pt = 0, double pb = 0,
+            Anchor anchor = null, Anchor anchorContent = null, Anchor childAnchor = null,
+            int? zIndex = null, int? childrenSide = null
         ) =>
-            new XhDiv(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
-                Layout.Block,
-                Anchor.Middle, 0, 0, 1, 1, 0, 1, z,
-                alignment ?? Anchor.Middle, padX,
-                id ?? "[HDiv]"
-            );
+            vis != null
+                ? HDiv(vis, width ?? on ?? p, height ?? onParent ?? h ?? content,
+                    padL + left + send + pl, padR + right + send + pr, padT + top + send + pt, padB + bottom + send + pb,
+                    padX + spacing + spacingX + gap + pad + currency + spacer,
+                    alignment ?? anchor ?? anchorContent ?? childAnchor, zIndex ?? childrenSide ?? z, id)
+                : new XhDiv(
+                    width ?? on ?? p ?? U.Content,    height ?? onParent ?? h ?? content ?? U.Content,
+                    padL + left + send + pl, padR + right + send + pr, padT + top + send + pt, padB + bottom + send + pb,
+                    Layout.Block,
+                    Anchor.Middle, 0, 0, 1, 1, 0, 1, zIndex ?? childrenSide ?? z,
+                    alignment ?? anchor ?? anchorContent ?? childAnchor ?? Anchor.Middle,
+                    padX + spacing + spacingX + gap + pad + currency + spacer,
+                    id ?? "[HDiv]"
+                );
 
         /// <summary>
         /// Create a fixed position horizontal div, allows us to position ourselves over the screen outside of the element's normal hierarchical position.
@@ -126,10 +153,11 @@ namespace ui.x {
             double padL = 0, double padR = 0, double padT = 0, double padB = 0, double padX = 0,
             Anchor anchor = null, double x = 0, double y = 0,
             int z = 1, 
-            Anchor alignment = null
+            Anchor alignment = null,
+            double bottom = 0
         ) => new XhDiv(
             width ?? U.Content, height ?? U.Content,
-            padL, padR, padT, padB,
+            padL, padR, padT, padB + bottom,
             Layout.Fixed,
             anchor ?? Anchor.Middle, x, y, 1, 1, 0, 1, z,
             alignment ?? Anchor.Middle,
@@ -162,7 +190,8 @@ namespace ui.x {
             double padY = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            double spacing = 0, double gap = 0, double pad = 0, double currency = 0
         ) =>
             new XvDiv(
                 show,
@@ -170,7 +199,7 @@ namespace ui.x {
                 padL, padR, padT, padB,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle, padY,
+                alignment ?? Anchor.Middle, padY + spacing + gap + pad + currency,
                 id ?? "[VDiv]"
             );
 
@@ -191,20 +220,30 @@ namespace ui.x {
         /// <param name="z">'int' Determines where this element will be rendered in "Z space"; typically nested elements will using this value to indicate their proper rendering position.</param>
         /// <param name="id">'string' Used as our element's name in the editor.</param>
         ///<returns>An IEl that draws its children vertically, indented by some padding amounts.</returns>
+        [OverloadResolutionPriority(1)]
         public static IObj VDiv(
             U width = null, U height = null,
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             double padY = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null,
+            // the same settings under the names some callers use
+            U on = null, U p = null, U onParent = null, U content = null,
+            double spacing = 0, double spacingY = 0, double gap = 0, double pad = 0, double currency = 0, double oy = 0,
+            double spacer = 0, double pl = 0, double pr = 0, double pt = 0, double pb = 0, double padBottom = 0,
+            Anchor anchor = null, Anchor alignContent = null, Anchor childAnchor = null,
+            double? rows = null, double? childPivot = null, double? rowMet = null, double? colMet = null,
+            double? childProportions = null, int? childrenSide = null
         ) =>
             new XvDiv(
-                width ?? U.Content,    height ?? U.Content,
-                padL, padR, padT, padB,
+                width ?? on ?? p ?? U.Content,    height ?? onParent ?? content ?? U.Content,
+                padL + pl, padR + pr, padT + pt, padB + pb + padBottom,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
-                alignment ?? Anchor.Middle, padY,
+                Anchor.Middle, 0, 0, rows ?? childPivot ?? scaleX, rowMet ?? colMet ?? childProportions ?? scaleY, 0, 1,
+                childrenSide ?? z,
+                alignment ?? anchor ?? alignContent ?? childAnchor ?? Anchor.Middle,
+                padY + spacing + spacingY + gap + pad + currency + oy + spacer,
                 id ?? "[VDiv]"
             );
 
@@ -240,14 +279,15 @@ namespace ui.x {
         public static IImg Img(
             Prop<string> assetKey,
             Prop<bool> show,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -259,13 +299,14 @@ namespace ui.x {
         /// </summary>
         public static IImg Img(
             Prop<string> assetKey,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -277,14 +318,15 @@ namespace ui.x {
         public static IImg Img(
             string assetKey,
             Prop<bool> show,
-            double angle = 0, int z = 1
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -295,13 +337,14 @@ namespace ui.x {
         /// </summary>
         public static IImg Img(
             string assetKey,
-            double angle = 0, int z = 1
-        ) => new XImg(
+            double angle = 0, int z = 1,
+            int? zOfs = null, int? image = null, int? level = null, double rot = 0, Prop<bool> vis = null
+        ) => vis != null ? Img(assetKey, vis, angle + rot, zOfs ?? image ?? level ?? z) : new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -340,19 +383,31 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
                 show,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -365,18 +420,30 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -390,19 +457,31 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
                 show,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
 
 
         /// <summary>
@@ -416,18 +495,30 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            // the same settings under the names some callers use
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
+            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
+            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
         ) =>
-            new XImg(
+            (IImg) new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? w ?? U.Default, height ?? h ?? U.Default,
+                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, angle, 1, z,
-                alignment,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
+                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
+                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            );
+            )[children];
         /// <summary>
         /// Create a sliced image element.  The image is loaded via FileServices.
         /// </summary>
@@ -483,12 +574,13 @@ namespace ui.x {
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
             int z = 1,
-            string id = null
+            string id = null,
+            U fixedWidth = null, double padTop = 0, double padBottom = 0, double pb = 0
         ) =>
             new XImg(
                 assetKey,
-                width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                width ?? fixedWidth ?? U.Default, height ?? U.Default,
+                padL, padR, padT + padTop, padB + padBottom + pb,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment,
@@ -529,12 +621,15 @@ namespace ui.x {
             Anchor anchor = null,
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1,
-            int z = 1)
+            int z = 1,
+            // anchorSelf and alignment name where the image itself is placed; left/right/top/bottom offset it
+            Anchor anchorSelf = null, Anchor alignment = null,
+            double left = 0, double right = 0, double top = 0, double bottom = 0)
             => new XImg(assetKey,
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor, x, y, scaleX, scaleY, 0, 1, z,
+                anchor ?? anchorSelf ?? alignment, x + left + right, y + top + bottom, scaleX, scaleY, 0, 1, z,
                 Anchor.Middle,
                 "[Img]",
                 ImageMode.Sliced
@@ -550,14 +645,15 @@ namespace ui.x {
             double x = 0, double y = 0,
             double angle = 0,
             int z = 1,
-            string id = null
+            string id = null,
+            double ypad = 0
         ) =>
             new XImg(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
                 0, 0, 0, 0,
                 Layout.Fixed,
-                anchor, x, y, 1, 1, angle, 1, z,
+                anchor, x, y + ypad, 1, 1, angle, 1, z,
                 Anchor.Middle,
                 id ?? "[ImgFx]",
                 ImageMode.Tiled
@@ -742,7 +838,8 @@ namespace ui.x {
             double opacity = 1,
             string id = "[Btn]",
             int z = 1,
-            bool animate = false
+            bool animate = false,
+            int? zOfs = null, bool handleInput = false
         ) =>
             new XBtn(
                 assetKey,
@@ -750,12 +847,12 @@ namespace ui.x {
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
                 Layout.Block,
-                Anchor.Middle, 0, 0, 1, 1, 0, opacity, z,
+                Anchor.Middle, 0, 0, 1, 1, 0, opacity, zOfs ?? z,
                 alignment,
                 id,
                 ImageMode.Simple,
                 handler,
-                animate
+                animate || handleInput
             );
 
         /// <summary>
@@ -786,7 +883,8 @@ namespace ui.x {
             double opacity = 1,
             string id = "[Btn]",
             int z = 1,
-            bool animate = false
+            bool animate = false,
+            string content = null
         ) =>
             new XBtn(
                 assetKey,
@@ -795,7 +893,7 @@ namespace ui.x {
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, opacity, z,
                 alignment,
-                id,
+                content ?? id,
                 ImageMode.Simple,
                 handler,
                 animate
@@ -952,7 +1050,8 @@ namespace ui.x {
           double x = 0, double y = 0,
           double opacity = 1, int z = 1,
           string id = null,
-          bool animate = false
+          bool animate = false,
+          bool handleInput = false
         ) =>
             new XBtn(
                 assetKey,
@@ -964,7 +1063,7 @@ namespace ui.x {
                 id ?? "[BtnFx]",
                 ImageMode.Simple,
                 handler,
-                animate
+                animate || handleInput
             );
 
         /// <summary>
@@ -1003,20 +1102,21 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false
+            bool animate = false,
+            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
         ) =>
             new XBtn(
                 assetKey,
                 show,
                 width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                padL, padR, padT, padB + marginBot + h,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, z,
+                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
                 alignment,
                 id ?? "[Btn]",
                 ImageMode.Sliced,
                 handler,
-                animate
+                animate || isInputEnabled
             );
 
         /// <summary>
@@ -1053,19 +1153,20 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false
+            bool animate = false,
+            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
         ) =>
             new XBtn(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB,
+                padL, padR, padT, padB + marginBot + h,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, z,
+                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
                 alignment,
                 id ?? "[Btn]",
                 ImageMode.Sliced,
                 handler,
-                animate
+                animate || isInputEnabled
             );
 
         /// <summary>
@@ -1106,8 +1207,9 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false)
-            => new XBtn(
+            bool animate = false,
+            IObj children = null)
+            => (IBtn) new XBtn(
                 assetKey,
                 show,
                 width ?? U.Default, height ?? U.Default,
@@ -1119,7 +1221,7 @@ namespace ui.x {
                 ImageMode.Sliced,
                 handler,
                 animate
-            );
+            )[children];
 
         /// <summary>
         /// Create a sliced Fixed_position Button_2d element which loads an image file using FileServices.
@@ -1155,8 +1257,9 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false)
-            => new XBtn(
+            bool animate = false,
+            IObj children = null)
+            => (IBtn) new XBtn(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB,
@@ -1167,7 +1270,7 @@ namespace ui.x {
                 ImageMode.Sliced,
                 handler,
                 animate
-            );
+            )[children];
 
 
 
@@ -1181,13 +1284,14 @@ namespace ui.x {
         /// </summary>
         public static IObj AniFixed(
             string assetKey,
-            AniConfig config,
-            Anchor anchor = null, double x = 0, double y = 0, int z = 1
+            AniConfig config = null,
+            Anchor anchor = null, double x = 0, double y = 0, int z = 1,
+            AniConfig aniConfig = null, double yd = 0, double yy = 0, double left = 0, double top = 0, int? zIndex = null
         ) =>
             new XAni(
-                config,
+                config ?? aniConfig,
                 Layout.Fixed,
-                anchor, x, y, 1, 1, 0, 1, z,
+                anchor, x + left, y + yd + yy + top, 1, 1, 0, 1, zIndex ?? z,
                 "[Ani]",
                 assetKey
             );
@@ -1200,13 +1304,14 @@ namespace ui.x {
         /// Creates a block scroll box. Width, height and alignment are required. Padding is zero,
         /// scale is 1, and z is 1.
         /// </summary>
-        public static IScroll ScrollBox(U width, U height, Anchor alignment) =>
+        public static IScroll ScrollBox(U width = null, U height = null, Anchor alignment = null,
+            U p = null, U content = null, Anchor childrenAnchor = null) =>
             new XScroll(
-                width, height,
+                width ?? p ?? U.Parent, height ?? content ?? U.Parent,
                 0, 0, 0, 0,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, 1,
-                alignment,
+                alignment ?? childrenAnchor,
                 "[Sb]"
             );
 
@@ -1312,7 +1417,9 @@ namespace ui.x {
                 ];
         }
         /// <param name="value">progress percentage from 0.0 -> 1.0 </param>
-        public static IObj ProgressBar(double width, Prop<double> value, int z = 1) {
+        public static IObj ProgressBar(double width = 0, Prop<double> value = null, int z = 1, double w = 0, Prop<double> fill = null) {
+            width += w;
+            value = value ?? fill;
             // This has the same structure as MiniPreloaderBar but uses the ui.progressbar assets.
             // The manager is fixed with z 2, so the full pieces render over the clear track with z
             // 1. Both pieces of each cap use FilledLeft.
