@@ -206,7 +206,7 @@ namespace ui.managers
             );
         }
 
-        public static void Tooltip(L text, double targetY)
+        public static void Tooltip(L text, double targetY = 0)
         {
             Push(new Tooltip(text, targetY));
             system.stat.StatEvents.Show.Window("Tooltip",

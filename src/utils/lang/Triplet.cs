@@ -6,6 +6,10 @@ namespace utils.lang
         public TB Second;
         public TC Third;
 
+        public Triplet()
+        {
+        }
+
         public Triplet(TA first, TB second, TC third)
         {
             First = first;

@@ -85,7 +85,7 @@ namespace ui.layout.utils
 		/// Adds an invisible button covering the whole parent that opens the tooltip. The tooltip's
 		/// position is read at click time, so it follows the parent if it moves.
 		/// </summary>
-		public static IObj WithTooltip(this IObj parent, Item item, double offset)
+		public static IObj WithTooltip(this IObj parent, Item item, double offset = 66)
 		{
 			parent.Add(
 				X.BtnFixed("ui.shade.white00",
@@ -95,7 +95,7 @@ namespace ui.layout.utils
 			);
 			return parent;
 		}
-		public static IObj WithTooltip(this IObj parent, int typeId       , double offset)
+		public static IObj WithTooltip(this IObj parent, int typeId       , double offset = 66)
 		{
 			Item item = GameState.OfTypeId(typeId);
 			parent.Add(
@@ -106,7 +106,7 @@ namespace ui.layout.utils
 			);
 			return parent;
 		}
-		public static IObj WithTooltip(this IObj parent, L text           , double offset)
+		public static IObj WithTooltip(this IObj parent, L text           , double offset = 66)
 		{
 			parent.Add(
 				X.BtnFixed("ui.shade.white00",

@@ -59,7 +59,7 @@ namespace ui.layout.windows
             // Type 3 is the resource charged on the upgrade button itself, and it is also what the
             // button's available amount is read from. Every other cost entry is listed as a
             // requirement instead.
-            System.Predicate<RejectEntry> isStardust = (el) => el.Item.TypeId == 3;
+            System.Func<RejectEntry, bool> isStardust = (el) => el.Item.TypeId == 3;
 			List<RejectEntry> upgradeCost = _collection.LevelInfo.NextLevelCost.Get();
             // If there is no type-3 entry, FirstOrDefault yields the default value, so the button
             // shows that default as its cost.

@@ -30,7 +30,7 @@ namespace ui.layout.windows
   {
     public static Popup MasteryOrLevelMissingResource(Item masteryOrLevel, RejectEntry missingResource)
     {
-      return new SimplePopup(width:520, title:masteryOrLevel.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:masteryOrLevel.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         MasteryOrLevelShortInfo(masteryOrLevel),
         Txt.NormalMultiline(masteryOrLevel.Description(), U.Parent),
         ResRequiredRight(missingResource),
@@ -40,7 +40,7 @@ namespace ui.layout.windows
 
     public static Popup SkillInfo(SSkill skill)
     {
-      return new SimplePopup(width:520, title:skill.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:skill.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         SkillGeneralInfo(skill),
         SkillStats(skill)
       ]);
@@ -48,7 +48,7 @@ namespace ui.layout.windows
 
     public static Popup SkillRequiredResource(SSkill skill, RejectEntry missingResource)
     {
-      return new SimplePopup(width:520, title:skill.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:skill.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         SkillGeneralInfo(skill),
         SkillStats(skill),
         ResRequiredRightTiny(missingResource),
@@ -60,7 +60,7 @@ namespace ui.layout.windows
     {
       // The left variant titles the popup with the item name, the other uses a generic required
       // heading.
-      return new SimplePopup(width: 520, title: left ? missingResource.Item.Name() : L.Wnd.Required, items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width: 520, height: U.Content, title: left ? missingResource.Item.Name() : L.Wnd.Required, content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         left ? ResRequiredLeft(missingResource) : ResRequiredMiddle(missingResource),
         WhereToGet(missingResource)
       ]);

@@ -25,6 +25,7 @@ using ui.x.iface;
 using ui.x.support;
 using static ui.x.prop.Ext;
 using static ui.x.X;
+using static ui.q.lego.windows.WinBlock;
 
 namespace ui.layout.windows
 {
@@ -111,7 +112,7 @@ namespace ui.layout.windows
                         Btn(quest.Collapsed.Map(v => $"ui.btn.{(v ? "down" : "up")}"), quest.ToggleCollapsed),
                         BtnFixed("ui.shade.white00", quest.ToggleCollapsed, U.Parent, U.Parent)
                     ],
-                    VDiv(Not(quest.Collapsed), U.Parent, U.Content, pad: 8)[
+                    VDiv(quest.Collapsed.Not(), U.Parent, U.Content, pad: 8)[
                         Txt.NormalMultiline(quest.Description(), U.Parent, U.Default),
                         HDiv(on: U.Parent, onParent: U.Content, pad: 6)[
                             ProgressBar(w: 292, fill: quest.Progress.Map(v => (double) v / quest.LibItem.RequiredAmount)),
@@ -119,7 +120,7 @@ namespace ui.layout.windows
                             Txt.Accent(quest.Progress.CastToT()),
                             Txt.Accent(L.Fixed("/")),
                             Txt.Accent(quest.LibItem.RequiredAmount),
-                            Btn.AlwaysGreen((quest.NumValue.Get() >= 3) ? L.Btn.Quest.Complete : L.Btn.Quest.Start, () => {
+                            ui.q.lego.alias.Btn.AlwaysGreen((quest.NumValue.Get() >= 3) ? L.Btn.Quest.Complete : L.Btn.Quest.Start, () => {
                                 // The label switches to Complete at NumValue >= 3, but completion
                                 // is only sent at exactly 3; any value above 3 shows Complete yet
                                 // runs the start path instead.
@@ -229,7 +230,7 @@ namespace ui.layout.windows
                             if (hero != null)
                             {
                                 MWindow.PopAll();
-                                MWindow.HeroInfo(hero, upgrade: true);
+                                MWindow.HeroInfo(hero, popAll: true);
                             }
                             break;
                         case CompleteType.HeroTierUpgrade:
@@ -243,7 +244,7 @@ namespace ui.layout.windows
                             }
                             else
                             {
-                                MWindow.HeroInfo(GameState.OfTypeId<SHero>(id), upgrade: true);
+                                MWindow.HeroInfo(GameState.OfTypeId<SHero>(id), popAll: true);
                             }
                             break;
                         case CompleteType.Level:
@@ -300,7 +301,7 @@ namespace ui.layout.windows
                 Spacer(12),
                 DailyQuestEntry(GameState.DailyQuestState.Quest3),
                 Spacer(8),
-                HDiv(on: Not(GameState.DailyQuestState.UnfarmedChest), h: 32, pad: 8)[
+                HDiv(on: GameState.DailyQuestState.UnfarmedChest.Not(), h: 32, pad: 8)[
                     Txt.Accent(L.Wnd.Quest.Expires.In),
                     Img("ui.timer"),
                     Txt.LargeTimer(GameState.DailyQuestState.TimeToNext)
@@ -360,8 +361,8 @@ namespace ui.layout.windows
                     Spacer(6),
                     HDiv(on: U.Parent, h: 60, pad: 12)[
                         ProgressBar(w: 412, fill: quest.Progress),
-                        Div(on: Not(quest.Complete), on2: U.Parent)[
-                            Btn.Green(L.Btn.Quest.Start, true, () => BeginQuest(quest.EventCondition), 184)
+                        Div(on: quest.Complete.Not(), on2: U.Parent)[
+                            ui.q.lego.alias.Btn.Green(L.Btn.Quest.Start, true, () => BeginQuest(quest.EventCondition), 184)
                         ],
                         HDiv(on: quest.Complete, on2: U.Parent, pad: 12) [ // if complete
                             Txt.Accent(L.Wnd.Quest.Ready),
@@ -415,7 +416,7 @@ namespace ui.layout.windows
                     BtnSliced("splash.btn.green", GameState.DailyBonusState.CanFarm, RpcLock.FarmDailyBonus, 200, h: 4)[
                         Txt.BtnGreen(L.Btn.Quest.Take)
                     ],
-                    HDiv(on: Not(GameState.DailyBonusState.CanFarm), pad: 8)[
+                    HDiv(on: GameState.DailyBonusState.CanFarm.Not(), pad: 8)[
                         Txt.Accent(L.Wnd.Quest.Next.Reward),
                         Img("ui.timer"),
                         Txt.LargeTimer(GameState.DailyBonusState.TimeToNext)

@@ -1,6 +1,7 @@
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
+using ui.x.support;
 using state.items;
 using utils.lang;
 using system.fb;

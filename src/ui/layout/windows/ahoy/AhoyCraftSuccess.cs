@@ -48,12 +48,12 @@ public class AhoyCraftSuccess : Ahoy {
     return X.VDiv(U.Parent, null, 12, 12, 8, 12,12)[
       Area.Dark()[
         X.VDiv(U.Parent, null, 0, 0, 0, 0, 0)[
-          Txt.AhoyAccent(_item.LibItem.Slot.SlotTitle()),
+          Txt.AhoyAccent(EquipUtils.SlotTitle(_item.LibItem.Slot)),
           WinBlock.Spacer(8),
           X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)[
-            X.Img(_item.BackAssetKey())[
-              X.Img(_item.AssetKey()),
-              X.Img(_item.StarsAssetKey(), zIndex: 2)
+            X.Img(_item.BackAssetKey(state.assetkey.AssetSize.Small))[
+              X.Img(_item.AssetKey(state.assetkey.AssetSize.Small)),
+              X.Img(_item.StarsAssetKey(state.assetkey.AssetSize.Small), zIndex: 2)
             ],
             X.VDiv(U.Parent, null, 0, 0, 0, 0, 4)[
               X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[

@@ -44,7 +44,7 @@ public class AhoyDailyQuestCompleted : AhoyUpgrade {
     return _reward.Select(r => new Triplet<state.items.Item, L, L> {
       First = state.GameState.OfTypeId(r.TypeId),
       Second = state.GameState.OfTypeId(r.TypeId).Name(),
-      Third = r.Amount
+      Third = (L)r.Amount
     }).ToList();
   }
 

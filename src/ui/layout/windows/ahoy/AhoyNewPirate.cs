@@ -48,7 +48,7 @@ public class AhoyNewPirate : Ahoy {
   protected override IObj AhoyContent() {
     return X.VDiv(U.Parent, null, 12, 12, 0, 12, 12)[
       X.Img("ui.frame.metal")[
-        X.Img(_hero.AssetKey())
+        X.Img(_hero.AssetKey(state.assetkey.AssetSize.Normal))
       ],
       Txt.AhoyAccent(L.Wnd.Ahoy.Capabilities),
       Area.Dark()[

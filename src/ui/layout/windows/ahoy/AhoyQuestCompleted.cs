@@ -46,7 +46,7 @@ namespace ui.layout.windows.ahoy {
             return _quest.LibItem.Rewards.Select(r => new Triplet<Item, L, L> {
                 First = GameState.OfTypeId(r.TypeId),
                 Second = GameState.OfTypeId(r.TypeId).Name(),
-                Third = r.Max
+                Third = (L)r.Max
             }).ToList();
         }
 

@@ -44,7 +44,7 @@ namespace ui.layout.windows.ahoy {
             return _reward.Select(r => new Triplet<state.items.Item, L, L> {
                 First = GameState.OfTypeId(r.TypeId),
                 Second = GameState.OfTypeId(r.TypeId).Name(),
-                Third = r.Amount
+                Third = (L)r.Amount
             }).ToList();
         }
 

@@ -45,7 +45,7 @@ namespace ui.layout.windows.buy {
                 if(lot.Cost.Count == 0 || lot.Cost[0].TypeId != RubyTypeId) continue;
                 var rubyCost = lot.Cost[0].Amount;
                 buyOptions.Add(
-                    Area.Light().Add(
+                    Area.Light()[
                         X.HDiv(U.Parent, U.Content).Add(
                             Txt.AccentLeft(L.Wnd.Food.Amount(lot.TokenAmount)),
                             Btn.GreenWithCost(L.Btn.Arenatoken.Buy, Ext.True, () => {
@@ -58,28 +58,28 @@ namespace ui.layout.windows.buy {
                                 }
                             }, null, ruby, rubyCost, 240)
                         )
-                    )
+                    ]
                 ); 
             }
 
             return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12).Add(
-                X.Div(U.Parent, 56).Add(
+                X.Div(U.Parent, 56)[
                     Txt.AccentMultilineCenter(
                         tokens.NumValue.Map(v => L.Wnd.Food.Count(v, tokens.Capacity)), 
                         U.Parent,
-                        U.Parent)),
+                        U.Parent)],
                 WinBlock.Spacer(8),
-                X.Img("ui.frame.ability").Add(
-                    X.Img(tokens.AssetKey(AssetSize.Normal))),
+                X.Img("ui.frame.ability")[
+                    X.Img(tokens.AssetKey(AssetSize.Normal))],
                 WinBlock.Spacer(8),
                 X.HDiv(tokens.NumValue.Map(v => v < tokens.Capacity)).Add(
                     Txt.Accent(L.Wnd.Arenatoken.Farming),
                     WinBlock.Spacer(12),
                     Txt.Accent(tokens.SecondsToNext.Map(v => L.Fixed(TimeFormat.Format(v))))
                 ),
-                X.Div(tokens.NumValue.Map(v => v >= tokens.Capacity)).Add(
+                X.Div(tokens.NumValue.Map(v => v >= tokens.Capacity))[
                     Txt.Accent(L.Wnd.Arenatoken.Full)
-                ),
+                ],
                 WinBlock.Spacer(8),
                 buyOptions,
                 WinBlock.Spacer(8),

@@ -9,6 +9,7 @@ using ui.x.prop;
 using ui.x.support;
 using UnityEngine;
 using UnityEngine.Events;
+using static ui.q.lego.windows.WinBlock;
 
 namespace ui.layout.windows.buy {
 	/// <summary>
@@ -107,7 +108,7 @@ namespace ui.layout.windows.buy {
 				Spacer(8),
 				
 				X.Img("ui.frame.ability")[
-					X.Img(food.AssetKey())
+					X.Img(food.AssetKey(state.assetkey.AssetSize.Normal))
 				],
 				
 				Spacer(8),

@@ -1,6 +1,7 @@
 using state;
 using state.items;
 using ui.layout.windows.basic;
+using ui.managers;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.q.types;
@@ -10,6 +11,7 @@ using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using UnityEngine.Events;
+using static ui.q.lego.windows.WinBlock;
 
 namespace ui.layout.windows.buy {
 	/// <summary>
@@ -79,7 +81,7 @@ namespace ui.layout.windows.buy {
 				],
 				Spacer(8),
 				X.Img("ui.frame.ability")[
-					X.Img(gold.AssetKey())
+					X.Img(gold.AssetKey(state.assetkey.AssetSize.Normal))
 				],
 				Spacer(8),
 				Txt.Accent(system.localization.L.Wnd.Buygold.Info),

@@ -81,7 +81,7 @@ namespace ui.layout.windows.clans
             // Joining is allowed only while the clan is below ClanState.MaxMembers and the
             // player's level is at least requirementLevel. The value is computed once when the
             // window is built and does not follow later changes to level or member count.
-            var canJoin = new AVar<bool>(members < ClanState.MaxMembers && !(GameState.OfTypeId(Id.Level).NumValue.Get() < minLevel));
+            var canJoin = new AVar<bool>(members < ClanState.MaxMembers && !(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get() < minLevel));
             return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)
             [
                 X.HDiv(U.Parent, U.Content, 0, 0, 0, 0, 12, Anchor.MiddleTop)

@@ -16,6 +16,7 @@ using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using utils.SimpleJSON;
+using static ui.q.lego.windows.WinBlock;
 
 namespace ui.layout.windows.clans {
 	/// <summary>

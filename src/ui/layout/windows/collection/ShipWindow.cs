@@ -107,7 +107,7 @@ namespace ui.layout.windows.collection
 					content: U.Parent)[
 					Txt.AccentMultilineCenter(L.Wnd.Ship.Do.Upgrade, U.Parent, U.Parent)],
 				TagStorage.Tag(
-					content: Btn.AlwaysGreen(L.Btn.Improve, () => { TabIndex = 1; }, 160d),
+					button: Btn.AlwaysGreen(L.Btn.Improve, () => { TabIndex = 1; }, 160d),
 					tag: "upgrade")];
 		}
 

@@ -46,7 +46,7 @@ namespace ui.layout.windows.promo
 			_cache = frame;
 			// The armor number counts up with the animation and holds at 6 for the rest of the
 			// loop.
-			_armorValue.Set(frame > 6 ? 6 : frame);
+			_armorValue.Set((system.localization.L)(frame > 6 ? 6 : frame));
 			// Frames 0 to 5 play ani.armor, ani.armor_1 and onward; frames 6 to 11 show a
 			// transparent image.
 			_aniAssetKey.Set(frame > 5 ? "ui.shade.white00" : "ani.armor" + (frame == 0 ? string.Empty : "_" + frame));
@@ -62,7 +62,7 @@ namespace ui.layout.windows.promo
 			return Div(U.Content, 276)[
 				ImgFixed("ui.promo.core_back", anchorOut: Anchor.MiddleTop, anchorStretch_H: 1)[
 					ImgFixed("ui.frame.metal", anchorStretch_H: 1)[
-						ImgFixed(_hero.AssetKey(), anchorStretch_H: 1),
+						ImgFixed(_hero.AssetKey(state.assetkey.AssetSize.Normal), anchorStretch_H: 1),
 						ImgFixed("coregame.attribute.attack", anchorOut: Anchor.RightTop, anchorStretch_H: 2),
 						ImgFixed("coregame.attribute.armor", anchorOut: Anchor.LeftBottom, anchorStretch_H: 2)[Txt.CoreAttr(_armorValue)],
 						ImgFixed("coregame.attribute.health", anchorOut: Anchor.RightBottom, anchorStretch_H: 2),
