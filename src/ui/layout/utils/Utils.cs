@@ -8,7 +8,6 @@ using state;
 using state.assetkey;
 using state.items;
 using system.localization;
-using ui.q.lego.style;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;

@@ -1,7 +1,6 @@
 using ui.layout.resource;
 using ui.layout.windows.basic;
 using ui.managers;
-using library.assets;
 using library.item.libraryItem.heroSkillLevels;
 using state;
 using state.items;
@@ -15,7 +14,6 @@ using ui.x;
 using ui.x.iface;
 using ui.x.support;
 using UnityEngine;
-using x.resource.imagetypes;
 using utils.lang;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using library.item.libraryItem.equip;
 using library.item.libraryItem.hero;
 using library.item.libraryItem.missionGoals;
 using library.rangedReward;
@@ -11,7 +10,6 @@ using state.items;
 using state.video;
 using system.localization;
 using system.storage;
-using system.tooltip;
 using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.alias;

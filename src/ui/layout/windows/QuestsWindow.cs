@@ -17,7 +17,6 @@ using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.windows;
 using ui.q.lego.alias;
-using ui.q.support;
 using ui.q.types;
 using ui.rpc;
 using ui.x;

@@ -3,7 +3,6 @@ using System.Linq;
 using static api.R;
 using system.fb;
 using system.localization;
-using ui.area;
 using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.alias;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using static api.R;
-using api.stat.robot;
 using system.fb;
 using system.localization;
 using tutor.tag;

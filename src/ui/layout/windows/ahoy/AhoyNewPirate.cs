@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using api.commands.items;
 using state;
 using state.items;
 using system.fb;

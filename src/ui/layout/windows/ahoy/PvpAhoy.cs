@@ -4,22 +4,17 @@ using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.alias;
 using ui.q.lego.windows;
-using ui.q.lego.items;
 using ui.q.types;
 using ui.x;
-using ui.x.geom;
 using ui.x.iface;
 using ui.x.prop;
-using ui.x.sugar;
 using ui.x.support;
-using ui.x.utils;
 using utils.lang;
 using state;
 using state.assetkey;
 using static system.fb.Share;
 using coregame.pvp;
 using state.video;
-using coregame.arena;
 using system.localization;
 
 namespace ui.layout.windows.ahoy {

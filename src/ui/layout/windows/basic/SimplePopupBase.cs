@@ -8,8 +8,6 @@ using ui.x.iface;
 using ui.x.prop;
 using system.localization;
 using ui.q.lego.windows;
-using ui.q.lego.topbar;
-using profile;
 using state.items;
 using state;
 

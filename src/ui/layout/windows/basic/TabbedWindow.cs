@@ -10,9 +10,7 @@ using ui.managers;
 using system.localization;
 using System.Collections.Generic;
 using ui.q.lego.windows;
-using ui.q.lego.topbar;
 using ui.q.lego.alias;
-using profile;
 using tutor.tag;
 
 namespace ui.layout.windows.basic {

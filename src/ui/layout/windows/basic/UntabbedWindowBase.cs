@@ -9,11 +9,8 @@ using ui.managers;
 using system.localization;
 using System.Collections.Generic;
 using ui.q.lego.windows;
-using ui.q.lego.topbar;
 using ui.q.lego.alias;
-using ui.q.lego.form;
 using state;
-using ui.q.fmt;
 
 namespace ui.layout.windows.basic {
     /// <summary>

@@ -1,10 +1,8 @@
 using state;
 using state.assetkey;
-using ui.q.lego.form;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.x.prop;
-using ui.q.fmt;
 using ui.layout.windows.basic;
 using ui.managers;
 using state.items;
@@ -13,7 +11,6 @@ using ui.rpc;
 using library.settings;
 using library.settings.arenaTokenBuyCost;
 using ui.x;
-using profile;
 using ui.x.support;
 using system.localization;
 using utils.lang;

@@ -1,27 +1,19 @@
 using state;
 using state.clan;
-using state.coordinate;
 using ui.layout.resource;
-using ui.layout.windows.clans.clan_dialog;
-using ui.layout.windows.clans.clan_member_table;
-using ui.layout.windows.clans.crest_editor;
-using ui.layout.windows.clans.fort;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.q.types;
 using ui.support;
 using ui.x;
-using ui.x.comp;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using UnityEngine;
 using system.localization;
-using system.utils;
 using UnityEngine.UI;
 using ui.managers;
 using ui.rpc;
-using ui.rsc;
 using Object = UnityEngine.Object;
 
 namespace ui.layout.windows.clans {

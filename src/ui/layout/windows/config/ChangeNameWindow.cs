@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using api;
-using api.rpc;
 using library.settings.nameValidate;
 using ui.layout.windows.basic;
 using ui.managers;

@@ -1,8 +1,6 @@
 using ui.layout.windows.basic;
-using ui.layout.windows.transform;
 using ui.managers;
 using ui.rpc;
-using library.assets;
 using library.item.libraryItem.heroItemBonusList;
 using state;
 using state.assetkey;
@@ -18,7 +16,6 @@ using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using UnityEngine;
-using x.resource.imagetypes;
 using System.Collections.Generic;
 using System.Linq;
 

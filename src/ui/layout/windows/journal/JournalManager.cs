@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using notification;
 using state;
 using state.checker;
-using state.markers;
 using ui.x.prop;
 using utils.lang;
 

@@ -2,7 +2,6 @@ using system.localization;
 using ui.layout.windows.basic;
 using ui.managers;
 using ui.q.lego.alias;
-using ui.q.lego.components;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;

@@ -6,7 +6,6 @@ using ui.layout.resource;
 using ui.layout.windows.basic;
 using ui.managers;
 using ui.q.lego.alias;
-using ui.q.lego.components;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;

@@ -3,7 +3,6 @@ using ui.x;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
-using ui.z.ito;
 using UnityEngine.Events;
 
 namespace ui.layout.windows.overlay
