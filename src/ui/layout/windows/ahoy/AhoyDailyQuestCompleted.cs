@@ -3,7 +3,6 @@ using System.Linq;
 using static api.R;
 using system.fb;
 using system.localization;
-using ui.area;
 using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.alias;
@@ -44,7 +43,7 @@ public class AhoyDailyQuestCompleted : AhoyUpgrade {
     return _reward.Select(r => new Triplet<state.items.Item, L, L> {
       First = state.GameState.OfTypeId(r.TypeId),
       Second = state.GameState.OfTypeId(r.TypeId).Name(),
-      Third = r.Amount
+      Third = (L)r.Amount
     }).ToList();
   }
 
