@@ -1,0 +1,74 @@
+using System.Net;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace Server;
+
+/// <summary>
+/// The push websocket (src/system/ws/WebSocketWrapper.cs), subprotocol pushd-protocol, text frames
+/// {m, d}: on ~ready it sends ~connect-ready; on ~auth with "userId:a:n:s" it sends ~auth and then
+/// the pushes listed in data/pushes.json.
+/// </summary>
+public static class Push
+{
+    public static async Task Serve(HttpListenerContext ctx)
+    {
+        var protocol = ctx.Request.Headers["Sec-WebSocket-Protocol"];
+        var wsCtx = await ctx.AcceptWebSocketAsync(string.IsNullOrEmpty(protocol) ? null : protocol.Split(',')[0].Trim());
+        var ws = wsCtx.WebSocket;
+        var buffer = new byte[64 * 1024];
+        Console.WriteLine("push: connected");
+        try
+        {
+            while (ws.State == WebSocketState.Open)
+            {
+                var text = new StringBuilder();
+                WebSocketReceiveResult r;
+                do
+                {
+                    r = await ws.ReceiveAsync(buffer, CancellationToken.None);
+                    if (r.MessageType == WebSocketMessageType.Close)
+                    {
+                        await ws.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+                        return;
+                    }
+                    text.Append(Encoding.UTF8.GetString(buffer, 0, r.Count));
+                } while (!r.EndOfMessage);
+
+                Console.WriteLine("push <- " + text);
+                var msg = JsonNode.Parse(text.ToString());
+                var m = (string)msg?["m"];
+                if (m == "~ready")
+                {
+                    await Send(ws, new JsonObject { ["m"] = "~connect-ready" });
+                }
+                else if (m == "~auth")
+                {
+                    var parts = ((string)msg["d"] ?? "").Split(':');
+                    if (parts.Length != 4 || parts[1] != "a" || parts[2] != "n" || parts[3] != "s")
+                    {
+                        await ws.CloseAsync(WebSocketCloseStatus.PolicyViolation, "bad auth", CancellationToken.None);
+                        return;
+                    }
+                    await Send(ws, new JsonObject { ["m"] = "~auth" });
+                    if (Data.Exists("pushes.json"))
+                        foreach (var push in Data.Read("pushes.json").AsArray())
+                            await Send(ws, push);
+                }
+            }
+        }
+        catch (WebSocketException e)
+        {
+            Console.WriteLine("push: " + e.Message);
+        }
+        Console.WriteLine("push: closed");
+    }
+
+    private static Task Send(WebSocket ws, JsonNode msg)
+    {
+        var text = msg.ToJsonString();
+        Console.WriteLine("push -> " + text);
+        return ws.SendAsync(Encoding.UTF8.GetBytes(text), WebSocketMessageType.Text, true, CancellationToken.None);
+    }
+}
