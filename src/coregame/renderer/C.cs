@@ -24,13 +24,15 @@ namespace coregame.renderer {
 			);
 		}
 
-		public static IImg ImgTiled(string assetKey, double x, double y, int zIndex) {
-			return X.ImgFixed(
+		public static IImg ImgTiled(string assetKey, double x, double y, int zIndex, params IObj[] children) {
+			var img = X.ImgFixed(
 				assetKey: assetKey,
-				left: new U(x * Conf.TileSize),
-				top: new U(y * Conf.TileSize),
+				left: (U)(x * Conf.TileSize),
+				top: (U)(y * Conf.TileSize),
 				zIndex: zIndex
 			);
+			img.Add(children);
+			return img;
 		}
 
 		/// <summary>

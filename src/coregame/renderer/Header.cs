@@ -92,11 +92,11 @@ namespace coregame.renderer {
 						spacing: 14,
 						zIndex: 1
 					)[
-						X.Div(width: new U(70), anchorSelf: Anchor.RightTop, zIndex: 1)[
+						X.Div(width: (U)70, anchorSelf: Anchor.RightTop, zIndex: 1)[
 							X.Img("res.playerlevel.header")[
 								Txt.HeaderPlayerLvl(GameState
 									.OfTypeId(6)
-									.NumValue.CastToT<L>()
+									.NumValue.CastToT()
 								)
 							]
 						],
@@ -137,7 +137,7 @@ namespace coregame.renderer {
 										X.ImgSliced(
 											"ui.bar.light",
 											width: U.Parent,
-											height: new U(62),
+											height: (U)62,
 											left: 0,
 											top: 4,
 											right: 4,
@@ -151,9 +151,9 @@ namespace coregame.renderer {
 												anchorContent: Anchor.Middle,
 												zIndex: 1
 											)[
-												Txt.HeaderMissionGoal(data.Progress.CastToT<L>()),
+												Txt.HeaderMissionGoal(data.Progress.CastToT()),
 												Txt.HeaderMissionGoal(L.Fixed("/")),
-												Txt.HeaderMissionGoal(goal.Required)
+												Txt.HeaderMissionGoal((L)goal.Required)
 											]
 										]
 									];

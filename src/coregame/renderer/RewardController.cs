@@ -1,19 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 using coregame.engine.tile;
-using ui.q.abstraction;
 using ui.q.types;
-using ui.q.types.behaviour;
 using ui.x.iface;
 using ui.x.prop;
 using ui.x.support;
 using coregame.renderer.maneuver;
 using state;
-using ui.q.maneuver;
 using ui.x;
-using ui.x.state;
 using state.items;
-using state.shop;
 using state.assetkey;
 using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject;
@@ -102,7 +97,7 @@ namespace coregame.renderer
                     // and is then destroyed. The bag pulses at the same time.
                     Ext.Fork(result, Ext.Fork(Ext.Then(Ext.Then(M.Create(_pane, img),
                         M.Move(img, -Ui.ScreenWidth / 2 + 66, -Ui.ScreenHeight / 2 + 260, MoveAnimSec)),
-                        M.Destroy(img)), M.Scale(_bag, 1, 1.6, sec: 0.3, Easing.Sine)));
+                        M.Destroy(img)), M.Scale(_bag, 1, 1.6, duration: 0.3, Easing.Sine)));
                 }
                 else
                 {
@@ -160,7 +155,7 @@ namespace coregame.renderer
                 M.Move(img, x0, -200, 0.2)),
                 M.Wait(0.5 + ix * 0.2)),
                 M.Move(img, -Ui.ScreenWidth / 2 + 66, -Ui.ScreenHeight / 2 + 260, MoveAnimSec)),
-                M.Destroy(img)), M.Scale(_bag, 1, 1.6, sec: 0.3, Easing.Sine));
+                M.Destroy(img)), M.Scale(_bag, 1, 1.6, duration: 0.3, Easing.Sine));
             return move2;
         }
 

@@ -1,11 +1,8 @@
 using coregame.engine.mapobject;
 using coregame.engine.tile;
-using ui.q.abstraction;
-using ui.q.maneuver;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
-using ui.x.state;
 using ui.x.support;
 using coregame.engine.mapobject.impl;
 using coregame.renderer.maneuver;

@@ -1,13 +1,11 @@
 using coregame.engine.mapobject;
 using coregame.engine.mapobject.impl;
 using coregame.renderer.maneuver;
-using ui.q.abstraction;
 using ui.q.types;
 using ui.resolution;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
-using ui.x.state;
 using ui.x.support;
 
 namespace coregame.renderer.state
@@ -102,7 +100,7 @@ namespace coregame.renderer.state
 
         public Chainable HealHeartAni() => M.Scale(_heart, 1, 2, 0.5, Easing.Sine);
 
-        public Chainable AnimateSwords() => Ext.Fork(Ext.Fork(M.Empty(), M.Scale(_sword1, 1, 1.2)), M.Scale(_sword2, 1, 1.2));
+        public Chainable AnimateSwords() => Ext.Fork(Ext.Fork(M.Empty(), M.Scale(_sword1, 1, 1.2, Conf.Duration.Attack)), M.Scale(_sword2, 1, 1.2, Conf.Duration.Attack));
 
 
         /// <summary>

@@ -4,7 +4,6 @@ using ui.x;
 using ui.x.iface;
 using ui.x.prop;
 using coregame.renderer.maneuver;
-using ui.q.abstraction;
 
 namespace coregame.renderer.state
 {

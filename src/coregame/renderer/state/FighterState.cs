@@ -3,12 +3,10 @@ using coregame.engine.mapobject.impl;
 using coregame.engine.tile;
 using coregame.pvp;
 using coregame.renderer.maneuver;
-using ui.q.abstraction;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
-using ui.x.state;
 using ui.x.support;
 
 namespace coregame.renderer.state

@@ -1,11 +1,8 @@
 using UnityEngine;
 using coregame.engine.mapobject;
 using coregame.engine.tile;
-using ui.q.abstraction;
-using ui.q.maneuver;
 using ui.x;
 using ui.x.iface;
-using ui.x.state;
 using coregame.engine.mapobject.impl;
 using coregame.renderer.maneuver;
 

@@ -4,14 +4,13 @@ using coregame.engine.mapobject.impl;
 using coregame.engine.mapobject.mod;
 using coregame.engine.tile;
 using coregame.renderer.maneuver;
+using coregame.renderer.state.mods;
 using state.items;
 using system.localization;
-using ui.q.abstraction;
 using ui.q.types;
 using ui.x;
 using ui.x.iface;
 using ui.x.prop;
-using ui.x.state;
 using ui.x.support;
 
 namespace coregame.renderer.state

@@ -56,7 +56,7 @@ namespace coregame.renderer.state {
                 
                 // The null check keeps repeated updates from stacking a second fire animation.
                 if (color == -1 && _fire == null) {
-                    _fire = C.AniLoopAndWait("ani.rope.add", 12);
+                    _fire = C.AniLoopAndWait("ani.rope.add", 12, 0, 0);
                     _base.Add(_fire);
                 }
             });

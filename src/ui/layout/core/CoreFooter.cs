@@ -82,7 +82,7 @@ namespace ui.layout.core
         private IObj SkillNode (Skill skill)
         {
             if (skill == null)
-                return SkillFrame.Normal();
+                return SkillFrame.Normal(null, null);
             var updater = new SkillUpdater(skill);
             _skillUpdaters.Add(updater);
             return X
@@ -145,7 +145,7 @@ namespace ui.layout.core
                                 X.HDiv (U.Parent, null, 0, 0, 0, 0, 8) [
                                     Txt.BtnGreen (L.Btn.Speedup0),
                                     X.Img ("res.gem.tiny"),
-                                    Txt.BtnGreen (_speedUpCost)
+                                    Txt.BtnGreen ((L)_speedUpCost)
                                 ]
                             ]
                         ]

@@ -33,7 +33,7 @@ namespace ui.layout.core
         private IObj SkillNode (Skill skill)
         {
             if (skill == null)
-                return SkillFrame.Normal();
+                return SkillFrame.Normal(null, null);
             var updater = new SkillUpdater (skill);
             _skillUpdaters.Add(updater);
             return X.Img ("ui.frame.ability", 0, 2) [
