@@ -35,8 +35,18 @@ namespace UnityEngine
 
         public float this[int i]
         {
-            get { return i == 0 ? x : y; }
-            set { if (i == 0) x = value; else y = value; }
+            get
+            {
+                if (i == 0) return x;
+                if (i == 1) return y;
+                throw new IndexOutOfRangeException("Invalid Vector2 index!");
+            }
+            set
+            {
+                if (i == 0) x = value;
+                else if (i == 1) y = value;
+                else throw new IndexOutOfRangeException("Invalid Vector2 index!");
+            }
         }
 
         public void Set(float newX, float newY)
