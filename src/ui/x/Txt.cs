@@ -43,11 +43,11 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentMultilineCenter(Prop<L> text, U width, U height) {
+    public static IObj AccentMultilineCenter(Prop<L> text, U width, U height = null) {
       // Caller supplies both dimensions because multiline text needs a fixed box to wrap in;
       // Midline centres the block vertically in that height.
       return new XTxt(
-        text, width,      height,
+        text, width,      height ?? U.Default,
         TxtPreset.Accent, TextAlignmentOptions.Midline, Layout.Block, 0.0, 0.0
       );
     }
@@ -247,9 +247,9 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Accent</returns>
-    public static IObj AccentMultilineCenter(this L text, U width, U height) {
+    public static IObj AccentMultilineCenter(this L text, U width, U height = null) {
       return new XTxt(
-        text, width,      height,
+        text, width,      height ?? U.Default,
         TxtPreset.Accent, TextAlignmentOptions.Midline, Layout.Block, 0.0, 0.0
       );
     }
@@ -329,16 +329,16 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.Normal with multiline</returns>
-    public static IObj NormalMultilineCenter(L text, U width, U height) {
+    public static IObj NormalMultilineCenter(L text, U width, U height = null) {
       return new XTxt(
-        text, width,      height,
+        text, width,      height ?? U.Default,
         TxtPreset.Normal, TextAlignmentOptions.Midline, Layout.Block, 0.0, 0.0
       );
     }
     /// <returns>Load from txt.Normal with multiline</returns>
-    public static IObj NormalMultilineCenter(Prop<L> text, U width, U height) {
+    public static IObj NormalMultilineCenter(Prop<L> text, U width, U height = null) {
       return new XTxt(
-        text, width,      height,
+        text, width,      height ?? U.Default,
         TxtPreset.Normal, TextAlignmentOptions.Midline, Layout.Block, 0.0, 0.0
       );
     }

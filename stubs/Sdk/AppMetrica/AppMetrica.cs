@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 
-public class AppMetrica
+public class AppMetrica : UnityEngine.MonoBehaviour
 {
     private static AppMetrica _instance;
 

@@ -119,8 +119,8 @@ namespace ui.layout.windows
 								spacer: 32,
 								childAnchor: null,
 								childrenSide: 1)[resourcesCost.Select(costEntry => X.VDiv(p: 64d, content: null, spacer: 0, childrenSide: 1)[
-														X.Btn(path: "ui.frame.small2",
-																onClick: () => {MWindow.MissingForCollection(costEntry, true);})[
+														X.Btn(assetKey: "ui.frame.small2",
+																handler: () => {MWindow.MissingForCollection(costEntry, true);})[
 																X.Img(costEntry.Item.AssetKey(AssetSize.Small), 0d, -1)],
 														X.HDiv(
 															p: U.Content,
@@ -143,13 +143,13 @@ namespace ui.layout.windows
                         X.ImgFixed("ui.marker.max", width: 20, pr: 0, relWidth: 1, relHeight: 1, anchor: Anchor.RightTop),
                         Txt.BtnDisabled(L.Btn.Improve)] :
                     Btn.GreenWithCost(
-                        label: L.Btn.Improve,
-                        active: _collection.LevelInfo.IsNextLevelRejected.Not(),
-                        onClick: () => { RpcLock.CollectionUpgrade(_collection, MWindow.PopAll); },
-                        onClickMissingResource: () => {MWindow.MissingForCollection(_collection.LevelInfo.NextLevelMainReject.Get(), false);},
-                        available: GameState.OfTypeId(3),
-                        cost: costInStardust,
-                        fixedWidth: 260,
+                        title: L.Btn.Improve,
+                        enabled: _collection.LevelInfo.IsNextLevelRejected.Not(),
+                        handler: () => { RpcLock.CollectionUpgrade(_collection, MWindow.PopAll); },
+                        disabledHandler: () => {MWindow.MissingForCollection(_collection.LevelInfo.NextLevelMainReject.Get(), false);},
+                        cost: GameState.OfTypeId(3),
+                        required: costInStardust,
+                        width: 260,
                         tag: "col_btn_upgrade")];
                         
 		}

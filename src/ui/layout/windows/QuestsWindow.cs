@@ -102,7 +102,7 @@ namespace ui.layout.windows
         {
             // quest.Available drives the light area's state, such as its dimming.
             return Area.Light(quest.Available)[
-                ImgFixed(alias: "ui.marker.new", show: quest.ShowNewMarker, alignContent: Anchor.RightTop, right: 76, top: -2),
+                ImgFixed(assetKey: "ui.marker.new", show: quest.ShowNewMarker, alignContent: Anchor.RightTop, right: 76, top: -2),
                 ImgFixed("ui.marker.exclaim", quest.ShowReadyMarker, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 76, -2, 1, 1, 0, 2),
                 VDiv(U.Parent, U.Content, 0, 0, 0, 0, 12, null, 1, 1, 3)[
                     HDiv(on: U.Parent, pad: 18)[
@@ -300,12 +300,12 @@ namespace ui.layout.windows
                 Spacer(12),
                 DailyQuestEntry(GameState.DailyQuestState.Quest3),
                 Spacer(8),
-                HDiv(on: GameState.DailyQuestState.UnfarmedChest.Not(), h: 32, pad: 8)[
+                HDiv(vis: GameState.DailyQuestState.UnfarmedChest.Not(), h: 32, pad: 8)[
                     Txt.Accent(L.Wnd.Quest.Expires.In),
                     Img("ui.timer"),
                     Txt.LargeTimer(GameState.DailyQuestState.TimeToNext)
                 ],
-                Div(on: GameState.DailyQuestState.UnfarmedChest, on2: U.Parent)[
+                Div(show: GameState.DailyQuestState.UnfarmedChest, width: U.Parent)[
                     Txt.Accent(L.Wnd.Quest.Do.Collect)
                 ],
                 Spacer(12),
@@ -360,10 +360,10 @@ namespace ui.layout.windows
                     Spacer(6),
                     HDiv(on: U.Parent, h: 60, pad: 12)[
                         ProgressBar(w: 412, fill: quest.Progress),
-                        Div(on: quest.Complete.Not(), on2: U.Parent)[
+                        Div(show: quest.Complete.Not(), width: U.Parent)[
                             ui.q.lego.alias.Btn.Green(L.Btn.Quest.Start, true, () => BeginQuest(quest.EventCondition), 184)
                         ],
-                        HDiv(on: quest.Complete, on2: U.Parent, pad: 12) [ // if complete
+                        HDiv(vis: quest.Complete, on: U.Parent, pad: 12) [ // if complete
                             Txt.Accent(L.Wnd.Quest.Ready),
                             Img("mission.marker.check")
                         ],
@@ -415,7 +415,7 @@ namespace ui.layout.windows
                     BtnSliced("splash.btn.green", GameState.DailyBonusState.CanFarm, RpcLock.FarmDailyBonus, 200, h: 4)[
                         Txt.BtnGreen(L.Btn.Quest.Take)
                     ],
-                    HDiv(on: GameState.DailyBonusState.CanFarm.Not(), pad: 8)[
+                    HDiv(vis: GameState.DailyBonusState.CanFarm.Not(), pad: 8)[
                         Txt.Accent(L.Wnd.Quest.Next.Reward),
                         Img("ui.timer"),
                         Txt.LargeTimer(GameState.DailyBonusState.TimeToNext)

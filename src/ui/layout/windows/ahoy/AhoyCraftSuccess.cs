@@ -53,7 +53,7 @@ public class AhoyCraftSuccess : Ahoy {
           X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)[
             X.Img(_item.BackAssetKey(state.assetkey.AssetSize.Small))[
               X.Img(_item.AssetKey(state.assetkey.AssetSize.Small)),
-              X.Img(_item.StarsAssetKey(state.assetkey.AssetSize.Small), zIndex: 2)
+              X.Img(_item.StarsAssetKey(state.assetkey.AssetSize.Small), z: 2)
             ],
             X.VDiv(U.Parent, null, 0, 0, 0, 0, 4)[
               X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[

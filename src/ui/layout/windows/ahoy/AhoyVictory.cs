@@ -93,11 +93,11 @@ namespace ui.layout.windows.ahoy {
             }
 
             var dark1 = X.ImgSliced("ui.area.dark")[
-                X.GridDiv(464)[rewardList.ToArray()]
+                X.GridDiv(464, U.Content, 6, 64, 92, 0, 0, 0, 0, 12, 12)[rewardList.ToArray()]
             ];
 
             var dark2 = X.ImgSliced("ui.area.dark")[
-                X.GridDiv(464)[bonusList.ToArray()]
+                X.GridDiv(464, U.Content, 6, 64, 92, 0, 0, 0, 0, 12, 12)[bonusList.ToArray()]
             ];
 
             return X.Div(520)[
@@ -171,13 +171,13 @@ namespace ui.layout.windows.ahoy {
                         ]
                     ]
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, z: 4)[
                     X.AniFixed("ani.victory", AniConfig.LoopAndWait, Anchor.Middle, 0, -124, -1),
                     X.DivFixed(y: 10)[
                        Txt.AhoyVictory(L.Wnd.Title.Ahoy.Victory)
                     ]
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleBottom, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleBottom, z: 4)[
                     X.AniFixed("ani.anchor", AniConfig.LoopAndWait, Anchor.Middle, 0, 64, 1)
                 ]
             ];

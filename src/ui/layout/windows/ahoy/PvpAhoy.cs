@@ -88,13 +88,13 @@ namespace ui.layout.windows.ahoy {
                 X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
                     item
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, z: 4)[
                     X.AniFixed(win ? "ani.victory" : "ani.defeat", AniConfig.LoopAndWait, Anchor.Middle, 0, -124, -1),
                     X.DivFixed(y: 10)[
                         win ? Txt.AhoyVictory(L.Wnd.Title.Ahoy.Victory) : Txt.AhoyDefeat(L.Wnd.Title.Ahoy.Defeat)
                     ]
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleBottom, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleBottom, z: 4)[
                     X.AniFixed("ani.anchor", AniConfig.LoopAndWait, Anchor.Middle, 0, 64, 1)
                 ]
             ];

@@ -161,7 +161,7 @@ namespace ui.layout.windows.clans {
             if (locked)
                 return X.Img("ui.frame.small2", 0, 2)[
                     img,
-                    X.ImgFixed("ui.lock.small", x: null, y: null, alignment: Anchor.RightBottom)
+                    X.ImgFixed("ui.lock.small", x: 0, y: 0, alignment: Anchor.RightBottom)
                 ];
             // The check mark follows the selector, so exactly one unlocked swatch in a row shows
             // as chosen, and none does when the current value is a locked or out-of-range index.
@@ -183,7 +183,7 @@ namespace ui.layout.windows.clans {
             if (locked)
                 return X.Img("ui.frame.small2", 0, 2)[
                     img,
-                    X.ImgFixed("ui.lock.small", x: null, y: null, alignment: Anchor.RightBottom)
+                    X.ImgFixed("ui.lock.small", x: 0, y: 0, alignment: Anchor.RightBottom)
                 ];
             return X.Btn("ui.frame.small2", delegate { selector.Set(ix); }, content: "[Btn]")[
                 img,
@@ -203,7 +203,7 @@ namespace ui.layout.windows.clans {
             if (locked)
                 return X.Img("ui.frame.small2", 0, 2)[
                     img,
-                    X.ImgFixed("ui.lock.small", x: null, y: null, alignment: Anchor.RightBottom)
+                    X.ImgFixed("ui.lock.small", x: 0, y: 0, alignment: Anchor.RightBottom)
                 ];
             return X.Btn("ui.frame.small2", delegate { selector.Set(ix); }, content: "[Btn]")[
                 img,

@@ -165,8 +165,8 @@ namespace ui.layout.windows.collection
 										Txt.AccentRight(L.Fixed($"{col.NumValue.Get()}/{col.MaxLevel}"), width: null),
 										TagStorage.Tag(
 											X.BtnSliced(
-												path: "splash.btn.green",
-												onClick: () => {
+												assetKey: "splash.btn.green",
+												handler: () => {
 														// The whole window stack is cleared before the
 														// collection window opens, so closing it will not
 														// return to this window.
@@ -174,33 +174,33 @@ namespace ui.layout.windows.collection
 														MWindow.Collection(col);},
 												width: 160d,
 												height: null,
-												pl: 0,
-												pr: 0,
-												pt: 0,
-												pb: 4,
-												anchor: null,
-												relWidth: 1,
-												relHeight: 1,
-												pivot: 1d,
-												childrenSide: 1,
-												name: null,
-												clickToClose: true),
+												padL: 0,
+												padR: 0,
+												padT: 0,
+												padB: 4,
+												alignment: null,
+												scaleX: 1,
+												scaleY: 1,
+												opacity: 1d,
+												z: 1,
+												id: null,
+												animate: true),
 											tag: "col_"+col.TypeId)[Txt.BtnGreen(L.Btn.Improve)]]).ToArray()]]],
 				X.Div(
 					p: U.Parent,
 					content: U.Parent)[
 					Txt.NormalMultilineCenter(L.Wnd.Ship.Do.Upgrade, U.Parent, U.Parent)],
 				Btn.Green(
-					label: L.Btn.Ship.Next,
-					active: toUpgrade,
-					onClick: () => { RpcLock.ShipUpgrade(() => {
+					title: L.Btn.Ship.Next,
+					enabled: toUpgrade,
+					handler: () => { RpcLock.ShipUpgrade(() => {
 															// These steps run only after the ship upgrade RPC
 															// succeeds. They clear all windows, go back to the
 															// village and then show the new ship.
 															MWindow.PopAll();
 															MMain.Village();
 															MWindow.NewShip();});},
-					fixedWidth: 330d,
+					width: 330d,
 					tag: "upgrade")];
 		}
 	}

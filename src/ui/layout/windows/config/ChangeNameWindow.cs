@@ -48,10 +48,10 @@ namespace ui.layout.windows.config
 				Txt.Accent(L.Wnd.Config.Entername),
 				WinBlock.Spacer(8),
 				Btn.ClickableLightArea(
-					label: GameState.Name.Map(L.Fixed),
-					content: U.Parent,
-					fixedHeight: 36,
-					onClick: () => { _keyboard = TouchScreenKeyboard.Open(GameState.Name.Get(), TouchScreenKeyboardType.Default); }),
+					text: GameState.Name.Map(L.Fixed),
+					width: U.Parent,
+					height: 36,
+					handler: () => { _keyboard = TouchScreenKeyboard.Open(GameState.Name.Get(), TouchScreenKeyboardType.Default); }),
 				WinBlock.Spacer(12),
 				Btn.GreenWithCost(
 					L.Btn.Save,
