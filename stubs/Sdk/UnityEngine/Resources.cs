@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: reads text assets from the folder named by UNITY_RESOURCES (if set); textures are blank placeholders; anything else is null.
+// Stand-in for UnityEngine.Resources: reads text assets from the folder named by UNITY_RESOURCES (if set), then from the built-in UnityResources folder beside the assembly; textures are blank placeholders; anything else is null.
 using System;
 using System.IO;
 
@@ -19,9 +19,12 @@ namespace UnityEngine
             return Load(path, typeof(Object));
         }
 
+        /// <summary>The built-in resources copied beside the assembly (empty splash atlases).</summary>
+        public static readonly string BuiltInFolder = Path.Combine(AppContext.BaseDirectory, "UnityResources");
+
         public static Object Load(string path, Type type)
         {
-            return LoadFrom(Folder, path, type);
+            return LoadFrom(Folder, path, type) ?? LoadFrom(BuiltInFolder, path, type);
         }
 
         public static T[] LoadAll<T>(string path) where T : Object
