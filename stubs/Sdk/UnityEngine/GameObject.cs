@@ -156,21 +156,6 @@ namespace UnityEngine
                 Collect(go._transform.GetChild(i).gameObject, all);
         }
 
-        internal GameObject Clone(Transform parent)
-        {
-            GameObject copy = new GameObject(name);
-            copy._activeSelf = _activeSelf;
-            foreach (Component c in Components)
-            {
-                if (c is Transform) continue;
-                copy.AddComponent(c.GetType());
-            }
-            for (int i = 0; i < _transform.childCount; i++)
-                _transform.GetChild(i).gameObject.Clone(copy.transform);
-            if (parent != null) copy.transform.SetParent(parent);
-            return copy;
-        }
-
         internal override void OnDestroyed()
         {
             base.OnDestroyed();

@@ -71,32 +71,5 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
         }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go)
-                return (T)(Object)go.Clone(null);
-            if (original is Component c)
-                return (T)(Object)c.gameObject.Clone(null).GetComponent(c.GetType());
-            return original;
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T copy = Instantiate(original);
-            if (copy is GameObject go) go.transform.SetParent(parent);
-            else if (copy is Component c) c.transform.SetParent(parent);
-            return copy;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in GameObject.All())
-            {
-                T c = go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return null;
-        }
     }
 }
