@@ -207,7 +207,7 @@ namespace UnityEngine
             return Handler<IPointerClickHandler>(byText) ?? Handler<IPointerUpHandler>(byText) ?? Handler<IPointerDownHandler>(byText) ?? byText;
         }
 
-        /// <summary>Destroys every object and forgets all scripts, coroutines, keys and time (for tests).</summary>
+        /// <summary>Destroys every object and forgets all scripts, coroutines, keys, time and unsaved prefs (for tests).</summary>
         public static void Reset()
         {
             foreach (GameObject go in GameObject.Roots.ToArray()) Object.DestroyImmediate(go);
@@ -222,6 +222,7 @@ namespace UnityEngine
             TouchScreenKeyboard.Reset();
             Social.Reset();
             Application.Reset();
+            PlayerPrefs.Reset();
             EventSystem.current = null;
         }
 
