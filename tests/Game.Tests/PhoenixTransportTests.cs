@@ -49,7 +49,7 @@ namespace Game.Tests
                 });
 
                 string echo = null;
-                RpcError error = null;
+                string error = null;
                 var handlerThread = -1;
                 Phoenix.AddAuthQuery(new JSONObject {["word"] = "ahoy"}, "ping",
                     n => n["echo"].Value,
@@ -58,7 +58,7 @@ namespace Game.Tests
                         echo = v;
                         handlerThread = Environment.CurrentManagedThreadId;
                     },
-                    e => error = e);
+                    e => error = e.Code + " " + e.Message);
 
                 var sw = Stopwatch.StartNew();
                 while (echo == null && error == null && sw.Elapsed < TimeSpan.FromSeconds(20))
