@@ -1,6 +1,6 @@
 // Stand-in for the HTTP SDK's manager (BestHTTP.HTTPManager): the global proxy setting (none unless set) and the
 // main-thread pump. Sockets run on background tasks and queue their events here; OnUpdate raises the queued
-// events on the caller's thread, and the player calls it once per frame (as the SDK's own per-frame hook does).
+// events on the caller's thread; HTTPUpdateDelegator calls it once per frame.
 using System;
 using System.Collections.Concurrent;
 

@@ -1,8 +1,9 @@
 // Stand-in for the HTTP SDK's websocket client (BestHTTP.WebSocket.WebSocket), doing the real work through
 // System.Net.WebSockets.ClientWebSocket. Open() connects and receives on a background task; OnOpen, OnMessage
 // (text frames), OnClosed and OnError are not raised from that task but queued and raised on the main thread by
-// HTTPManager.OnUpdate(), which the player calls each frame. Each socket ends with exactly one OnClosed or
-// OnError. With StartPingThread the connection sends keep-alive frames every PingFrequency milliseconds.
+// HTTPManager.OnUpdate(), which the HTTPUpdateDelegator script (made by Open) calls in its Update every frame.
+// Each socket ends with exactly one OnClosed or OnError. With StartPingThread the connection sends keep-alive
+// frames every PingFrequency milliseconds.
 using System;
 using System.IO;
 using System.Net;
@@ -60,6 +61,7 @@ namespace BestHTTP.WebSocket
             if (InternalRequest.Proxy != null) _socket.Options.Proxy = new WebProxy(InternalRequest.Proxy.Address);
             _socket.Options.KeepAliveInterval = StartPingThread ? TimeSpan.FromMilliseconds(PingFrequency) : TimeSpan.Zero;
             _socket.Options.CollectHttpResponseDetails = true;
+            HTTPUpdateDelegator.CheckInstance();
             Task.Run(Run);
         }
 

@@ -1,0 +1,61 @@
+// Stand-in for the sign-in SDK's platform (GooglePlayGames.PlayGamesPlatform): Activate makes it Social.Active. Its
+// user is signed out: Authenticate answers false unless a test sets ((LocalUser) localUser).SignInSucceeds; scores and
+// achievements report failure, and there is a server auth code only while signed in.
+using System;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        private static PlayGamesPlatform _instance;
+        private readonly LocalUser _localUser = new LocalUser();
+        private PlayGamesClientConfiguration _configuration;
+
+        private PlayGamesPlatform()
+        {
+        }
+
+        public static bool DebugLogEnabled { get; set; }
+
+        public static PlayGamesPlatform Instance => _instance ?? (_instance = new PlayGamesPlatform());
+
+        public ILocalUser localUser => _localUser;
+
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
+        {
+            Instance._configuration = configuration;
+        }
+
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            return Instance;
+        }
+
+        public string GetServerAuthCode()
+        {
+            return _localUser.authenticated ? "server-auth-code" : null;
+        }
+
+        public void ReportScore(long score, string board, Action<bool> callback)
+        {
+            callback?.Invoke(false);
+        }
+
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            callback?.Invoke(false);
+        }
+
+        public void ShowAchievementsUI()
+        {
+        }
+
+        public void ShowLeaderboardUI()
+        {
+        }
+    }
+}
