@@ -8,10 +8,12 @@ namespace Game.Tests
 {
     public class GameStateTests
     {
-        // The plainest library that InitFromLib takes: one player level (it reads the highest) and
-        // the items and split that the state below names.
+        // The plainest library that InitFromLib and UpdateState take: one player level (the highest
+        // is read), the level 1 row of the forge table (read on every update) and the items and
+        // splits that the state below names.
         private const string Library = """
             {"level": [{"level": 1, "experience": 0}],
+             "settings": {"heroItemUpgrade": [{"level": 1}]},
              "item": [{"typeId": 2, "type": "resource", "assetKey": "res.gem"},
                       {"typeId": 3, "type": "resource", "assetKey": "res.gold"},
                       {"typeId": 6, "type": "resource", "assetKey": "res.level"}],

@@ -134,7 +134,12 @@ namespace utils.SimpleJSON
                 bool v;
                 if (bool.TryParse(Value, out v))
                     return v;
-                return !string.IsNullOrEmpty(Value) && AsDouble != 0.0;
+                // A non-empty text reads as true unless it is a number that is 0 (a present
+                // "name" passes GameState's test).
+                double d;
+                if (double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d))
+                    return d != 0.0;
+                return !string.IsNullOrEmpty(Value);
             }
             set { Value = value ? "true" : "false"; }
         }
