@@ -1,7 +1,6 @@
 using ui.layout.resource;
 using ui.layout.windows.basic;
 using ui.managers;
-using library.assets;
 using library.item.libraryItem.heroSkillLevels;
 using state;
 using state.items;
@@ -15,7 +14,6 @@ using ui.x;
 using ui.x.iface;
 using ui.x.support;
 using UnityEngine;
-using x.resource.imagetypes;
 using utils.lang;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,7 +28,7 @@ namespace ui.layout.windows
   {
     public static Popup MasteryOrLevelMissingResource(Item masteryOrLevel, RejectEntry missingResource)
     {
-      return new SimplePopup(width:520, title:masteryOrLevel.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:masteryOrLevel.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         MasteryOrLevelShortInfo(masteryOrLevel),
         Txt.NormalMultiline(masteryOrLevel.Description(), U.Parent),
         ResRequiredRight(missingResource),
@@ -40,7 +38,7 @@ namespace ui.layout.windows
 
     public static Popup SkillInfo(SSkill skill)
     {
-      return new SimplePopup(width:520, title:skill.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:skill.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         SkillGeneralInfo(skill),
         SkillStats(skill)
       ]);
@@ -48,7 +46,7 @@ namespace ui.layout.windows
 
     public static Popup SkillRequiredResource(SSkill skill, RejectEntry missingResource)
     {
-      return new SimplePopup(width:520, title:skill.Name(), items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width:520, height: U.Content, title:skill.Name(), content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         SkillGeneralInfo(skill),
         SkillStats(skill),
         ResRequiredRightTiny(missingResource),
@@ -60,7 +58,7 @@ namespace ui.layout.windows
     {
       // The left variant titles the popup with the item name, the other uses a generic required
       // heading.
-      return new SimplePopup(width: 520, title: left ? missingResource.Item.Name() : L.Wnd.Required, items: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
+      return new SimplePopup(width: 520, height: U.Content, title: left ? missingResource.Item.Name() : L.Wnd.Required, content: X.VDiv(U.Parent, null, 12, 12, 12, 12, 12)[
         left ? ResRequiredLeft(missingResource) : ResRequiredMiddle(missingResource),
         WhereToGet(missingResource)
       ]);

@@ -4,22 +4,17 @@ using ui.layout.resource;
 using ui.managers;
 using ui.q.lego.alias;
 using ui.q.lego.windows;
-using ui.q.lego.items;
 using ui.q.types;
 using ui.x;
-using ui.x.geom;
 using ui.x.iface;
 using ui.x.prop;
-using ui.x.sugar;
 using ui.x.support;
-using ui.x.utils;
 using utils.lang;
 using state;
 using state.assetkey;
 using static system.fb.Share;
 using coregame.pvp;
 using state.video;
-using coregame.arena;
 using system.localization;
 
 namespace ui.layout.windows.ahoy {
@@ -93,13 +88,13 @@ namespace ui.layout.windows.ahoy {
                 X.ImgSliced("ui.wnd.reward.pane", U.Parent, U.Content, 12, 12, 118, 14)[
                     item
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleTop, y: 60, z: 4)[
                     X.AniFixed(win ? "ani.victory" : "ani.defeat", AniConfig.LoopAndWait, Anchor.Middle, 0, -124, -1),
                     X.DivFixed(y: 10)[
                         win ? Txt.AhoyVictory(L.Wnd.Title.Ahoy.Victory) : Txt.AhoyDefeat(L.Wnd.Title.Ahoy.Defeat)
                     ]
                 ],
-                X.DivFixed(0, 0, Anchor.MiddleBottom, spacing: 4)[
+                X.DivFixed(0, 0, Anchor.MiddleBottom, z: 4)[
                     X.AniFixed("ani.anchor", AniConfig.LoopAndWait, Anchor.Middle, 0, 64, 1)
                 ]
             ];

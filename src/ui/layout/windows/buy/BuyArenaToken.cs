@@ -1,10 +1,8 @@
 using state;
 using state.assetkey;
-using ui.q.lego.form;
 using ui.q.lego.@alias;
 using ui.q.lego.windows;
 using ui.x.prop;
-using ui.q.fmt;
 using ui.layout.windows.basic;
 using ui.managers;
 using state.items;
@@ -13,7 +11,6 @@ using ui.rpc;
 using library.settings;
 using library.settings.arenaTokenBuyCost;
 using ui.x;
-using profile;
 using ui.x.support;
 using system.localization;
 using utils.lang;
@@ -45,7 +42,7 @@ namespace ui.layout.windows.buy {
                 if(lot.Cost.Count == 0 || lot.Cost[0].TypeId != RubyTypeId) continue;
                 var rubyCost = lot.Cost[0].Amount;
                 buyOptions.Add(
-                    Area.Light().Add(
+                    Area.Light()[
                         X.HDiv(U.Parent, U.Content).Add(
                             Txt.AccentLeft(L.Wnd.Food.Amount(lot.TokenAmount)),
                             Btn.GreenWithCost(L.Btn.Arenatoken.Buy, Ext.True, () => {
@@ -58,28 +55,28 @@ namespace ui.layout.windows.buy {
                                 }
                             }, null, ruby, rubyCost, 240)
                         )
-                    )
+                    ]
                 ); 
             }
 
             return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12).Add(
-                X.Div(U.Parent, 56).Add(
+                X.Div(U.Parent, 56)[
                     Txt.AccentMultilineCenter(
                         tokens.NumValue.Map(v => L.Wnd.Food.Count(v, tokens.Capacity)), 
                         U.Parent,
-                        U.Parent)),
+                        U.Parent)],
                 WinBlock.Spacer(8),
-                X.Img("ui.frame.ability").Add(
-                    X.Img(tokens.AssetKey(AssetSize.Normal))),
+                X.Img("ui.frame.ability")[
+                    X.Img(tokens.AssetKey(AssetSize.Normal))],
                 WinBlock.Spacer(8),
                 X.HDiv(tokens.NumValue.Map(v => v < tokens.Capacity)).Add(
                     Txt.Accent(L.Wnd.Arenatoken.Farming),
                     WinBlock.Spacer(12),
                     Txt.Accent(tokens.SecondsToNext.Map(v => L.Fixed(TimeFormat.Format(v))))
                 ),
-                X.Div(tokens.NumValue.Map(v => v >= tokens.Capacity)).Add(
+                X.Div(tokens.NumValue.Map(v => v >= tokens.Capacity))[
                     Txt.Accent(L.Wnd.Arenatoken.Full)
-                ),
+                ],
                 WinBlock.Spacer(8),
                 buyOptions,
                 WinBlock.Spacer(8),
