@@ -36,8 +36,8 @@ namespace coregame.renderer {
 			// The number starts Dy (50) pixels above the tile. It then rises another 100 pixels
 			// while it fades.
 			var taked = damage.IsCrit
-				? Txt.CoreCritDamage(damage.Value, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy)
-				: Txt.CoreDamage(damage.Value, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy);
+				? Txt.CoreCritDamage((L)damage.Value, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy)
+				: Txt.CoreDamage((L)damage.Value, tile.X * Conf.TileSize, tile.Y * Conf.TileSize - Dy);
 
 			// The same "dodge" sound plays on a normal hit too.
 			return M.Create(parent, taked)
@@ -51,7 +51,7 @@ namespace coregame.renderer {
 
 		public static Chainable Heal(IObj parent, int value, Tile tile) {
 			var heal = Txt.CoreHealth(
-				value,
+				(L)value,
 				tile.X * Conf.TileSize,
 				tile.Y * Conf.TileSize - Dy
 			);
