@@ -150,7 +150,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreAttr</returns>
-    public static IObj CoreAttr(Prop<L> text, int z = 1) {
+    public static IObj CoreAttr(Prop<L> text, int z = 1, int zIndex = 1) {
       // The z parameter is accepted but never passed to XTxt, so every CoreAttr label gets XTxt's
       // default z.
       return new XTxt(
@@ -505,7 +505,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreCritDamage</returns>
-    public static IObj CoreCritDamage(L text, double x, double y, int z) {
+    public static IObj CoreCritDamage(L text, double x, double y, int z = 1) {
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreCritDamage, TextAlignmentOptions.Capline, Layout.Fixed,
@@ -513,7 +513,7 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreHealth</returns>
-    public static IObj CoreHealth(L text, double x, double y, int z) {
+    public static IObj CoreHealth(L text, double x, double y, int z = 1) {
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreHealth, TextAlignmentOptions.Capline, Layout.Fixed,

@@ -27,7 +27,7 @@ namespace ui.x {
             double padL = 0, double padR = 0, double padT = 0, double padB = 0,
             Anchor alignment = null,
             double scaleX = 1, double scaleY = 1,
-            int z = 1, string id = null
+            int z = 1, string id = null, IObj children = null
         ) =>
             new XObj(
                 show,
@@ -37,7 +37,7 @@ namespace ui.x {
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment ?? Anchor.Middle,
                 id ?? "[Div]", false
-            );
+            )[children];
 
         /// <summary>
         /// Create a block Div representing a block element.
@@ -53,17 +53,17 @@ namespace ui.x {
             // the same settings under the names some callers use
             Prop<bool> vis = null, U on = null, U p = null, U content = null, Anchor anchor = null,
             double left = 0, double right = 0, double top = 0, double bottom = 0, double xpad = 0,
-            int? zIndex = null, int? level = null, IObj children = null
+            int? zIndex = null, int? level = null, IObj children = null, Anchor anchorSelf = null
         ) =>
             vis != null
                 ? Div(vis, width ?? on ?? p, height ?? content, padL + left + xpad, padR + right + xpad, padT + top,
-                    padB + bottom, alignment ?? anchor, scaleX, scaleY, zIndex ?? level ?? z, id)[children]
+                    padB + bottom, alignment ?? anchor ?? anchorSelf, scaleX, scaleY, zIndex ?? level ?? z, id)[children]
                 : new XObj(
                     width ?? on ?? p ?? U.Content,    height ?? content ?? U.Content,
                     padL + left + xpad, padR + right + xpad, padT + top, padB + bottom,
                     Layout.Block,
                     Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, zIndex ?? level ?? z,
-                    alignment ?? anchor ?? Anchor.Middle,
+                    alignment ?? anchor ?? anchorSelf ?? Anchor.Middle,
                     id ?? "[Div]", false
                 )[children];
 
@@ -504,7 +504,7 @@ namespace ui.x {
             double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
             double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
             double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
-            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
+            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, params IObj[] children
         ) =>
             (IImg) new XImg(
                 assetKey,
@@ -575,12 +575,13 @@ namespace ui.x {
             double scaleX = 1, double scaleY = 1,
             int z = 1,
             string id = null,
-            U fixedWidth = null, double padTop = 0, double padBottom = 0, double pb = 0
+            U fixedWidth = null, double padTop = 0, double padBottom = 0, double pb = 0,
+            double left = 0, double top = 0, double right = 0, double bottom = 0
         ) =>
             new XImg(
                 assetKey,
                 width ?? fixedWidth ?? U.Default, height ?? U.Default,
-                padL, padR, padT + padTop, padB + padBottom + pb,
+                padL + left, padR + right, padT + padTop + top, padB + padBottom + pb + bottom,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, 1, z,
                 alignment,

@@ -551,6 +551,11 @@ namespace ui.x.core {
             }
         }
 
+        public IObj AddTo(IObj parent) {
+            parent.Add(this);
+            return this;
+        }
+
         public IObj Add(params IObj[] nodes) {
             foreach (IObj node in nodes) {
                 Add(node);

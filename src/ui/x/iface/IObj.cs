@@ -35,6 +35,11 @@ namespace ui.x.iface
 
 		void Add(IObj child);
 
+		/// <summary>
+		/// Adds this node to parent and returns this node.
+		/// </summary>
+		IObj AddTo(IObj parent);
+
 		void Add(IDynamicNode node);
 
 		void Destroy();
