@@ -13,6 +13,9 @@ using Xunit;
 
 namespace Game.Tests
 {
+    // Host.Frame, Time and the Ticker are statics: tests that drive the frame loop share this
+    // collection so they never run at the same time.
+    [Collection("Frame loop")]
     public class PhoenixTransportTests
     {
         [Fact]
