@@ -1,19 +1,22 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using system.network.task;
+using UnityEngine;
 using TaskStatus = system.network.task.TaskStatus;
 using Debug = UnityEngine.Debug;
 
 namespace system.network.manager
 {
     /// <summary>
-    /// Sends PhoenixTasks as HTTP POSTs in the background, retrying network failures by each
-    /// task's policy. Finished tasks wait in a queue until the next frame tick, so their handlers
-    /// run on the game's frame loop and never on a network thread.
+    /// Sends PhoenixTasks as HTTP POSTs in the background. Everything else happens on the game's
+    /// frame loop (Ticker.OnTick calls Update once per frame): a network failure is sent again
+    /// after the task's policy delay, and the final code and body go to the task's handler, never
+    /// on a network thread.
     /// </summary>
     public static class NetworkManager
     {
@@ -23,6 +26,7 @@ namespace system.network.manager
         };
 
         private static readonly ConcurrentQueue<PhoenixTask> Finished = new ConcurrentQueue<PhoenixTask>();
+        private static readonly List<KeyValuePair<double, PhoenixTask>> Waiting = new List<KeyValuePair<double, PhoenixTask>>();
 
         static NetworkManager()
         {
@@ -31,17 +35,38 @@ namespace system.network.manager
 
         public static void AddTask(PhoenixTask task)
         {
-            Task.Run(() => Run(task));
+            Start(task);
         }
 
         /// <summary>
-        /// Runs the handlers of the tasks finished since the last call. Ticker.OnTick calls it once
-        /// per frame.
+        /// Resends the tasks whose retry time has come, then handles the tasks whose send has
+        /// finished since the last call.
         /// </summary>
         public static void Update()
         {
+            var now = Time.unscaledTime;
+            for (var i = Waiting.Count - 1; i >= 0; i--)
+            {
+                if (Waiting[i].Key > now)
+                {
+                    continue;
+                }
+
+                var task = Waiting[i].Value;
+                Waiting.RemoveAt(i);
+                Start(task);
+            }
+
             while (Finished.TryDequeue(out var task))
             {
+                if (task.Policy.ShouldRetry(task.Attempts, task.Code))
+                {
+                    task.Status = TaskStatus.RETRY;
+                    Waiting.Add(new KeyValuePair<double, PhoenixTask>(now + task.Policy.DelaySeconds(task.Attempts), task));
+                    continue;
+                }
+
+                task.Status = task.Code == 200 ? TaskStatus.OK : TaskStatus.ERROR;
                 try
                 {
                     task.Complete();
@@ -53,23 +78,14 @@ namespace system.network.manager
             }
         }
 
-        private static async Task Run(PhoenixTask task)
+        private static void Start(PhoenixTask task)
         {
-            while (true)
+            task.Attempts++;
+            Task.Run(async () =>
             {
-                task.Attempts++;
                 await Send(task);
-                if (!task.Policy.ShouldRetry(task.Attempts, task.Code))
-                {
-                    break;
-                }
-
-                task.Status = TaskStatus.RETRY;
-                await Task.Delay(TimeSpan.FromSeconds(task.Policy.DelaySeconds(task.Attempts)));
-            }
-
-            task.Status = task.Code == 200 ? TaskStatus.OK : TaskStatus.ERROR;
-            Finished.Enqueue(task);
+                Finished.Enqueue(task);
+            });
         }
 
         /// <summary>
