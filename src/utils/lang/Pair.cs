@@ -1,5 +1,6 @@
 namespace utils.lang
 {
+    [System.Serializable]
     public class Pair<TA, TB>
     {
         public TA First;

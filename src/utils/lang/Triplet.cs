@@ -1,5 +1,6 @@
 namespace utils.lang
 {
+    [System.Serializable]
     public class Triplet<TA, TB, TC>
     {
         public TA First;

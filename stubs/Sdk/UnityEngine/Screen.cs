@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        public static int width { get; set; } = 720;
+        public static int height { get; set; } = 1280;
         public static float dpi { get; set; } = 420f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
