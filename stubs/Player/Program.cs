@@ -7,7 +7,8 @@
 //   frames N        run N frames
 //   dump            print the live UI tree: names, active flag, texts and image sprite keys
 //   quit            stop (so does the end of input)
-// Frames run at 30 per second of wall clock, as a player would, so network replies arrive in game time.
+// Frames run at 30 per second of wall clock, as a player would, so network replies arrive in game time
+// (PLAYER_FRAME_MS sets another wall-clock time per frame, e.g. for tests).
 // It draws nothing.
 using System;
 using System.Collections.Generic;
@@ -27,6 +28,8 @@ namespace Player
     public static class Program
     {
         private const float FrameTime = 1f / 30f;
+        private static readonly double FrameMs =
+            double.TryParse(Environment.GetEnvironmentVariable("PLAYER_FRAME_MS"), out double ms) ? ms : FrameTime * 1000;
 
         public static void Main()
         {
@@ -89,7 +92,7 @@ namespace Player
             for (int i = 1; i <= n; i++)
             {
                 Host.Frame(FrameTime);
-                int ahead = (int)(i * FrameTime * 1000 - clock.ElapsedMilliseconds);
+                int ahead = (int)(i * FrameMs - clock.ElapsedMilliseconds);
                 if (ahead > 0) System.Threading.Thread.Sleep(ahead);
             }
         }

@@ -8,7 +8,8 @@
 // in data/ beside it; GAME_SERVER_DATA may point at another data folder.
 // Start: dotnet run --project stubs/Server -- 8090
 // (port from the first argument, else env GAME_SERVER_PORT, else 8090;
-// GAME_SERVER_FORCE_UPDATE=1 answers `indexer` with HTTP 426.)
+// GAME_SERVER_FORCE_UPDATE=1 answers `indexer` with HTTP 426; GAME_SERVER_ITEMS, a JSON array of items,
+// replaces the new player's items of those type ids.)
 
 using System.Net;
 using System.Text;

@@ -23,6 +23,11 @@ public class User
         Name = (string)Rest["name"] ?? "Player" + id;
         foreach (var item in Data.Objs(Rest, "items"))
             Items[Data.Int(item, "typeId")] = (JsonObject)item.DeepClone();
+        // GAME_SERVER_ITEMS, a JSON array of items, replaces the new player's items of the same type ids.
+        var extra = Environment.GetEnvironmentVariable("GAME_SERVER_ITEMS");
+        if (!string.IsNullOrEmpty(extra))
+            foreach (var item in Data.Objs(new JsonObject { ["items"] = JsonNode.Parse(extra) }, "items"))
+                Items[Data.Int(item, "typeId")] = (JsonObject)item.DeepClone();
         Rest.Remove("items");
         Rest.Remove("name");
     }

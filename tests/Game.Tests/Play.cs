@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Runs the game as a user would: the server stand-in (stubs/Server) and the player (stubs/Player)
+    /// as processes, the player fed one command a line. Each run is a new player with its own storage.
+    /// </summary>
+    public static class Play
+    {
+        private static readonly Dictionary<string, Process> Servers = new Dictionary<string, Process>();
+        private static readonly Dictionary<string, int> Ports = new Dictionary<string, int>();
+
+        static Play()
+        {
+            AppDomain.CurrentDomain.ProcessExit += (s, e) =>
+            {
+                lock (Servers)
+                    foreach (var p in Servers.Values)
+                        try { p.Kill(); } catch (Exception) { }
+            };
+        }
+
+        private static string Bin(string project)
+        {
+            // tests/Game.Tests/bin/<Configuration>/net10.0/ -> stubs/<project>/bin/<Configuration>/net10.0/
+            var dir = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var root = dir.Parent.Parent.Parent.Parent.Parent.FullName;
+            return Path.Combine(root, "stubs", project, "bin", dir.Parent.Name, dir.Name, project + ".dll");
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint) l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        /// <summary>The server stand-in for these settings (environment variables), started once.</summary>
+        public static string Server(params (string, string)[] env)
+        {
+            var key = string.Join(";", env.Select(e => e.Item1 + "=" + e.Item2));
+            lock (Servers)
+            {
+                if (!Servers.ContainsKey(key))
+                {
+                    var port = FreePort();
+                    var info = new ProcessStartInfo("dotnet", "\"" + Bin("Server") + "\" " + port)
+                    {
+                        RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+                    };
+                    foreach (var (name, value) in env)
+                        info.Environment[name] = value;
+                    var process = Process.Start(info);
+                    process.OutputDataReceived += (s, e) => { };
+                    process.ErrorDataReceived += (s, e) => { };
+                    process.BeginOutputReadLine();
+                    process.BeginErrorReadLine();
+                    Servers[key] = process;
+                    Ports[key] = port;
+                    WaitUntilUp(port);
+                }
+                return "http://127.0.0.1:" + Ports[key];
+            }
+        }
+
+        private static void WaitUntilUp(int port)
+        {
+            using (var http = new HttpClient())
+            {
+                for (var i = 0; i < 100; i++)
+                {
+                    try
+                    {
+                        http.GetStringAsync("http://127.0.0.1:" + port + "/time").Wait();
+                        return;
+                    }
+                    catch (Exception)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+            }
+            throw new TimeoutException("the server stand-in did not start");
+        }
+
+        /// <summary>Runs a new player against the server at url with these commands; returns what it printed.</summary>
+        public static string Run(string url, params string[] commands)
+        {
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            try
+            {
+                return RunIn(data, url, commands);
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (Exception) { }
+            }
+        }
+
+        /// <summary>As Run, keeping the player's storage in the folder data (a rerun is the same player).</summary>
+        public static string RunIn(string data, string url, params string[] commands)
+        {
+            var info = new ProcessStartInfo("dotnet", "\"" + Bin("Player") + "\"")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+                UseShellExecute = false
+            };
+            info.Environment["GAME_SERVER_URL"] = url;
+            info.Environment["GAME_DATA_DIR"] = data;
+            info.Environment["PLAYER_FRAME_MS"] = "4";
+            using (var process = Process.Start(info))
+            {
+                var log = new System.Text.StringBuilder();
+                process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+                process.BeginErrorReadLine();
+                foreach (var c in commands)
+                    process.StandardInput.WriteLine(c);
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                var output = process.StandardOutput.ReadToEndAsync();
+                if (!process.WaitForExit(180000))
+                {
+                    process.Kill();
+                    throw new TimeoutException("the player did not finish");
+                }
+                return output.Result;
+            }
+        }
+    }
+}
