@@ -1,7 +1,8 @@
 // The host's part, a stand-in for Unity's player: it makes the scene's objects (Unity made them from the
 // scene file, which is not written), runs frames through UnityEngine.Host and, between frames, reads commands
 // from standard input, one a line:
-//   tap <GameObject name, shown text or tutorial tag>   click the first active match, then run a frame
+//   tap <GameObject name, shown text, sprite key or tutorial tag>   tap the middle of the topmost active match:
+//                   the topmost raycast target there gets the click; then run a frame
 //   key <name>      hold the key for one frame (Input.GetKey)
 //   type <text>     finish the open on-screen keyboard with the text, then run a frame
 //   frames N        run N frames
@@ -18,7 +19,9 @@ using TMPro;
 using tutor.tag;
 using ui.assets;
 using ui.scene;
+using ui.x;
 using ui.x.core;
+using ui.x.raw;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -53,8 +56,12 @@ namespace Player
                     case "tap":
                         GameObject target = FindTarget(arg);
                         if (target == null) Console.WriteLine("tap: nothing active matches \"" + arg + "\"");
-                        else if (!Host.Click(target)) Console.WriteLine("tap: " + target.name + " has no pointer handler");
-                        else Console.WriteLine("tap: " + target.name);
+                        else
+                        {
+                            GameObject hit = Host.Tap(TapPoint(target));
+                            if (hit == null) Console.WriteLine("tap: nothing to hit under \"" + arg + "\"");
+                            else Console.WriteLine("tap: " + Describe(hit, SpriteKeys()));
+                        }
                         RunFrames(1);
                         break;
                     case "key":
@@ -97,19 +104,34 @@ namespace Player
             }
         }
 
-        /// <summary>The first active object by name, then by shown text, then by tutorial tag.</summary>
+        /// <summary>
+        /// The topmost active object by name, then by shown text, then by image sprite key (the pooled UI
+        /// objects are unnamed), then by tutorial tag.
+        /// </summary>
         private static GameObject FindTarget(string what)
         {
             List<GameObject> all = GameObject.All();
+            GameObject found = null;
             foreach (GameObject go in all)
-                if (go.activeInHierarchy && go.name == what) return go;
+                if (go.activeInHierarchy && go.name == what) found = Above(found, go);
+            if (found != null) return found;
             foreach (GameObject go in all)
             {
                 if (!go.activeInHierarchy) continue;
                 TMP_Text text = go.GetComponent<TMP_Text>();
-                // Host.Click passes the click up to the nearest parent with a pointer handler.
-                if (text != null && (text.ShownText.Trim() == what || text.text == what)) return go;
+                if (text != null && (text.ShownText.Trim() == what || text.text == what)) found = Above(found, go);
             }
+            if (found != null) return found;
+            Dictionary<object, string> keys = SpriteKeys();
+            foreach (GameObject go in all)
+            {
+                if (!go.activeInHierarchy) continue;
+                Image image = go.GetComponent<Image>();
+                string key;
+                if (image != null && image.sprite != null && keys.TryGetValue(image.sprite, out key) && key == what)
+                    found = Above(found, go);
+            }
+            if (found != null) return found;
             if (TagStorage.HasTag(what) && TagStorage.Find(what) is XObj tagged)
             {
                 GameObject go = null;
@@ -124,6 +146,87 @@ namespace Player
                 if (go != null && go.activeInHierarchy) return go;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Where a finger taps to press what shows the object: its middle, when the topmost target there is the
+        /// button that holds it in the UI tree (or it is in no button); else the middle of that button (a label
+        /// drawn beside its button, e.g. a stage name under the stage). The click goes to whatever is topmost there.
+        /// </summary>
+        private static Vector2 TapPoint(GameObject target)
+        {
+            Vector2 own = ScreenPoint(target);
+            GameObject button = ButtonOf(target);
+            if (button == null || button == target || Host.Hit(own) == button) return own;
+            return ScreenPoint(button);
+        }
+
+        private static Vector2 ScreenPoint(GameObject go)
+        {
+            Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+            return new Vector2(p.x, p.y);
+        }
+
+        /// <summary>
+        /// The object of the nearest button (XBtn) at or above the object's UI node: the pooled objects lie flat
+        /// under the root, so the node tree is walked from the UI root.
+        /// </summary>
+        private static GameObject ButtonOf(GameObject target)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static;
+            XObj root = typeof(UiRoot).GetField("_instance", flags)?.GetValue(null) as XObj;
+            return root == null ? null : ButtonOf(root, null, target);
+        }
+
+        private static GameObject ButtonOf(XObj node, GameObject button, GameObject target)
+        {
+            GameObject go = null;
+            try
+            {
+                go = node.GetGo();
+            }
+            catch (NullReferenceException)
+            {
+                // A hidden node or one without a Unity object.
+            }
+            if (node is XBtn && go != null) button = go;
+            if (go == target) return button;
+            foreach (FList list in new[] { node.BChildren, node.FChildren })
+                for (int i = 0; list != null && i < list.Count; i++)
+                {
+                    GameObject found = ButtonOf(list[i], button, target);
+                    if (found != null) return found;
+                }
+            return null;
+        }
+
+        /// <summary>Of two objects, the one drawn later (on top): the later sibling on the first branch where their paths differ.</summary>
+        private static GameObject Above(GameObject a, GameObject b)
+        {
+            if (a == null) return b;
+            List<int> pa = SiblingPath(a), pb = SiblingPath(b);
+            for (int i = 0; i < pa.Count && i < pb.Count; i++)
+                if (pa[i] != pb[i]) return pb[i] > pa[i] ? b : a;
+            return pb.Count > pa.Count ? b : a;
+        }
+
+        private static List<int> SiblingPath(GameObject go)
+        {
+            List<int> path = new List<int>();
+            for (Transform t = go.transform; t != null; t = t.parent)
+                path.Insert(0, t.parent == null ? GameObject.Roots.IndexOf(go.transform.root.gameObject) : t.GetSiblingIndex());
+            return path;
+        }
+
+        private static string Describe(GameObject go, Dictionary<object, string> keys)
+        {
+            if (!string.IsNullOrEmpty(go.name) && go.name != "New Game Object") return go.name;
+            TMP_Text text = go.GetComponent<TMP_Text>();
+            if (text != null) return "\"" + text.ShownText + "\"";
+            Image image = go.GetComponent<Image>();
+            string key;
+            if (image != null && image.sprite != null) return keys.TryGetValue(image.sprite, out key) ? key : image.sprite.name;
+            return go.name;
         }
 
         private static void Dump(GameObject go, int depth, Dictionary<object, string> keys)

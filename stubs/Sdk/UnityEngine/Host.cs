@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: Host.Frame runs Awake/Start/Update and the coroutines of live MonoBehaviours, frame by frame; Host.Click sends a click to an object's pointer handlers.
+// Stand-in for the Unity player loop: Host.Frame runs Awake/Start/Update and the coroutines of live MonoBehaviours, frame by frame; Host.Click sends a click to an object's pointer handlers; Host.Tap clicks what the raycasters find at a screen point.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -120,9 +120,39 @@ namespace UnityEngine
         {
             if (go == null || !go.activeInHierarchy) return false;
             Vector3 p = go.transform.position;
+            return Click(go, new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f));
+        }
+
+        /// <summary>
+        /// A finger's tap at the screen point (pixels, origin bottom left): the raycasters of the event
+        /// system find the topmost target there, which gets the click. The object hit, or null when
+        /// nothing is there to hit.
+        /// </summary>
+        public static GameObject Tap(Vector2 position)
+        {
+            GameObject hit = Hit(position);
+            if (hit != null) Click(hit, position);
+            return hit;
+        }
+
+        /// <summary>The topmost object that the event system's raycasters find at the screen point, or null.</summary>
+        public static GameObject Hit(Vector2 position)
+        {
+            if (EventSystem.current == null) return null;
+            List<RaycastResult> hits = new List<RaycastResult>();
+            PointerEventData probe = new PointerEventData(EventSystem.current) { position = position };
+            EventSystem.current.RaycastAll(probe, hits);
+            foreach (RaycastResult hit in hits)
+                if (hit.gameObject != null && hit.gameObject.activeInHierarchy) return hit.gameObject;
+            return null;
+        }
+
+        private static bool Click(GameObject go, Vector2 position)
+        {
+            if (go == null || !go.activeInHierarchy) return false;
             PointerEventData data = new PointerEventData(EventSystem.current)
             {
-                position = new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f),
+                position = position,
                 button = PointerEventData.InputButton.Left,
                 clickCount = 1,
                 clickTime = Time.unscaledTime,
