@@ -6,7 +6,6 @@ using state;
 using ui.scene.splashLoader;
 using ui.x.prop;
 using UnityEngine;
-using UnityEngine.U2D;
 using utils;
 using utils.SimpleJSON;
 using Object = UnityEngine.Object;

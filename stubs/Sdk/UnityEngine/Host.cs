@@ -222,7 +222,6 @@ namespace UnityEngine
             TouchScreenKeyboard.Reset();
             Social.Reset();
             Application.Reset();
-            PlayerPrefs.Reset();
             EventSystem.current = null;
         }
 
