@@ -150,15 +150,29 @@ namespace Player
 
         /// <summary>
         /// Where a finger taps to press what shows the object: its middle, when the topmost target there is the
-        /// button that holds it in the UI tree (or it is in no button); else the middle of that button (a label
-        /// drawn beside its button, e.g. a stage name under the stage). The click goes to whatever is topmost there.
+        /// button that holds it in the UI tree (or it is in no button); else a point of that button where it is
+        /// topmost, its middle first (a label drawn beside its button, e.g. a stage name under the stage; a
+        /// marker drawn over part of it). The click goes to whatever is topmost at the point.
         /// </summary>
         private static Vector2 TapPoint(GameObject target)
         {
             Vector2 own = ScreenPoint(target);
             GameObject button = ButtonOf(target);
-            if (button == null || button == target || Host.Hit(own) == button) return own;
-            return ScreenPoint(button);
+            if (button == null || Host.Hit(own) == button) return own;
+            Vector2 middle = ScreenPoint(button);
+            RectTransform rt = button.GetComponent<RectTransform>();
+            Vector3 scale = button.transform.lossyScale;
+            float w = rt == null ? 0 : rt.sizeDelta.x * scale.x, h = rt == null ? 0 : rt.sizeDelta.y * scale.y;
+            // The middle, then points on rings further out, as a finger looks for the part of the button left visible.
+            for (int ring = 0; ring <= 9; ring++)
+                for (int i = -ring; i <= ring; i++)
+                    for (int j = -ring; j <= ring; j++)
+                    {
+                        if (Math.Max(Math.Abs(i), Math.Abs(j)) != ring) continue;
+                        Vector2 p = new Vector2(middle.x + i * w / 20, middle.y + j * h / 20);
+                        if (Host.Hit(p) == button) return p;
+                    }
+            return middle;
         }
 
         private static Vector2 ScreenPoint(GameObject go)
