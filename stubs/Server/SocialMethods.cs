@@ -36,6 +36,9 @@ public static class SocialMethods
         {
             var reply = Data.Read("replies/arenaGet.json");
             if (c.User.Rest["defenders"] is JsonArray d) reply["userArena"]!["defenders"] = d.DeepClone();
+            // GAME_SERVER_ARENA_REWARD, a JSON array of items, is the reward waiting from the last tournament.
+            var reward = Environment.GetEnvironmentVariable("GAME_SERVER_ARENA_REWARD");
+            if (!string.IsNullOrEmpty(reward)) reply["userArena"]!["availableReward"] = JsonNode.Parse(reward);
             return reply;
         };
     }
