@@ -96,7 +96,8 @@ public class User
         if (_changed.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
         _changed.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items };
+        // The client reads the name and the notification setting from every push (GameState.UpdateState).
+        return new JsonObject { ["id"] = Id, ["name"] = Name, ["notifications"] = Rest["notifications"]?.DeepClone(), ["items"] = items };
     }
 }
 
