@@ -5,6 +5,7 @@
 //                   the topmost raycast target there gets the click; then run a frame
 //   key <name>      hold the key for one frame (Input.GetKey)
 //   type <text>     finish the open on-screen keyboard with the text, then run a frame
+//   login <token>   the user completes the next social login dialog, which gives this access token
 //   frames N        run N frames
 //   dump            print the live UI tree: names, active flag, texts and image sprite keys
 //   quit            stop (so does the end of input)
@@ -71,6 +72,9 @@ namespace Player
                     case "type":
                         if (!Host.FinishKeyboard(arg)) Console.WriteLine("type: no keyboard is open");
                         RunFrames(1);
+                        break;
+                    case "login":
+                        Facebook.Unity.FB.NextLoginToken = arg;
                         break;
                     case "frames":
                         int n;

@@ -18,6 +18,7 @@ namespace Game.Tests
     {
         private static readonly Dictionary<string, Process> Servers = new Dictionary<string, Process>();
         private static readonly Dictionary<string, int> Ports = new Dictionary<string, int>();
+        private static readonly Dictionary<string, System.Text.StringBuilder> Logs = new Dictionary<string, System.Text.StringBuilder>();
 
         static Play()
         {
@@ -62,7 +63,9 @@ namespace Game.Tests
                     foreach (var (name, value) in env)
                         info.Environment[name] = value;
                     var process = Process.Start(info);
-                    process.OutputDataReceived += (s, e) => { };
+                    var log = new System.Text.StringBuilder();
+                    Logs["http://127.0.0.1:" + port] = log;
+                    process.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
                     process.ErrorDataReceived += (s, e) => { };
                     process.BeginOutputReadLine();
                     process.BeginErrorReadLine();
@@ -92,6 +95,14 @@ namespace Game.Tests
                 }
             }
             throw new TimeoutException("the server stand-in did not start");
+        }
+
+        /// <summary>What the server at url printed so far: one "rpc <names> <body>" line per batch it received (from every test using it).</summary>
+        public static string ServerLog(string url)
+        {
+            System.Text.StringBuilder log;
+            lock (Servers) log = Logs[url];
+            lock (log) return log.ToString();
         }
 
         /// <summary>Runs a new player against the server at url with these commands; returns what it printed.</summary>

@@ -23,8 +23,8 @@ public class XScroll : XObj, IScroll {
 		double padL, double padR, double padT, double padB,
 		Layout layout, Anchor anchor, double x, double y, double scaleX, double scaleY, double angle, double opacity, int z, Anchor alignment, string id) :
 	base (width, height, padL, padR, padT, padB, layout, anchor, x, y, scaleX, scaleY, angle, opacity, z, alignment, id, true) {
-		_x.SetAlignment(alignment.IsLeft ? -1 : alignment.IsRight? 1 : 0);
-		_y.SetAlignment(alignment.IsTop ? -1 : alignment.IsBottom? 1 : 0);
+		_x.SetAlignment(_alignment.IsLeft ? -1 : _alignment.IsRight? 1 : 0);
+		_y.SetAlignment(_alignment.IsTop ? -1 : _alignment.IsBottom? 1 : 0);
 		// Descendants read CurScroll to register their graphics for clipping against this
 		// rectangle.
 		this.CurScroll = this;
