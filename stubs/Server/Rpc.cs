@@ -20,6 +20,11 @@ public static class Rpc
     private static readonly HashSet<string> NoAuth = new() { "indexer", "register", "wipe" };
     private static readonly Dictionary<string, Func<Call, JsonNode>> Methods = new();
 
+    // GAME_SERVER_ERRORS, e.g. {"getAllianceTop":"T_ERROR_X"}: those methods answer {errorKey}.
+    private static readonly Dictionary<string, string> Errors =
+        JsonNode.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_ERRORS") is { Length: > 0 } e ? e : "{}")!
+            .AsObject().ToDictionary(p => p.Key, p => (string)p.Value);
+
     static Rpc()
     {
         StartMethods.Register(Methods);
@@ -27,6 +32,7 @@ public static class Rpc
         MissionMethods.Register(Methods);
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
+        RatingMethods.Register(Methods);
     }
 
     public static (int, string) HandleBatch(string body, string userId, string secret)
@@ -57,7 +63,9 @@ public static class Rpc
                     User = user,
                 };
                 JsonNode response;
-                if (Methods.TryGetValue(call.Name, out var method))
+                if (Errors.TryGetValue(call.Name, out var errorKey))
+                    response = new JsonObject { ["errorKey"] = errorKey };
+                else if (Methods.TryGetValue(call.Name, out var method))
                     response = method(call);
                 else if (Data.Exists("replies/" + call.Name + ".json"))
                     response = Data.Read("replies/" + call.Name + ".json");

@@ -1302,8 +1302,8 @@ namespace ui.x {
         #region Scrolls
 
         /// <summary>
-        /// Creates a block scroll box. Width, height and alignment are required. Padding is zero,
-        /// scale is 1, and z is 1.
+        /// Creates a block scroll box. Width and height default to the parent, alignment to the top
+        /// (a vertical list). Padding is zero, scale is 1, and z is 1.
         /// </summary>
         public static IScroll ScrollBox(U width = null, U height = null, Anchor alignment = null,
             U p = null, U content = null, Anchor childrenAnchor = null) =>
@@ -1312,7 +1312,7 @@ namespace ui.x {
                 0, 0, 0, 0,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, 1,
-                alignment ?? childrenAnchor,
+                alignment ?? childrenAnchor ?? Anchor.MiddleTop,
                 "[Sb]"
             );
 
