@@ -3,9 +3,10 @@ using System.Text.Json.Nodes;
 namespace Server;
 
 /// <summary>
-/// Ratings: data/replies/getTop.json holds one reply per top ("mission", "might", "arena"),
-/// getAllianceTop.json the clan top; week, last week and all time answer the same rows. A row's
-/// userId "$me" and name "$name" read as the asking player's.
+/// Ratings: data/replies/getTop.json holds one reply per top and period, "<top>.<type>" or
+/// "<top>.lastweek" when previous is true (e.g. "mission.week", "might.all"); others answer no rows
+/// (myPlace -1). A row's userId "$me" and name "$name" read as the asking player's. getAllianceTop
+/// answers its file as it is.
 /// </summary>
 public static class RatingMethods
 {
@@ -13,7 +14,8 @@ public static class RatingMethods
     {
         m["getTop"] = c =>
         {
-            var reply = Data.Read("replies/getTop.json")[(string)c.Args["top"] ?? ""] ?? new JsonObject
+            var period = Data.Int(c.Args, "previous") == 1 ? "lastweek" : (string)c.Args["type"];
+            var reply = Data.Read("replies/getTop.json")[(string)c.Args["top"] + "." + period] ?? new JsonObject
             {
                 ["myPlace"] = -1, ["top"] = new JsonArray(),
             };

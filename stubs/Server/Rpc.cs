@@ -20,10 +20,9 @@ public static class Rpc
     private static readonly HashSet<string> NoAuth = new() { "indexer", "register", "wipe" };
     private static readonly Dictionary<string, Func<Call, JsonNode>> Methods = new();
 
-    // GAME_SERVER_ERRORS, e.g. {"getAllianceTop":"T_ERROR_X"}: those methods answer {errorKey}.
-    private static readonly Dictionary<string, string> Errors =
-        JsonNode.Parse(Environment.GetEnvironmentVariable("GAME_SERVER_ERRORS") is { Length: > 0 } e ? e : "{}")!
-            .AsObject().ToDictionary(p => p.Key, p => (string)p.Value);
+    // GAME_SERVER_REPLIES, e.g. {"getAllianceTop":{"errorKey":"T_ERROR_X"}}: those methods answer
+    // that JSON ("$now" resolved as in the data files) instead of their usual reply.
+    private static readonly string Replies = Environment.GetEnvironmentVariable("GAME_SERVER_REPLIES");
 
     static Rpc()
     {
@@ -33,6 +32,7 @@ public static class Rpc
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
         RatingMethods.Register(Methods);
+        VideoMethods.Register(Methods);
     }
 
     public static (int, string) HandleBatch(string body, string userId, string secret)
@@ -63,8 +63,8 @@ public static class Rpc
                     User = user,
                 };
                 JsonNode response;
-                if (Errors.TryGetValue(call.Name, out var errorKey))
-                    response = new JsonObject { ["errorKey"] = errorKey };
+                if (!string.IsNullOrEmpty(Replies) && Data.Resolve(JsonNode.Parse(Replies))![call.Name] is { } fixedReply)
+                    response = fixedReply.DeepClone();
                 else if (Methods.TryGetValue(call.Name, out var method))
                     response = method(call);
                 else if (Data.Exists("replies/" + call.Name + ".json"))

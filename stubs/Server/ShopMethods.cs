@@ -28,7 +28,8 @@ public static class ShopMethods
         m["lootBoxFarm"] = c =>
         {
             var box = Data.Objs(Data.Lib, "lootBox").FirstOrDefault(b => Data.Int(b, "typeId") == c.Int("typeId"));
-            return new JsonObject { ["rewards"] = c.User.Give(Data.Objs(box, "rewards").Take(1)) };
+            // rewards holds groups {reward:[{typeId, amount}]}; the first group pays out.
+            return new JsonObject { ["rewards"] = c.User.Give(Data.Objs(Data.Objs(box, "rewards").FirstOrDefault(), "reward")) };
         };
 
         m["buyPromoEvent"] = c =>

@@ -14,6 +14,7 @@ public class User
     public readonly Dictionary<int, JsonObject> Items = new();
     public JsonObject Rest;
     private readonly HashSet<int> _changed = new();
+    private readonly List<JsonObject> _objects = new();
 
     public User(int id, string secret)
     {
@@ -90,13 +91,19 @@ public class User
         return info;
     }
 
-    /// <summary>The items changed since the last call, as a stateChanged response, or null.</summary>
+    /// <summary>An object ({type, ...}) for the next stateChanged push.</summary>
+    public void PushObject(JsonObject obj) => _objects.Add(obj);
+
+    /// <summary>The items changed and objects pushed since the last call, as a stateChanged response, or null.</summary>
     public JsonObject TakeChanges()
     {
-        if (_changed.Count == 0) return null;
+        if (_changed.Count == 0 && _objects.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
         _changed.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items };
+        var changes = new JsonObject { ["id"] = Id, ["items"] = items };
+        if (_objects.Count > 0) changes["objects"] = new JsonArray(_objects.Select(o => (JsonNode)o).ToArray());
+        _objects.Clear();
+        return changes;
     }
 }
 

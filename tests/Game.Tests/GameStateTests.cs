@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("Game state")]
     public class GameStateTests
     {
         // The plainest library that InitFromLib and UpdateState take: one player level (the highest
