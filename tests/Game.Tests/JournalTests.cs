@@ -25,6 +25,46 @@ namespace Game.Tests
                 "comments": []}]}
             """;
 
+        // Rows of getTop per top and period come from the server stand-in's data/replies/getTop.json:
+        // the week's mission top has Alice first and the player second; the player is not in the
+        // might top. The clan top answers errorKey here.
+        [Fact]
+        public void RatingsAndJournalAsTheUserOpensThem()
+        {
+            var server = Play.Server(("GAME_SERVER_REPLIES", """{"getAllianceTop": {"errorKey": "T_ERROR_TOP_CLOSED"}}"""));
+            var dumps = Play.Run(server, "frames 600", "tap Journal", "frames 30", "dump",
+                    "tap T_WND_RATING_BY_MIGHT", "frames 30", "dump",
+                    "tap T_WND_RATING_BY_CLAN", "frames 30", "dump",
+                    "tap T_BTN_OK", "tap T_TAB_JOURNAL", "frames 30", "dump")
+                .Split("Main Camera\n");
+
+            var week = dumps[1];
+            Assert.True(Shown(week, "\"T_WND_TITLE_JOURNAL\""));
+            Assert.True(Shown(week, "\"Alice\"") && Shown(week, "\"120\""));
+            Assert.True(Shown(week, "[ui.rating.you]"));
+            Assert.True(Shown(week, "\"T_BTN_RATING_FINDME\""));
+
+            // Might is all-time only; the player has no place there.
+            var might = dumps[2];
+            Assert.True(Shown(might, "\"Carol\""));
+            Assert.False(Shown(might, "[ui.rating.you]"));
+            Assert.False(Shown(might, "\"T_BTN_RATING_FINDME\""));
+
+            var clan = dumps[3];
+            Assert.True(Shown(clan, "\"T_WND_TITLE_ERROR\""));
+            Assert.True(Shown(clan, "\"T_ERROR_TOP_CLOSED\""));
+            Assert.False(Shown(clan, "\"Carol\""));
+
+            var journal = dumps[4];
+            Assert.True(Shown(journal, "\"T_JOURNAL_TITLE_1\""));
+            Assert.True(Shown(journal, "\"T_JOURNAL_COMMENT_1_1\""));
+            Assert.True(Shown(journal, "\"" + (System.DateTime.Now.Year - 400) + "."));
+            Assert.False(Shown(journal, "\"T_JOURNAL_TITLE_2\""));
+        }
+
+        private static bool Shown(string dump, string part) =>
+            dump.Split('\n').Any(l => l.Contains(part) && !l.Contains("(inactive)"));
+
         [Fact]
         public void AnEntryUnlockedInPlayGoesOnTopLightsTheMarkerAndIsStored()
         {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -85,6 +86,54 @@ namespace Game.Tests
                 listener.Stop();
             }
         }
+
+        // Promo 5 of the stand-in's library (50 gems, old price 100, 5000 gold and 500 team xp) is
+        // active here; the daily bonus is already taken, so the idle village opens the promo.
+        private const string Promo =
+            """{"getPromoEvents": {"type": "promoEvents", "events": [{"typeId": 5, "expireTimestamp": "$now+86400", "status": 0}]}""";
+
+        [Fact]
+        public void TheIdleVillageOpensThePromoAndGemsBuyIt()
+        {
+            var dumps = Play.Run(Play.Server(("GAME_SERVER_REPLIES", Promo + "}")),
+                    "frames 900", "dump", "tap T_BTN_HIRE_FOR", "frames 150", "dump")
+                .Split("Main Camera\n");
+
+            var promo = dumps[1];
+            Assert.True(Shown(promo, "\"T_WND_TITLE_PROMO_5\""));
+            Assert.True(Shown(promo, "\"100\"") && Shown(promo, "\"-50%\""));
+            Assert.True(Shown(promo, "\"T_BTN_HIRE_FOR\""));
+
+            var bought = dumps[2];
+            Assert.True(Shown(bought, "\"T_WND_TITLE_CONGRATULATION\""));
+            Assert.True(Shown(bought, "\"5000\"") && Shown(bought, "\"500\""));
+            // The header's gems: 100 - 50.
+            Assert.True(Shown(bought, "\"50\""));
+            Assert.False(Shown(bought, "\"100\""));
+        }
+
+        // Short of gems, the promo opens the no-gems window without asking the server; a ready video
+        // box with no ad loaded shows the dark button, which tells there is no video.
+        [Fact]
+        public void NoGemsNoRequestAndAReadyVideoBoxWithoutAVideo()
+        {
+            var server = Play.Server(("GAME_SERVER_ITEMS", """[{"typeId": 2, "amount": 10}]"""),
+                ("GAME_SERVER_REPLIES", Promo + ""","lootBoxGet": {"lootBoxList": [{"typeId": 700, "availableTimestamp": 0}]}}"""));
+            var dumps = Play.Run(server, "frames 900", "tap T_BTN_HIRE_FOR", "frames 60", "dump",
+                    "tap team", "frames 30", "tap T_TAB_LAWKA", "frames 30", "tap T_BTN_LOOTBOX_VIDEO", "frames 30", "dump")
+                .Split("Main Camera\n");
+
+            Assert.True(Shown(dumps[1], "\"T_WND_TITLE_NORUBIES\""));
+            Assert.False(Shown(dumps[1], "\"T_WND_TITLE_CONGRATULATION\""));
+            Assert.True(Shown(dumps[1], "\"10\""));
+
+            Assert.True(Shown(dumps[2], "[ui.btn.dark]"));
+            Assert.True(Shown(dumps[2], "\"T_WND_TITLE_NOVIDEO\""));
+            Assert.True(Shown(dumps[2], "\"T_NOTIFY_VIDEO_UNAVAILABLE\""));
+        }
+
+        private static bool Shown(string dump, string part) =>
+            dump.Split('\n').Any(l => l.Contains(part) && !l.Contains("(inactive)"));
 
         private static void RunFrames(Func<bool> done, int max)
         {
