@@ -34,8 +34,8 @@ namespace Game.Tests
             var server = Play.Server(("GAME_SERVER_REPLIES", """{"getAllianceTop": {"errorKey": "T_ERROR_TOP_CLOSED"}}"""));
             var dumps = Play.Run(server, "frames 600", "tap Journal", "frames 30", "dump",
                     "tap T_WND_RATING_BY_MIGHT", "frames 30", "dump",
-                    "tap T_WND_RATING_BY_CLAN", "frames 30", "dump",
-                    "tap T_BTN_OK", "tap T_TAB_JOURNAL", "frames 30", "dump")
+                    "tap T_TAB_JOURNAL", "frames 30", "dump",
+                    "tap T_TAB_RATINGS", "frames 5", "tap T_WND_RATING_BY_CLAN", "frames 30", "dump")
                 .Split("Main Camera\n");
 
             var week = dumps[1];
@@ -50,12 +50,12 @@ namespace Game.Tests
             Assert.False(Shown(might, "[ui.rating.you]"));
             Assert.False(Shown(might, "\"T_BTN_RATING_FINDME\""));
 
-            var clan = dumps[3];
+            var clan = dumps[4];
             Assert.True(Shown(clan, "\"T_WND_TITLE_ERROR\""));
             Assert.True(Shown(clan, "\"T_ERROR_TOP_CLOSED\""));
             Assert.False(Shown(clan, "\"Carol\""));
 
-            var journal = dumps[4];
+            var journal = dumps[3];
             Assert.True(Shown(journal, "\"T_JOURNAL_TITLE_1\""));
             Assert.True(Shown(journal, "\"T_JOURNAL_COMMENT_1_1\""));
             Assert.True(Shown(journal, "\"" + (System.DateTime.Now.Year - 400) + "."));

@@ -112,6 +112,18 @@ namespace Game.Tests
             Assert.False(Shown(bought, "\"100\""));
         }
 
+        // The header food "+" opens the food window; with no ad loaded (the stand-in loads none)
+        // it offers no free food, only the gem lots.
+        [Fact]
+        public void WithoutALoadedAdTheFoodWindowHasNoFreeFood()
+        {
+            var output = Play.Run(Play.Server(), "frames 600", "tap ui.btn.plus", "frames 30", "dump");
+
+            Assert.True(Shown(output, "\"T_WND_TITLE_FOOD\""));
+            Assert.True(Shown(output, "\"T_WND_FOOD_AMOUNT{30}\""));
+            Assert.False(Shown(output, "\"T_WND_FOOD_FREE\""));
+        }
+
         // Short of gems, the promo opens the no-gems window without asking the server; a ready video
         // box with no ad loaded shows the dark button, which tells there is no video.
         [Fact]
