@@ -20,6 +20,10 @@ public static class Rpc
     private static readonly HashSet<string> NoAuth = new() { "indexer", "register", "wipe" };
     private static readonly Dictionary<string, Func<Call, JsonNode>> Methods = new();
 
+    // GAME_SERVER_REPLIES, e.g. {"getAllianceTop":{"errorKey":"T_ERROR_X"}}: those methods answer
+    // that JSON ("$now" resolved as in the data files) instead of their usual reply.
+    private static readonly string Replies = Environment.GetEnvironmentVariable("GAME_SERVER_REPLIES");
+
     static Rpc()
     {
         StartMethods.Register(Methods);
@@ -27,6 +31,8 @@ public static class Rpc
         MissionMethods.Register(Methods);
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
+        RatingMethods.Register(Methods);
+        VideoMethods.Register(Methods);
     }
 
     public static (int, string) HandleBatch(string body, string userId, string secret)
@@ -57,7 +63,9 @@ public static class Rpc
                     User = user,
                 };
                 JsonNode response;
-                if (Methods.TryGetValue(call.Name, out var method))
+                if (!string.IsNullOrEmpty(Replies) && Data.Resolve(JsonNode.Parse(Replies))![call.Name] is { } fixedReply)
+                    response = fixedReply.DeepClone();
+                else if (Methods.TryGetValue(call.Name, out var method))
                     response = method(call);
                 else if (Data.Exists("replies/" + call.Name + ".json"))
                     response = Data.Read("replies/" + call.Name + ".json");
