@@ -30,7 +30,7 @@ public static class Data
         return Resolve(JsonNode.Parse(File.ReadAllText(Path.Combine(Dir, relative))));
     }
 
-    private static JsonNode Resolve(JsonNode node)
+    public static JsonNode Resolve(JsonNode node)
     {
         switch (node)
         {

@@ -26,7 +26,7 @@ public class User
         // GAME_SERVER_ITEMS, a JSON array of items, replaces the new player's items of the same type ids.
         var extra = Environment.GetEnvironmentVariable("GAME_SERVER_ITEMS");
         if (!string.IsNullOrEmpty(extra))
-            foreach (var item in Data.Objs(new JsonObject { ["items"] = JsonNode.Parse(extra) }, "items"))
+            foreach (var item in Data.Objs(new JsonObject { ["items"] = Data.Resolve(JsonNode.Parse(extra)) }, "items"))
                 Items[Data.Int(item, "typeId")] = (JsonObject)item.DeepClone();
         Rest.Remove("items");
         Rest.Remove("name");

@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.IO;
+using coregame.cli;
+using coregame.engine;
+using coregame.engine.input;
+using library.tutorialItem;
+using tutor.runner;
+using utils.SimpleJSON;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Battle engine")]
+    public class TutorialTests
+    {
+        // Launched at player level 1 with mission 7 not done: the game skips the village and starts
+        // mission 5, whose start scenario (library tutorial 1) tells its story and ends the mission.
+        private static readonly (string, string) FirstRun =
+            ("GAME_SERVER_ITEMS", "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":0}]");
+
+        [Fact]
+        public void FirstRunTellsTheStoryOnceAndReturnsToTheVillage()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            try
+            {
+                var url = Play.Server(FirstRun);
+                var first = Play.RunIn(data, url, "frames 120", "dump", "tap ui.shade.white00", "frames 5", "dump",
+                    "tap T_TUT_1", "frames 60", "dump");
+                var parts = first.Split("Main Camera");
+                // The story bubble, still there after a tap on the shade around it.
+                Assert.Contains("\"T_TUT_1\"", parts[1]);
+                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", parts[1]);
+                Assert.DoesNotContain("[ui.nav.map]", parts[1]);
+                Assert.Contains("\"T_TUT_1\"", parts[2]);
+                // A tap on the bubble ends the scenario; "endMission" leads to the village.
+                Assert.DoesNotContain("\"T_TUT_1\"", parts[3]);
+                Assert.Contains("[ui.nav.map]", parts[3]);
+
+                // The scenario is not repeatable: the next launch starts mission 5 without it.
+                var again = Play.RunIn(data, url, "frames 120", "dump");
+                Assert.Contains("[coregame.stick.back]", again);
+                Assert.DoesNotContain("\"T_TUT_1\"", again);
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (System.Exception) { }
+            }
+        }
+
+        [Fact]
+        public void ImmortalHeroSurvivesAHitThatWouldKill()
+        {
+            // Monster 2 beside the hero with one hit that kills; a start scenario of mission 5 makes
+            // the hero immortal.
+            const string config = """
+                {"width":3,"height":1,"randomSeed":7,
+                 "tiles":[{"terrainId":1,"terrain":"sea"}],"field":[1,1,1],
+                 "prototypes":[
+                   {"prototypeId":100,"type":"hero","level":1,"stamina":20,"agility":20,"strength":20,"attackSpeed":1,"critMultiplier":1.5},
+                   {"prototypeId":200,"type":"monster","health":1000,"attack":1000,"radius":1}],
+                 "items":[{"id":1,"prototypeId":100,"x":0,"y":0},{"id":2,"prototypeId":200,"x":1,"y":0}],
+                 "mission":{"entries":[{"id":1,"isMain":true,"type":"kill","targetTypeIds":[200],"count":1}]},
+                 "skills":[],"skillRecharge":{"step":1}}
+                """;
+            const string scenario = """
+                {"scenarioId":901,"type":"inMission","repeatable":true,
+                 "trigger":{"type":"start","missionId":5},"actions":[{"order":1,"type":"immortal"}]}
+                """;
+            Scenarios.Register(new List<TutorialItem> { TutorialItem.FromJSON(JSON.Parse(scenario)) });
+
+            var engine = new CoreEngine(JSON.Parse(config));
+            Scenarios.RegisterMissionTutorials(5, engine.AddScenario);
+            engine.SetRenderer(new CliRenderer());
+            engine.Start();
+            engine.FeedPlayerInput(PlayerInput.Left);
+            engine.FeedPlayerInput(PlayerInput.Down);
+
+            Assert.Contains("\"status\":\"uncomplete\"", engine.GetJsonStatistics());
+        }
+    }
+}
