@@ -12,6 +12,7 @@ public static class MissionMethods
 {
     private static int _nextAttempt = 1;
     private static readonly Dictionary<int, int> Attempts = new();
+    private static readonly Dictionary<int, JsonNode> Configs = new();
 
     public static void Register(Dictionary<string, Func<Call, JsonNode>> m)
     {
@@ -46,6 +47,7 @@ public static class MissionMethods
         var config = Data.Read(Data.Exists(file) ? file : "missions/default.json").AsObject();
         var attemptId = _nextAttempt++;
         Attempts[attemptId] = missionId;
+        Configs[attemptId] = config.DeepClone();
         config["attemptId"] = attemptId;
         if (config["stageId"] == null && lib?["stageId"] != null) config["stageId"] = lib["stageId"]!.DeepClone();
         return config;
@@ -55,7 +57,8 @@ public static class MissionMethods
     {
         var missionId = Attempts.GetValueOrDefault(c.Int("attemptId"));
         var lib = Data.LibItem(missionId);
-        var victory = c.Args["moves"] is JsonArray moves && moves.Count > 0;
+        var victory = c.Args["moves"] is JsonArray moves && Configs.TryGetValue(c.Int("attemptId"), out var config)
+            && Replay(config, moves.Select(m => (string)m));
 
         var reward = new JsonArray();
         if (victory && lib != null)
@@ -85,5 +88,21 @@ public static class MissionMethods
             ["bonus"] = new JsonObject { ["state"] = 0, ["reward"] = new JsonArray() },
             ["objectives"] = objectives,
         };
+    }
+
+    private static readonly object Engine = new();
+
+    /// <summary>True when the moves win the battle of this config. The engine keeps its battle in statics: one at a time.</summary>
+    private static bool Replay(JsonNode config, IEnumerable<string> moves)
+    {
+        lock (Engine)
+        {
+            var engine = new coregame.engine.CoreEngine(utils.SimpleJSON.JSON.Parse(config.ToJsonString()));
+            engine.SetRenderer(new coregame.cli.CliRenderer());
+            engine.Start();
+            foreach (var move in moves)
+                engine.FeedPlayerInput(coregame.engine.input.PlayerInput.FromCode(move));
+            return engine.GetJsonStatistics().Contains("\"status\":\"victory\"");
+        }
     }
 }

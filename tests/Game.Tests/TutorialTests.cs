@@ -19,27 +19,22 @@ namespace Game.Tests
             ("GAME_SERVER_ITEMS", "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":0}]");
 
         [Fact]
-        public void FirstRunTellsTheStoryOnceAndReturnsToTheVillage()
+        public void FirstRunStartsMissionFiveWithItsStoryOnce()
         {
             var data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(data);
             try
             {
                 var url = Play.Server(FirstRun);
-                var first = Play.RunIn(data, url, "frames 120", "dump", "tap ui.shade.white00", "frames 5", "dump",
-                    "tap T_TUT_1", "frames 60", "dump");
-                var parts = first.Split("Main Camera");
-                // The story bubble, still there after a tap on the shade around it.
-                Assert.Contains("\"T_TUT_1\"", parts[1]);
-                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", parts[1]);
-                Assert.DoesNotContain("[ui.nav.map]", parts[1]);
-                Assert.Contains("\"T_TUT_1\"", parts[2]);
-                // A tap on the bubble ends the scenario; "endMission" leads to the village.
-                Assert.DoesNotContain("\"T_TUT_1\"", parts[3]);
-                Assert.Contains("[ui.nav.map]", parts[3]);
+                var first = Play.RunIn(data, url, "frames 600", "dump");
+                // The story bubble over the battle field, no village.
+                Assert.Contains("\"T_TUT_1\"", first);
+                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", first);
+                Assert.Contains("[coregame.stick.back]", first);
+                Assert.DoesNotContain("[ui.nav.map]", first);
 
                 // The scenario is not repeatable: the next launch starts mission 5 without it.
-                var again = Play.RunIn(data, url, "frames 120", "dump");
+                var again = Play.RunIn(data, url, "frames 600", "dump");
                 Assert.Contains("[coregame.stick.back]", again);
                 Assert.DoesNotContain("\"T_TUT_1\"", again);
             }
