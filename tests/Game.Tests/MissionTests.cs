@@ -25,8 +25,9 @@ namespace Game.Tests
         [Fact]
         public void MissionWonByMovesShowsVictoryWithRewards()
         {
-            var parts = Play.Run(Play.Server(), Mission(10, "key right", "frames 30", "key right", "frames 300", "dump"))
-                .Split("Main Camera");
+            var server = Play.Server();
+            var parts = Play.Run(server, Mission(10, "key right", "frames 30", "key right", "frames 300", "dump",
+                "tap OK", "frames 60", "dump")).Split("Main Camera");
             // The preview: tasks and rewards.
             Assert.Contains("\"T_WND_MISSION_TASKS\"", parts[1]);
             Assert.Contains("\"T_WND_MISSION_REWARDS\"", parts[1]);
@@ -38,6 +39,11 @@ namespace Game.Tests
             // Two steps right kill the monster: the server's replay of ["R","R"] wins.
             Assert.Contains("\"T_WND_TITLE_AHOY_VICTORY\"", parts[3]);
             Assert.Contains("[res.gold.small]", parts[3]);
+            Assert.Contains("\"missionEnd\",\"arguments\":{\"moves\":[\"R\",\"R\"]", Play.ServerLog(server));
+            // OK (T_BTN_OK) goes back to the region, without the completed mission.
+            Assert.DoesNotContain("T_WND_TITLE_AHOY", parts[4]);
+            Assert.Contains("[mission.m11.normal]", parts[4]);
+            Assert.DoesNotContain("[mission.m10.normal]", parts[4]);
         }
 
         [Fact]
@@ -58,10 +64,15 @@ namespace Game.Tests
         public void FoodBelowCostDarkensToBattle()
         {
             var food = ("GAME_SERVER_ITEMS", "[{\"typeId\":33,\"amount\":3,\"lastGenTimestamp\":\"$now\"}]");
-            var output = Play.Run(Play.Server(food), Mission(10));
+            var server = Play.Server(food);
+            var output = Play.Run(server, Mission(10, "tap T_BTN_TOBATTLE", "frames 30", "dump"));
             Assert.Contains("[ui.btn.dark]", output);
             Assert.Contains("tap: nothing active matches \"mission_wnd_start\"", output);
+            // A tap on the dark button opens the food window; nothing is sent.
+            Assert.Contains("tap: ui.btn.dark", output);
+            Assert.Contains("\"T_WND_TITLE_FOOD\"", output);
             Assert.DoesNotContain("[coregame.ability.bar]", output);
+            Assert.DoesNotContain("missionStart", Play.ServerLog(server));
         }
     }
 }

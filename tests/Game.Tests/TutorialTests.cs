@@ -26,12 +26,21 @@ namespace Game.Tests
             try
             {
                 var url = Play.Server(FirstRun);
-                var first = Play.RunIn(data, url, "frames 600", "dump");
+                var first = Play.RunIn(data, url, "frames 600", "dump", "tap ui.shade.white00", "frames 5", "dump",
+                    "tap T_TUT_1", "frames 60", "dump").Split("Main Camera");
                 // The story bubble over the battle field, no village.
-                Assert.Contains("\"T_TUT_1\"", first);
-                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", first);
-                Assert.Contains("[coregame.stick.back]", first);
-                Assert.DoesNotContain("[ui.nav.map]", first);
+                Assert.Contains("\"T_TUT_1\"", first[1]);
+                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", first[1]);
+                Assert.Contains("[coregame.stick.back]", first[1]);
+                Assert.DoesNotContain("[ui.nav.map]", first[1]);
+                // A tap on the shade outside the bubble leaves it; a tap on the bubble ends the mission
+                // to the village (T_NAV_MAP), with no result sent.
+                Assert.Contains("tap: ui.shade.white00", first[1]);
+                Assert.Contains("\"T_TUT_1\"", first[2]);
+                Assert.Contains("tap: ui.area.bubble", first[2]);
+                Assert.DoesNotContain("T_TUT_1", first[3]);
+                Assert.Contains("\"Map\"", first[3]);
+                Assert.DoesNotContain("missionEnd", Play.ServerLog(url));
 
                 // The scenario is not repeatable: the next launch starts mission 5 without it.
                 var again = Play.RunIn(data, url, "frames 600", "dump");
