@@ -8,6 +8,8 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
     /// <summary>

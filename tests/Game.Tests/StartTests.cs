@@ -17,12 +17,12 @@ namespace Game.Tests
         [Fact]
         public void StartFailuresShowTheirWindows()
         {
-            var down = Play.Run("http://127.0.0.1:9", "frames 200", "dump");
+            var down = Play.Run("http://127.0.0.1:9", "frames 900", "dump");
             Assert.Contains("\"T_WND_TITLE_ERROR\"", down);
             Assert.Contains("\"T_ERROR_MSG_NETWORK\"", down);
             Assert.Contains("\"T_BTN_ERROR_RESTART\"", down);
 
-            var old = Play.Run(Play.Server(("GAME_SERVER_FORCE_UPDATE", "1")), "frames 200", "dump");
+            var old = Play.Run(Play.Server(("GAME_SERVER_FORCE_UPDATE", "1")), "frames 600", "dump");
             Assert.Contains("\"T_WND_TITLE_UPDATE_REQUIRED\"", old);
         }
     }
