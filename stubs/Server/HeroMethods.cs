@@ -107,12 +107,47 @@ public static class HeroMethods
             return Rpc.Ok();
         };
 
-        // Crafting takes the items it is given and makes nothing: no recipe data here.
+        // Crafting merges pairs of one item into the item one level higher (same equip type, slot
+        // and variant): each pair succeeds at the level's chance for gold, always for gems, and
+        // costs the level's gold or gems. A copy sent with a heroId comes off that hero.
         m["heroItemUpgrade"] = c =>
         {
-            foreach (var item in Data.Objs(c.Args, "items"))
-                c.User.Add(Data.Int(item, "id"), -Data.Int(item, "amount"));
-            return new JsonObject { ["crafted"] = new JsonArray(), ["broken"] = 0 };
+            var items = Data.Objs(c.Args, "items").ToList();
+            var ruby = (string)c.Args["type"] == "ruby";
+            var first = Data.LibItem(Data.Int(items.FirstOrDefault(), "id"));
+            var level = Data.Int(first, "level");
+            var row = Data.Objs(Data.Lib["settings"], "heroItemUpgrade").FirstOrDefault(r => Data.Int(r, "level") == level);
+            var next = first == null ? null : Data.LibOfType("heroItem").FirstOrDefault(i => Data.Int(i, "level") == level + 1
+                && Data.Int(i, "slot") == Data.Int(first, "slot") && Data.Int(i, "variantId") == Data.Int(first, "variantId")
+                && (string)i["equipType"] == (string)first["equipType"]);
+            var pairs = items.Sum(i => Data.Int(i, "amount")) / 2;
+            if (row == null || next == null || pairs == 0
+                || !c.User.Pay(new[] { Cost(ruby ? 2 : 3, (ruby ? Data.Int(row, "ruby") : Data.Int(row, "gold")) * pairs) }))
+                return Rpc.Fail("T_ERROR_NOT_ENOUGH");
+            foreach (var item in items)
+            {
+                var itemId = Data.Int(item, "id");
+                var heroId = Data.Int(item, "heroId");
+                if (heroId == 0)
+                {
+                    c.User.Add(itemId, -Data.Int(item, "amount"));
+                    continue;
+                }
+                var slots = Slots(c.User, heroId);
+                for (var i = 0; i < slots.Count; i++)
+                    if ((int)slots[i]! == itemId) slots[i] = 0;
+                c.User.Set(heroId, "slots", slots);
+            }
+            var chance = (double?)row["chance"] ?? 1;
+            var crafted = ruby ? pairs : Enumerable.Range(0, pairs).Count(_ => Random.Shared.NextDouble() < chance);
+            var result = new JsonArray();
+            if (crafted > 0)
+            {
+                var nextId = Data.Int(next, "typeId");
+                c.User.Add(nextId, crafted);
+                result.Add(Cost(nextId, crafted));
+            }
+            return new JsonObject { ["crafted"] = result, ["broken"] = pairs - crafted };
         };
     }
 
