@@ -2,7 +2,8 @@
 // scene file, which is not written), runs frames through UnityEngine.Host and, between frames, reads commands
 // from standard input, one a line:
 //   tap <GameObject name, shown text, sprite key or tutorial tag>   tap the middle of the topmost active match:
-//                   the topmost raycast target there gets the click; then run a frame
+//                   the topmost raycast target there gets the click; then run a frame. "tap <what> #N" taps
+//                   the N-th match counted from the topmost (two buttons with one label)
 //   key <name>      hold the key for one frame (Input.GetKey)
 //   type <text>     finish the open on-screen keyboard with the text, then run a frame
 //   login <token>   the user completes the next social login dialog, which gives this access token
@@ -114,18 +115,23 @@ namespace Player
         /// </summary>
         private static GameObject FindTarget(string what)
         {
+            // "<what> #N": the N-th match counted from the topmost (e.g. the second of two buttons with one label).
+            int nth = 1;
+            int hash = what.LastIndexOf(" #", StringComparison.Ordinal);
+            if (hash > 0 && int.TryParse(what.Substring(hash + 2), out nth)) what = what.Substring(0, hash);
+            else nth = 1;
             List<GameObject> all = GameObject.All();
-            GameObject found = null;
+            List<GameObject> found = new List<GameObject>();
             foreach (GameObject go in all)
-                if (go.activeInHierarchy && go.name == what) found = Above(found, go);
-            if (found != null) return found;
+                if (go.activeInHierarchy && go.name == what) found.Add(go);
+            if (found.Count > 0) return Nth(found, nth);
             foreach (GameObject go in all)
             {
                 if (!go.activeInHierarchy) continue;
                 TMP_Text text = go.GetComponent<TMP_Text>();
-                if (text != null && (text.ShownText.Trim() == what || text.text == what)) found = Above(found, go);
+                if (text != null && (text.ShownText.Trim() == what || text.text == what)) found.Add(go);
             }
-            if (found != null) return found;
+            if (found.Count > 0) return Nth(found, nth);
             Dictionary<object, string> keys = SpriteKeys();
             foreach (GameObject go in all)
             {
@@ -133,9 +139,9 @@ namespace Player
                 Image image = go.GetComponent<Image>();
                 string key;
                 if (image != null && image.sprite != null && keys.TryGetValue(image.sprite, out key) && key == what)
-                    found = Above(found, go);
+                    found.Add(go);
             }
-            if (found != null) return found;
+            if (found.Count > 0) return Nth(found, nth);
             if (TagStorage.HasTag(what) && TagStorage.Find(what) is XObj tagged)
             {
                 GameObject go = null;
@@ -216,6 +222,21 @@ namespace Player
                     if (found != null) return found;
                 }
             return null;
+        }
+
+        /// <summary>The n-th of the matches counted from the topmost (1: the topmost), or null.</summary>
+        private static GameObject Nth(List<GameObject> matches, int n)
+        {
+            List<GameObject> left = new List<GameObject>(matches);
+            GameObject top = null;
+            for (int i = 0; i < n; i++)
+            {
+                if (left.Count == 0) return null;
+                top = null;
+                foreach (GameObject go in left) top = Above(top, go);
+                left.Remove(top);
+            }
+            return top;
         }
 
         /// <summary>Of two objects, the one drawn later (on top): the later sibling on the first branch where their paths differ.</summary>

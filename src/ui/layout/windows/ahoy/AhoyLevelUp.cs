@@ -91,7 +91,7 @@ public class AhoyLevelUp : Ahoy {
         Txt.AhoyAccent(L.Wnd.Ahoy.Available.Now)
       ],
       Area.Dark()[
-        X.ScrollBox(U.Parent, 250, Anchor.MiddleTop)[
+        X.ScrollBox(U.Parent, 250)[
           X.VDiv(U.Parent, null, 0, 0, 0, 0, 12, default, 1, 1)[
             skills.Select(el => X.HDiv(U.Parent, null, 0, 0, 0, 0, 0)[
               Frame.SmallWithTooltip(el.First),
