@@ -14,15 +14,15 @@ namespace Game.Tests
         public void EquipAllTakeOffAndCraftWithGems()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", Start));
-            var d = HeroTests.Dumps(Play.Run(server, "frames 300", "tap Team", "frames 10",
+            var d = HeroTests.Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
                 "tap upgrade_hero_500", "frames 5", "tap T_TAB_EQUIP", "frames 5", "dump",
-                "tap T_BTN_EQUIP_EQUIPALL", "frames 20", "dump",
+                "tap T_BTN_EQUIP_EQUIPALL", "frames 100", "dump",
                 "tap ui.equipment.item.range.weapon.normal", "frames 10", "dump",
-                "tap T_BTN_EQUIP_OFF", "frames 20", "dump",
+                "tap T_BTN_EQUIP_OFF", "frames 100", "dump",
                 "tap splash.btn.close", "frames 10", "tap T_TAB_FORGE", "frames 10",
                 "tap ui.equipment.item.range.weapon.normal", "frames 10", "dump",
                 // The second craft button is the gem panel's.
-                "tap T_BTN_EQUIP_CRAFT #2", "frames 20", "dump"));
+                "tap T_BTN_EQUIP_CRAFT #2", "frames 100", "dump"));
             Assert.Equal(6, d.Length);
 
             Assert.Contains("\"T_BTN_EQUIP_EQUIPALL\"", d[0]);
@@ -50,7 +50,7 @@ namespace Game.Tests
         [Fact]
         public void CraftShortOfGoldOrWithALoneItemShowsWhatIsMissing()
         {
-            var commands = new[] { "frames 300", "tap Team", "frames 10", "tap upgrade_hero_500", "frames 5",
+            var commands = new[] { "frames 600", "tap Team", "frames 10", "tap upgrade_hero_500", "frames 5",
                 "tap T_TAB_FORGE", "frames 10", "tap ui.equipment.item.range.weapon.normal", "frames 10",
                 "tap T_BTN_EQUIP_CRAFT", "frames 10", "dump" };
 

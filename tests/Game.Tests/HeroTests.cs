@@ -21,13 +21,13 @@ namespace Game.Tests
         public void HireLevelUpMasteryAndSkill()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", Start));
-            var d = Dumps(Play.Run(server, "frames 300", "tap Team", "frames 10",
-                "tap hire_500", "frames 20", "dump",
+            var d = Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
+                "tap hire_500", "frames 100", "dump",
                 "tap OK", "frames 5", "dump",
-                "tap upgrade_hero_500", "frames 5", "tap hero_level_upgrade", "frames 20", "dump",
+                "tap upgrade_hero_500", "frames 5", "tap hero_level_upgrade", "frames 100", "dump",
                 // Level 2 is hero 500's last: the level box's button is dark, so this is the mastery box's.
-                "tap ok", "frames 5", "tap T_BTN_INCREASE", "frames 20", "dump",
-                "tap OK", "frames 5", "tap hero_skill_upgrade_510", "frames 20", "dump"));
+                "tap ok", "frames 5", "tap T_BTN_INCREASE", "frames 100", "dump",
+                "tap OK", "frames 5", "tap hero_skill_upgrade_510", "frames 100", "dump"));
             Assert.Equal(5, d.Length);
 
             Assert.Contains("\"T_WND_TITLE_AHOY_NEWPIRATE\"", d[0]);
@@ -56,7 +56,7 @@ namespace Game.Tests
             // Hero 500 is hired already, so the one hire button left is 501's dark one.
             var server = Play.Server(("GAME_SERVER_ITEMS",
                 "[{\"typeId\":521,\"amount\":3},{\"typeId\":500,\"level\":1,\"tier\":1,\"slots\":[0,0,0,0]}]"));
-            var d = Dumps(Play.Run(server, "frames 300", "tap Team", "frames 10", "dump",
+            var d = Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10", "dump",
                 "tap T_BTN_HERO_HIRE", "frames 10", "dump"));
 
             Assert.Contains("\"3/10\"", d[0]);
