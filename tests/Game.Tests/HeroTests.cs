@@ -37,6 +37,8 @@ namespace Game.Tests
             Assert.DoesNotContain("T_WND_TITLE_AHOY_NEWPIRATE", d[1]);
             Assert.Contains("\"T_HERO_TIER_1_LETTER\"", d[1]);
             Assert.Contains("[hero.h500.normal]", d[1]);
+            // The hired hero joins the team (it had none): its card is checked.
+            Assert.Contains("[ui.marker.check]", d[1]);
 
             Assert.Contains("\"T_WND_TITLE_AHOY_HERO_LEVELUP\"", d[2]);
             Assert.Contains("\"T_WND_LEVEL_FULL\"", d[2]);
