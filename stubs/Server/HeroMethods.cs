@@ -71,9 +71,13 @@ public static class HeroMethods
 
         m["questComplete"] = c =>
         {
+            // Only a quest whose reward is ready (state 3) completes (state 4); the player's
+            // level (item 6) rises with it.
             var id = c.Int("typeId");
-            c.User.Set(id, "state", 2);
-            c.User.Give(Data.Objs(Data.LibItem(id), "rewards"));
+            if (c.User.Get(id, "state") != 3) return Rpc.Fail("T_ERROR_QUEST_NOT_READY");
+            c.User.Set(id, "state", 4);
+            c.User.Give(Data.Objs(Data.LibItem(id), "rewards").Select(r => new JsonObject { ["typeId"] = Data.Int(r, "typeId"), ["amount"] = Data.Int(r, "max") }));
+            c.User.Add(6, 1);
             return Rpc.Ok();
         };
 

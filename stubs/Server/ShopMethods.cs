@@ -5,7 +5,7 @@ namespace Server;
 /// <summary>
 /// Buying and farming: the cost comes from the library (shop lots, settings' buy-cost lots), the
 /// rewards from the library or from data/replies/<name>.json; the state follows by push.
-/// Real-money payments are never taken.
+/// Real-money payments are taken only with a store transaction.
 /// </summary>
 public static class ShopMethods
 {
@@ -27,8 +27,12 @@ public static class ShopMethods
 
         m["lootBoxFarm"] = c =>
         {
+            // A gem box costs data.rubyCost gems; it pays its first reward set.
             var box = Data.Objs(Data.Lib, "lootBox").FirstOrDefault(b => Data.Int(b, "typeId") == c.Int("typeId"));
-            return new JsonObject { ["rewards"] = c.User.Give(Data.Objs(box, "rewards").Take(1)) };
+            var cost = (string)box?["type"] == "ruby" ? new[] { new JsonObject { ["typeId"] = 2, ["amount"] = Data.Int(box["data"], "rubyCost") } } : Array.Empty<JsonObject>();
+            if (box == null || !c.User.Pay(cost)) return Rpc.Fail("T_ERROR_NOT_ENOUGH");
+            c.User.Objects.Add(new JsonObject { ["type"] = "lootBoxState", ["lootBoxList"] = Data.Read("replies/lootBoxGet.json")["lootBoxList"]!.DeepClone() });
+            return new JsonObject { ["rewards"] = c.User.Give(Data.Objs(Data.Objs(box, "rewards").FirstOrDefault(), "reward")) };
         };
 
         m["buyPromoEvent"] = c =>
@@ -38,10 +42,17 @@ public static class ShopMethods
             return new JsonObject { ["success"] = true, ["rewards"] = c.User.Give(Data.Objs(promo, "rewards")) };
         };
 
-        m["dailyBonusFarm"] = c => Farm(c, "dailyBonusFarm");
-        m["dailyQuestFarm"] = c => Farm(c, "dailyQuestFarm");
-
-        m["processPayment"] = c => new JsonObject { ["result"] = false, ["error"] = "not paid", ["reward"] = new JsonObject { ["items"] = new JsonArray() } };
+        // A payment with a store transaction (only a purchase a test lets through has one) gives the
+        // offer's multipliedAmount gems; without one nothing is paid.
+        m["processPayment"] = c =>
+        {
+            var storeId = (string)c.Args["metaData"]?["storeId"];
+            var offer = Data.Objs(Data.Read("replies/getBillings.json"), "billings").FirstOrDefault(b => (string)b["storeId"] == storeId);
+            if (offer == null || string.IsNullOrEmpty((string)c.Args["transactionId"]))
+                return new JsonObject { ["result"] = false, ["error"] = "not paid", ["reward"] = new JsonObject { ["items"] = new JsonArray() } };
+            var items = c.User.Give(new[] { new JsonObject { ["typeId"] = 2, ["amount"] = Data.Int(offer, "multipliedAmount") } });
+            return new JsonObject { ["result"] = true, ["reward"] = new JsonObject { ["items"] = items } };
+        };
     }
 
     /// <summary>The lot of settings.<name>.lots whose amount field equals the asked amount.</summary>
@@ -52,13 +63,5 @@ public static class ShopMethods
         if (lot == null || !c.User.Pay(Data.Objs(lot, "cost"))) return Rpc.Fail("T_ERROR_NOT_ENOUGH");
         c.User.Add(typeId, amount);
         return Rpc.Ok();
-    }
-
-    /// <summary>A fixed reply from data/replies/, whose reward.items the player gets.</summary>
-    private static JsonNode Farm(Call c, string name)
-    {
-        var reply = Data.Read("replies/" + name + ".json");
-        c.User.Give(Data.Objs(reply["reward"], "items"));
-        return reply;
     }
 }

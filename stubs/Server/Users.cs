@@ -14,6 +14,8 @@ public class User
     public readonly Dictionary<int, JsonObject> Items = new();
     public JsonObject Rest;
     private readonly HashSet<int> _changed = new();
+    /// <summary>State objects ({type, ...}) for the next stateChanged push.</summary>
+    public readonly List<JsonObject> Objects = new();
 
     public User(int id, string secret)
     {
@@ -93,10 +95,12 @@ public class User
     /// <summary>The items changed since the last call, as a stateChanged response, or null.</summary>
     public JsonObject TakeChanges()
     {
-        if (_changed.Count == 0) return null;
+        if (_changed.Count == 0 && Objects.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
         _changed.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items };
+        var objects = new JsonArray(Objects.Select(o => (JsonNode)o.DeepClone()).ToArray());
+        Objects.Clear();
+        return new JsonObject { ["id"] = Id, ["items"] = items, ["objects"] = objects };
     }
 }
 

@@ -1,4 +1,4 @@
-// Stand-in for the store SDK's product types (UnityEngine.Purchasing): plain holders. No real store: prices are 0 and strings empty, receipt and transaction id are set only by a purchase a test lets succeed.
+// Stand-in for the store SDK's product types (UnityEngine.Purchasing): plain holders. No real store: prices are 0 and strings empty until the store sets them, receipt and transaction id are set only by a purchase a test lets succeed.
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,5 +1,5 @@
 // Stand-in for the store SDK's entry points (UnityEngine.Purchasing): no real store. Initialize succeeds at once with
-// the products asked for; a purchase fails (OnPurchaseFailed, PurchasingUnavailable) unless a test has set
+// the products asked for, each priced 99 USD; a purchase fails (OnPurchaseFailed, PurchasingUnavailable) unless a test has set
 // StandardPurchasingModule.NextPurchaseSucceeds, which lets the next purchase through to ProcessPurchase.
 using System.Collections.Generic;
 
@@ -36,7 +36,10 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
             Products.RemoveAll(product => product.definition.id == id);
-            Products.Add(new Product(new ProductDefinition(id, type)));
+            var product = new Product(new ProductDefinition(id, type));
+            product.metadata.localizedPrice = 99m;
+            product.metadata.isoCurrencyCode = "USD";
+            Products.Add(product);
             return this;
         }
     }
