@@ -9,7 +9,8 @@
 // Start: dotnet run --project stubs/Server -- 8090
 // (port from the first argument, else env GAME_SERVER_PORT, else 8090;
 // GAME_SERVER_FORCE_UPDATE=1 answers `indexer` with HTTP 426; GAME_SERVER_ITEMS, a JSON array of items,
-// replaces the new player's items of those type ids.)
+// replaces the new player's items of those type ids; GAME_SERVER_DAILY_BONUS / GAME_SERVER_DAILY_QUEST,
+// a JSON object, replaces fields of the new player's daily bonus / daily quests.)
 
 using System.Net;
 using System.Text;
