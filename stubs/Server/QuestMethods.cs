@@ -58,7 +58,7 @@ public static class QuestMethods
             var items = c.User.Give(rewards);
             var push = (JsonObject)quests.DeepClone();
             push["type"] = "dailyQuests";
-            c.User.Objects.Add(push);
+            c.User.PushObject(push);
             return new JsonObject { ["success"] = true, ["reward"] = new JsonObject { ["items"] = items } };
         };
     }

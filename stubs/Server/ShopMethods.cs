@@ -31,7 +31,8 @@ public static class ShopMethods
             var box = Data.Objs(Data.Lib, "lootBox").FirstOrDefault(b => Data.Int(b, "typeId") == c.Int("typeId"));
             var cost = (string)box?["type"] == "ruby" ? new[] { new JsonObject { ["typeId"] = 2, ["amount"] = Data.Int(box["data"], "rubyCost") } } : Array.Empty<JsonObject>();
             if (box == null || !c.User.Pay(cost)) return Rpc.Fail("T_ERROR_NOT_ENOUGH");
-            c.User.Objects.Add(new JsonObject { ["type"] = "lootBoxState", ["lootBoxList"] = Data.Read("replies/lootBoxGet.json")["lootBoxList"]!.DeepClone() });
+            c.User.PushObject(new JsonObject { ["type"] = "lootBoxState", ["lootBoxList"] = Data.Read("replies/lootBoxGet.json")["lootBoxList"]!.DeepClone() });
+            // rewards holds groups {reward:[{typeId, amount}]}; the first group pays out.
             return new JsonObject { ["rewards"] = c.User.Give(Data.Objs(Data.Objs(box, "rewards").FirstOrDefault(), "reward")) };
         };
 
