@@ -24,11 +24,11 @@ namespace Game.Tests
         {
             var server = Play.Server(("GAME_SERVER_DAILY_BONUS", "{\"todayFarmed\":false}"),
                 ("GAME_SERVER_ITEMS", "[{\"typeId\":700,\"state\":3,\"progress\":1}]"));
-            var d = Dumps(Play.Run(server, "frames 300", "dump",
-                "tap T_BTN_QUEST_TAKE", "frames 60", "dump",
-                "tap T_TAB_QUESTS_MAIN", "frames 30", "tap T_ITEM_700_NAME", "frames 10",
-                "tap T_BTN_QUEST_COMPLETE", "frames 60", "dump",
-                "tap T_BTN_OK", "frames 60", "dump")).Select(Active).ToArray();
+            var d = Dumps(Play.Run(server, "frames 1500", "dump",
+                "tap T_BTN_QUEST_TAKE", "frames 150", "dump",
+                "tap T_TAB_QUESTS_MAIN", "frames 30", "tap ui.btn.down", "frames 10",
+                "tap T_BTN_QUEST_COMPLETE", "frames 150", "dump",
+                "tap OK", "frames 150", "dump")).Select(Active).ToArray();
 
             Assert.Equal(4, d.Length);
             Assert.Contains("\"T_WND_TITLE_QUESTS\"", d[0]);
@@ -56,12 +56,12 @@ namespace Game.Tests
             var server = Play.Server(("GAME_SERVER_DAILY_QUEST",
                 "{\"dailyQuests\":[{\"id\":1,\"progress\":3},{\"id\":2,\"progress\":1},{\"id\":3,\"progress\":0}]," +
                 "\"chests\":[1,0,0],\"rewards\":[{\"typeId\":2,\"amount\":5}]}"));
-            var d = Dumps(Play.Run(server, "frames 300", "dump",
+            var d = Dumps(Play.Run(server, "frames 1500", "dump",
                 "tap quests", "frames 30",
                 "tap ui.daily.blue.chest.close", "frames 30", "dump",
                 "tap T_BTN_CONTINUE", "frames 10",
-                "tap ui.daily.green.chest.close", "frames 60", "dump",
-                "tap T_BTN_OK", "frames 10",
+                "tap ui.daily.green.chest.close", "frames 150", "dump",
+                "tap OK", "frames 10",
                 "tap T_TAB_QUESTS_DAILY_BONUS", "frames 30", "dump")).Select(Active).ToArray();
 
             // Today's bonus is taken: nothing opens by itself.
