@@ -11,7 +11,8 @@
 // GAME_SERVER_FORCE_UPDATE=1 answers `indexer` with HTTP 426; GAME_SERVER_ITEMS, a JSON array of items,
 // replaces the new player's items of those type ids; GAME_SERVER_ARENA_REWARD, a JSON array of items, is the
 // arena reward that arenaGet offers; GAME_SERVER_REPLIES, a JSON object of method name to reply, answers
-// those methods with that reply instead.)
+// those methods with that reply instead; GAME_SERVER_DAILY_BONUS / GAME_SERVER_DAILY_QUEST, a JSON object,
+// replaces fields of the new player's daily bonus / daily quests.)
 
 using System.Net;
 using System.Text;

@@ -31,6 +31,7 @@ public static class Rpc
         MissionMethods.Register(Methods);
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
+        QuestMethods.Register(Methods);
         RatingMethods.Register(Methods);
         VideoMethods.Register(Methods);
     }
