@@ -14,6 +14,7 @@ public class User
     public readonly Dictionary<int, JsonObject> Items = new();
     public JsonObject Rest;
     private readonly HashSet<int> _changed = new();
+    private readonly List<JsonObject> _changedObjects = new();
 
     public User(int id, string secret)
     {
@@ -90,13 +91,18 @@ public class User
         return info;
     }
 
-    /// <summary>The items changed since the last call, as a stateChanged response, or null.</summary>
+    /// <summary>Adds an object ({type, ...}, e.g. ally.helpChanged) to the next stateChanged push.</summary>
+    public void ChangeObject(JsonObject obj) => _changedObjects.Add(obj);
+
+    /// <summary>The items and objects changed since the last call, as a stateChanged response, or null.</summary>
     public JsonObject TakeChanges()
     {
-        if (_changed.Count == 0) return null;
+        if (_changed.Count == 0 && _changedObjects.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
         _changed.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items };
+        var objects = new JsonArray(_changedObjects.ToArray<JsonNode>());
+        _changedObjects.Clear();
+        return new JsonObject { ["id"] = Id, ["items"] = items, ["objects"] = objects };
     }
 }
 
@@ -114,6 +120,12 @@ public static class Users
             All[user.Id] = user;
             return user;
         }
+    }
+
+    /// <summary>The user of this id, or null.</summary>
+    public static User Get(int id)
+    {
+        lock (All) return All.GetValueOrDefault(id);
     }
 
     /// <summary>

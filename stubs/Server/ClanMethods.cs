@@ -1,0 +1,185 @@
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+
+namespace Server;
+
+/// <summary>
+/// Clans: the clans of data/clans.json (other players, who never act) plus those the players
+/// create, kept in memory. A player is in at most one clan; a request to join or invite is only
+/// answered, nobody joins by it. Daily help: a player sends help to every other member once and
+/// farms data/replies/allianceDailyHelpFarm.json once; both push the new help state.
+/// </summary>
+public static class ClanMethods
+{
+    private static readonly Dictionary<int, JsonObject> Clans = new();
+    private static readonly Dictionary<int, int> ClanOf = new();
+    private static readonly Dictionary<int, JsonObject> Help = new();
+    private static int _nextId = 100;
+
+    public static void Register(Dictionary<string, Func<Call, JsonNode>> m)
+    {
+        foreach (var clan in Data.Read("clans.json").AsArray().OfType<JsonObject>())
+            Clans[Data.Int(clan, "id")] = clan;
+
+        m["allianceInfo"] = c => new JsonObject
+        {
+            ["alliance"] = Info(c.User, c.Args["allianceId"] != null ? c.Int("allianceId") : Own(c.User)),
+        };
+
+        m["allianceSearch"] = c =>
+        {
+            var term = ((string)c.Args["title"] ?? "").Trim();
+            var list = new JsonArray();
+            foreach (var clan in Clans.Values.Where(k => ((string)k["title"]).Contains(term, StringComparison.OrdinalIgnoreCase)))
+                list.Add(new JsonObject
+                {
+                    ["id"] = clan["id"]!.DeepClone(), ["level"] = clan["level"]!.DeepClone(),
+                    ["title"] = clan["title"]!.DeepClone(), ["flag"] = clan["flag"]!.DeepClone(),
+                    ["open"] = clan["open"]!.DeepClone(), ["membersCount"] = Members(clan).Count,
+                    ["requirementLevel"] = clan["requirementLevel"]!.DeepClone(),
+                });
+            return new JsonObject { ["list"] = list };
+        };
+
+        m["allianceCreate"] = c =>
+        {
+            var title = (string)c.Args["title"] ?? "";
+            if (Own(c.User) != 0) return Error("T_ERROR_ALLIANCE_ALREADY_IN");
+            if (!Valid(title, "title") || !Valid((string)c.Args["description"] ?? "", "description"))
+                return Error("T_WND_CLAN_WRONG_INPUT");
+            if (Clans.Values.Any(k => string.Equals((string)k["title"], title, StringComparison.OrdinalIgnoreCase)))
+                return Error("T_ERROR_ALLIANCE_NAME_TAKEN");
+            if (!c.User.Pay(Data.Objs(Data.Lib["settings"], "allianceCreateCost"))) return Error("T_ERROR_NOT_ENOUGH");
+            var id = _nextId++;
+            Clans[id] = new JsonObject
+            {
+                ["id"] = id, ["flag"] = (string)c.Args["flag"] ?? "0", ["title"] = title,
+                ["description"] = c.Args["description"]?.DeepClone(), ["open"] = Data.Int(c.Args, "open") == 1,
+                ["score"] = 0, ["level"] = 1, ["requirementLevel"] = Math.Max(1, c.Int("requirementLevel")),
+                ["members"] = new JsonArray(new JsonObject { ["id"] = c.User.Id, ["allianceRole"] = 255 }),
+            };
+            ClanOf[c.User.Id] = id;
+            return new JsonObject { ["alliance"] = Info(c.User, id) };
+        };
+
+        m["allianceEdit"] = c =>
+        {
+            var clan = Clans.GetValueOrDefault(Own(c.User));
+            if (clan == null || Role(clan, c.User.Id) != 255) return Error("T_ERROR_ALLIANCE_NOT_LEADER");
+            foreach (var (key, value) in c.Args.ToList())
+            {
+                if ((key == "title" || key == "description") && !Valid((string)value ?? "", key))
+                    return Error("T_WND_CLAN_WRONG_INPUT");
+                if (key is "title" or "description" or "flag" or "open" or "requirementLevel")
+                    clan[key] = value?.DeepClone();
+            }
+            return new JsonObject { ["alliance"] = Info(c.User, Data.Int(clan, "id")) };
+        };
+
+        m["allianceLeave"] = c =>
+        {
+            var clan = Clans.GetValueOrDefault(Own(c.User));
+            if (clan != null) Members(clan).Remove(Members(clan).First(x => Data.Int(x, "id") == c.User.Id));
+            ClanOf.Remove(c.User.Id);
+            return new JsonObject();
+        };
+
+        m["allianceRemove"] = c =>
+        {
+            var id = Own(c.User);
+            if (Clans.TryGetValue(id, out var clan) && Role(clan, c.User.Id) == 255)
+            {
+                Clans.Remove(id);
+                foreach (var k in ClanOf.Where(p => p.Value == id).Select(p => p.Key).ToList()) ClanOf.Remove(k);
+            }
+            return new JsonObject();
+        };
+
+        m["allianceDismissMember"] = c =>
+        {
+            var clan = Clans.GetValueOrDefault(Own(c.User));
+            var member = clan == null ? null : Members(clan).FirstOrDefault(x => Data.Int(x, "id") == c.Int("userId"));
+            if (member != null && Role(clan, c.User.Id) == 255) Members(clan).Remove(member);
+            return new JsonObject();
+        };
+
+        m["allianceRequest2a"] = c => new JsonObject();
+        m["allianceRequest2u"] = c => new JsonObject();
+
+        m["allianceDailyHelp"] = c => new JsonObject { ["type"] = "ally.helpChanged", ["data"] = HelpOf(c.User).DeepClone() };
+
+        m["allianceDailyHelpSend"] = c =>
+        {
+            var clan = Clans.GetValueOrDefault(Own(c.User));
+            if (clan == null) return Error("T_ERROR_ALLIANCE_NOT_IN");
+            var help = HelpOf(c.User);
+            help["sent"] = new JsonArray(Members(clan).Select(x => Data.Int(x, "id")).Where(i => i != c.User.Id)
+                .Select(i => (JsonNode)i).ToArray());
+            PushHelp(c.User);
+            return new JsonObject();
+        };
+
+        m["allianceDailyHelpFarm"] = c =>
+        {
+            var help = HelpOf(c.User);
+            if (!(bool)help["canFarm"]!) return Error("T_ERROR_ALLIANCE_HELP_FARMED");
+            var given = c.User.Give(Data.Read("replies/allianceDailyHelpFarm.json").AsArray().OfType<JsonObject>());
+            help["farmed"] = Data.Int(help, "farmed") + 1;
+            help["canFarm"] = false;
+            PushHelp(c.User);
+            return given;
+        };
+    }
+
+    private static int Own(User user) => ClanOf.GetValueOrDefault(user.Id);
+
+    private static JsonArray Members(JsonObject clan) => clan["members"]!.AsArray();
+
+    private static int Role(JsonObject clan, int userId) =>
+        Data.Int(Members(clan).FirstOrDefault(x => Data.Int(x, "id") == userId), "allianceRole");
+
+    /// <summary>The clan as allianceInfo shows it: the players' own rows filled from their state.</summary>
+    private static JsonNode Info(User asker, int id)
+    {
+        if (!Clans.TryGetValue(id, out var clan)) return null;
+        var info = (JsonObject)clan.DeepClone();
+        foreach (var member in info["members"]!.AsArray().OfType<JsonObject>())
+        {
+            var user = Users.Get(Data.Int(member, "id"));
+            if (user == null) continue;
+            member["name"] = user.Name;
+            member["level"] = user.Get(6);
+            member["heroes"] ??= new JsonArray();
+            member["scoreWeek"] ??= 0;
+            member["scoreAll"] ??= 0;
+        }
+        info["membersCount"] = info["members"]!.AsArray().Count;
+        return info;
+    }
+
+    private static bool Valid(string text, string what)
+    {
+        var v = Data.Lib["settings"]?["allianceInputValidate"];
+        var min = Data.Int(v, what + "MinLength");
+        var max = Data.Int(v, what + "MaxLength", int.MaxValue);
+        var allowed = (string)v?["allowedCharacters"];
+        return text.Length >= min && text.Length <= max
+               && (string.IsNullOrEmpty(allowed) || Regex.IsMatch(text, "^[" + allowed + "]*$"));
+    }
+
+    private static JsonObject HelpOf(User user)
+    {
+        if (!Help.TryGetValue(user.Id, out var help))
+            Help[user.Id] = help = new JsonObject
+            {
+                ["sent"] = new JsonArray(), ["nextUpdateTimestamp"] = Data.Now + 86400, ["farmed"] = 0, ["canFarm"] = true,
+            };
+        return help;
+    }
+
+    private static void PushHelp(User user) =>
+        user.ChangeObject(new JsonObject { ["type"] = "ally.helpChanged", ["data"] = HelpOf(user).DeepClone() });
+
+    private static JsonObject Error(string key) =>
+        new() { ["errorKey"] = key, ["errorKeyParams"] = new JsonArray() };
+}
