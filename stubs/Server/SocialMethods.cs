@@ -10,6 +10,12 @@ public static class SocialMethods
 {
     public static void Register(Dictionary<string, Func<Call, JsonNode>> m)
     {
+        // The history of data/chat.json for the chat asked ("global", "local" or "clan").
+        m["chatList"] = c => new JsonObject
+        {
+            ["messages"] = Data.Read("chat.json")[(string)c.Args["chat"] ?? ""]?.DeepClone() ?? new JsonArray(),
+        };
+
         m["chatMessage"] = c => new JsonObject
         {
             ["message"] = new JsonObject { ["msg"] = c.Args["msg"]?.DeepClone(), ["ts"] = Data.Now },

@@ -1312,7 +1312,7 @@ namespace ui.x {
                 0, 0, 0, 0,
                 Layout.Block,
                 Anchor.Middle, 0, 0, 1, 1, 0, 1, 1,
-                alignment ?? childrenAnchor,
+                alignment ?? childrenAnchor ?? Anchor.MiddleTop,
                 "[Sb]"
             );
 
