@@ -178,7 +178,7 @@ public static class ClanMethods
     }
 
     private static void PushHelp(User user) =>
-        user.ChangeObject(new JsonObject { ["type"] = "ally.helpChanged", ["data"] = HelpOf(user).DeepClone() });
+        user.PushObject(new JsonObject { ["type"] = "ally.helpChanged", ["data"] = HelpOf(user).DeepClone() });
 
     private static JsonObject Error(string key) =>
         new() { ["errorKey"] = key, ["errorKeyParams"] = new JsonArray() };

@@ -14,7 +14,7 @@ public class User
     public readonly Dictionary<int, JsonObject> Items = new();
     public JsonObject Rest;
     private readonly HashSet<int> _changed = new();
-    private readonly List<JsonObject> _changedObjects = new();
+    private readonly List<JsonObject> _objects = new();
 
     public User(int id, string secret)
     {
@@ -27,7 +27,7 @@ public class User
         // GAME_SERVER_ITEMS, a JSON array of items, replaces the new player's items of the same type ids.
         var extra = Environment.GetEnvironmentVariable("GAME_SERVER_ITEMS");
         if (!string.IsNullOrEmpty(extra))
-            foreach (var item in Data.Objs(new JsonObject { ["items"] = JsonNode.Parse(extra) }, "items"))
+            foreach (var item in Data.Objs(new JsonObject { ["items"] = Data.Resolve(JsonNode.Parse(extra)) }, "items"))
                 Items[Data.Int(item, "typeId")] = (JsonObject)item.DeepClone();
         Rest.Remove("items");
         Rest.Remove("name");
@@ -91,18 +91,20 @@ public class User
         return info;
     }
 
-    /// <summary>Adds an object ({type, ...}, e.g. ally.helpChanged) to the next stateChanged push.</summary>
-    public void ChangeObject(JsonObject obj) => _changedObjects.Add(obj);
+    /// <summary>An object ({type, ...}) for the next stateChanged push.</summary>
+    public void PushObject(JsonObject obj) => _objects.Add(obj);
 
-    /// <summary>The items and objects changed since the last call, as a stateChanged response, or null.</summary>
+    /// <summary>The items changed and objects pushed since the last call, as a stateChanged response, or null.</summary>
     public JsonObject TakeChanges()
     {
-        if (_changed.Count == 0 && _changedObjects.Count == 0) return null;
+        if (_changed.Count == 0 && _objects.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
         _changed.Clear();
-        var objects = new JsonArray(_changedObjects.ToArray<JsonNode>());
-        _changedObjects.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items, ["objects"] = objects };
+        // The client reads the name and the notification setting from every push (GameState.UpdateState).
+        var changes = new JsonObject { ["id"] = Id, ["name"] = Name, ["notifications"] = Rest["notifications"]?.DeepClone(), ["items"] = items };
+        if (_objects.Count > 0) changes["objects"] = new JsonArray(_objects.Select(o => (JsonNode)o).ToArray());
+        _objects.Clear();
+        return changes;
     }
 }
 
