@@ -18,7 +18,8 @@ namespace Game.Tests
                 "frames 600", "tap ui.chat.icon", "frames 60", "dump",
                 "tap ui.shade.white00", "type hi", "tap T_BTN_CHAT_SEND", "frames 30", "dump",
                 "tap ui.shade.white00", "type again", "tap T_BTN_CHAT_SEND", "frames 5", "dump",
-                "tap T_TAB_CHAT_CLAN", "frames 30", "dump",
+                // The first tap closes the tooltip.
+                "tap T_TAB_CHAT_CLAN", "tap T_TAB_CHAT_CLAN", "frames 30", "dump",
                 "tap ui.chat.mail", "frames 60", "dump",
                 "tap T_BTN_CLAN_REQUEST_DECLINE", "frames 30", "dump"));
 
@@ -41,6 +42,27 @@ namespace Game.Tests
             // The mail marker goes; the chat one stays for the unread world message.
             Assert.Equal(2, Regex.Matches(d[4], @"\[ui.chat.marker\]").Count);
             Assert.Single(Regex.Matches(d[5], @"\[ui.chat.marker\]"));
+        }
+
+        [Fact]
+        public void BanLocksSendAndNoPushShowsDisconnect()
+        {
+            // A ban reply: the bubble fails, and after the 3 s throttle Send stays the dark one,
+            // whose tap tells the ban's notice.
+            var banned = Dumps(Play.Run(
+                Play.Server(("GAME_SERVER_REPLIES", """{"chatMessage": {"ts": "$now+60", "notice": "T_CHAT_BANNED"}}""")),
+                "frames 600", "tap ui.chat.icon", "frames 60", "tap ui.shade.white00", "type hi", "tap T_BTN_CHAT_SEND",
+                "frames 1000", "tap ui.btn.dark", "frames 5", "dump"))[0];
+            Assert.Contains("\"hi\"", banned);
+            Assert.Contains("[ui.chat.msg.error]", banned);
+            Assert.Contains("[ui.chat.btn.ban]", banned);
+            Assert.Contains("\"T_CHAT_BANNED\"", banned);
+
+            var offline = Dumps(Play.Run(
+                Play.Server(("GAME_SERVER_REPLIES", """{"pushd": {"servers": ["ws://127.0.0.1:9/push"], "sign": "s", "appId": "a", "network": "n"}}""")),
+                "frames 600", "tap ui.chat.icon", "frames 60", "dump"))[0];
+            Assert.Contains("\"T_WND_CHAT_DISCONNECT\"", offline);
+            Assert.DoesNotContain("\"T_BTN_CHAT_SEND\"", offline);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Game.Tests
             var d = Dumps(Play.Run(Play.Server(Gold500),
                 "frames 600", "tap Clans", "frames 60", "dump",
                 "tap T_TAB_CLAN_CREATE", "frames 10", "tap T_WND_CLAN_PICK_NAME", "type x!", "frames 5", "dump",
-                "tap T_BTN_OK", "tap T_WND_CLAN_PICK_NAME", "type Wolves", "tap T_WND_CLAN_MOTTO", "type We sail",
+                "tap OK", "tap T_WND_CLAN_PICK_NAME", "type Wolves", "tap T_WND_CLAN_MOTTO", "type We sail",
                 "frames 5", "tap T_BTN_CLAN_CREATE", "frames 60", "dump",
                 "tap T_TAB_CLAN_FORT", "frames 30", "tap T_BTN_CLAN_HELP_ACCEPT", "frames 30", "dump",
                 "tap T_BTN_CLAN_HELP_GET", "frames 10", "tap T_TAB_CLAN_CLAN0", "frames 10",
