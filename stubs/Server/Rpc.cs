@@ -32,6 +32,7 @@ public static class Rpc
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
         QuestMethods.Register(Methods);
+        ClanMethods.Register(Methods);
         RatingMethods.Register(Methods);
         VideoMethods.Register(Methods);
     }
