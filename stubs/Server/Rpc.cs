@@ -27,6 +27,7 @@ public static class Rpc
         MissionMethods.Register(Methods);
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
+        ArenaMethods.Register(Methods);
     }
 
     public static (int, string) HandleBatch(string body, string userId, string secret)

@@ -14,6 +14,7 @@ public class User
     public readonly Dictionary<int, JsonObject> Items = new();
     public JsonObject Rest;
     private readonly HashSet<int> _changed = new();
+    private readonly Dictionary<string, JsonObject> _changedObjects = new();
 
     public User(int id, string secret)
     {
@@ -90,13 +91,23 @@ public class User
         return info;
     }
 
-    /// <summary>The items changed since the last call, as a stateChanged response, or null.</summary>
+    /// <summary>An object of userInfo.objects ({type, ...}) to send in full with the next stateChanged.</summary>
+    public void ChangedObject(string type, JsonObject value)
+    {
+        var obj = (JsonObject)value.DeepClone();
+        obj["type"] = type;
+        _changedObjects[type] = obj;
+    }
+
+    /// <summary>The items and objects changed since the last call, as a stateChanged response, or null.</summary>
     public JsonObject TakeChanges()
     {
-        if (_changed.Count == 0) return null;
+        if (_changed.Count == 0 && _changedObjects.Count == 0) return null;
         var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
+        var objects = new JsonArray(_changedObjects.Values.Select(o => (JsonNode)o).ToArray());
         _changed.Clear();
-        return new JsonObject { ["id"] = Id, ["items"] = items };
+        _changedObjects.Clear();
+        return new JsonObject { ["id"] = Id, ["items"] = items, ["objects"] = objects };
     }
 }
 
