@@ -7,8 +7,7 @@ namespace Server;
 /// data/replies/arenaGet.json, arenaGetTargets.json and arenaGetLog.json and is kept in memory.
 /// A fight answers the battle of data/arena/pvpData.json with the player's heroes as team 1
 /// against the target's as team 2; the attacker always wins (the stand-in plays no battle), moves
-/// to the target's place and gets settings.pvpArena.winAward. A player whose item 6 is below 15
-/// has no arena reward waiting.
+/// to the target's place and gets settings.pvpArena.winAward.
 /// </summary>
 public static class ArenaMethods
 {
@@ -37,9 +36,19 @@ public static class ArenaMethods
             Log = Data.Read("replies/arenaGetLog.json")["log"]!.AsArray(),
         };
         a.NextLogId = a.Log.OfType<JsonObject>().Select(l => Data.Int(l, "id")).DefaultIfEmpty(0).Max() + 1;
-        if (user.Get(6) < 15) a.UserArena["availableReward"] = new JsonArray();
+        // GAME_SERVER_ARENA_REWARD, a JSON array of items, is the reward waiting from the last tournament.
+        var reward = Environment.GetEnvironmentVariable("GAME_SERVER_ARENA_REWARD");
+        if (!string.IsNullOrEmpty(reward)) a.UserArena["availableReward"] = JsonNode.Parse(reward);
         Arenas[user.Id] = a;
         return a;
+    }
+
+    /// <summary>The arena in full as the "userArena" object of the next stateChanged.</summary>
+    private static void PushArena(User user, Arena a)
+    {
+        var obj = (JsonObject)a.UserArena.DeepClone();
+        obj["type"] = "userArena";
+        user.PushObject(obj);
     }
 
     private static JsonObject Settings => Data.Lib["settings"]?["pvpArena"] as JsonObject ?? new JsonObject();
@@ -116,7 +125,7 @@ public static class ArenaMethods
                 return Rpc.Fail("T_ERROR_NOT_ENOUGH");
             c.User.Give(Data.Objs(lot, "rewards"));
             item["amount"] = Data.Int(item, "amount") + 1;
-            c.User.ChangedObject("userArena", a.UserArena);
+            PushArena(c.User, a);
             return new JsonObject();
         };
 
@@ -131,7 +140,7 @@ public static class ArenaMethods
             if (next.Count == 0) next = lots;
             a.UserArena["shopItems"] = new JsonArray(next.Select(id => (JsonNode)new JsonObject { ["id"] = id, ["amount"] = 0 }).ToArray());
             a.UserArena["shopUpdateTimestamp"] = Data.Now + 86400;
-            c.User.ChangedObject("userArena", a.UserArena);
+            PushArena(c.User, a);
             return new JsonObject();
         };
     }
@@ -156,7 +165,7 @@ public static class ArenaMethods
             ["place"] = Data.Int(target, "place"), ["version"] = Data.Int(c.Args, "version"), ["canRevenge"] = false,
             ["heroes"] = (targetHeroes ?? target["heroes"])?.DeepClone(), ["myHeroes"] = heroes.DeepClone(),
         });
-        c.User.ChangedObject("userArena", a.UserArena);
+        PushArena(c.User, a);
         return new JsonObject
         {
             ["winner"] = 1, ["newPlace"] = newPlace, ["placeDiff"] = placeDiff, ["award"] = award,

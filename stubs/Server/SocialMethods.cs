@@ -25,18 +25,5 @@ public static class SocialMethods
                 ["info"] = reply["alliance"]?.DeepClone() ?? new JsonObject(),
             };
         };
-
-        m["arenaSetDefenders"] = c =>
-        {
-            c.User.Rest["defenders"] = c.Args["heroes"]?.DeepClone();
-            return Rpc.Ok();
-        };
-
-        m["arenaGet"] = c =>
-        {
-            var reply = Data.Read("replies/arenaGet.json");
-            if (c.User.Rest["defenders"] is JsonArray d) reply["userArena"]!["defenders"] = d.DeepClone();
-            return reply;
-        };
     }
 }
