@@ -33,6 +33,7 @@ public static class Rpc
         SocialMethods.Register(Methods);
         QuestMethods.Register(Methods);
         ClanMethods.Register(Methods);
+        ArenaMethods.Register(Methods);
         RatingMethods.Register(Methods);
         VideoMethods.Register(Methods);
     }

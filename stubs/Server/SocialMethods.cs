@@ -31,21 +31,5 @@ public static class SocialMethods
                 ["info"] = reply["alliance"]?.DeepClone() ?? new JsonObject(),
             };
         };
-
-        m["arenaSetDefenders"] = c =>
-        {
-            c.User.Rest["defenders"] = c.Args["heroes"]?.DeepClone();
-            return Rpc.Ok();
-        };
-
-        m["arenaGet"] = c =>
-        {
-            var reply = Data.Read("replies/arenaGet.json");
-            if (c.User.Rest["defenders"] is JsonArray d) reply["userArena"]!["defenders"] = d.DeepClone();
-            // GAME_SERVER_ARENA_REWARD, a JSON array of items, is the reward waiting from the last tournament.
-            var reward = Environment.GetEnvironmentVariable("GAME_SERVER_ARENA_REWARD");
-            if (!string.IsNullOrEmpty(reward)) reply["userArena"]!["availableReward"] = JsonNode.Parse(reward);
-            return reply;
-        };
     }
 }

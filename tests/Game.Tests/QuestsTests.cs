@@ -23,7 +23,7 @@ namespace Game.Tests
         public void BonusOpensByItselfAndAReadyQuestCompletesWithALevelUp()
         {
             var server = Play.Server(("GAME_SERVER_DAILY_BONUS", "{\"todayFarmed\":false}"),
-                ("GAME_SERVER_ITEMS", "[{\"typeId\":700,\"state\":3,\"progress\":1}]"));
+                ("GAME_SERVER_ITEMS", "[{\"typeId\":710,\"state\":3,\"progress\":1}]"));
             var d = Dumps(Play.Run(server, "frames 1500", "dump",
                 "tap T_BTN_QUEST_TAKE", "frames 150", "dump",
                 "tap T_TAB_QUESTS_MAIN", "frames 30", "tap ui.btn.down", "frames 10",
@@ -46,7 +46,7 @@ namespace Game.Tests
             Assert.Contains("\"T_ITEM_3_NAME\"", d[2]);
 
             Assert.Contains("\"T_WND_TITLE_AHOY_PLAYER_LEVELUP\"", d[3]);
-            Assert.DoesNotContain("\"T_ITEM_700_NAME\"", d[3]);
+            Assert.DoesNotContain("\"T_ITEM_710_NAME\"", d[3]);
             Assert.Equal("3", Header(d[3])[0]);
         }
 
