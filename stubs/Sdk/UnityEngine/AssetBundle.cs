@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle: a bundle path is taken as a folder (or the folder beside a file); text assets are read from files in it, textures are blank placeholders.
+// Stand-in for UnityEngine.AssetBundle: a bundle file is a JSON object whose members are its text assets (a folder's
+// files are its text assets); textures are blank placeholders.
 using System;
 using System.IO;
 
@@ -7,17 +8,19 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         private readonly string _folder;
+        private readonly System.Text.Json.Nodes.JsonObject _assets;
 
-        private AssetBundle(string folder)
+        private AssetBundle(string folder, System.Text.Json.Nodes.JsonObject assets = null)
         {
             _folder = folder;
+            _assets = assets;
         }
 
         /// <summary>Returns null when neither the path nor a folder of that name exists, as Unity does for a missing bundle.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
             if (Directory.Exists(path)) return new AssetBundle(path);
-            if (File.Exists(path)) return new AssetBundle(Path.GetDirectoryName(path));
+            if (File.Exists(path)) return new AssetBundle(null, System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path)).AsObject());
             return null;
         }
 
@@ -33,6 +36,10 @@ namespace UnityEngine
 
         public Object LoadAsset(string name, Type type)
         {
+            if (_assets != null && (type == typeof(TextAsset) || type == typeof(Object)))
+                return _assets[name] != null
+                    ? new TextAsset(System.Text.Encoding.UTF8.GetBytes(_assets[name].ToJsonString())) { name = name }
+                    : null;
             return Resources.LoadFrom(_folder, name, type);
         }
 
