@@ -7,6 +7,7 @@
 //   key <name>      hold the key for one frame (Input.GetKey)
 //   type <text>     finish the open on-screen keyboard with the text, then run a frame
 //   login <token>   the user completes the next social login dialog, which gives this access token
+//   ad              the ad network fills the next rewarded video (a blank one, watched to the end)
 //   frames N        run N frames
 //   dump            print the live UI tree: names, active flag, texts and image sprite keys
 //   quit            stop (so does the end of input)
@@ -76,6 +77,10 @@ namespace Player
                         break;
                     case "login":
                         Facebook.Unity.FB.NextLoginToken = arg;
+                        break;
+                    case "ad":
+                        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.LoadForTests(true);
+                        RunFrames(1);
                         break;
                     case "frames":
                         int n;

@@ -112,13 +112,19 @@ namespace Game.Tests
             Assert.False(Shown(bought, "\"100\""));
         }
 
-        // The header food "+" opens the food window; with no ad loaded (the stand-in loads none)
-        // it offers no free food, only the gem lots.
+        // The header food "+" opens the food window; with an ad filled (the player's `ad`) it offers
+        // free food, and watching it closes the window and raises the food (30 + 10); with no ad
+        // loaded (the stand-in loads none) it offers only the gem lots.
         [Fact]
-        public void WithoutALoadedAdTheFoodWindowHasNoFreeFood()
+        public void AWatchedVideoGivesFreeFoodAndNoAdNoFreeFood()
         {
-            var output = Play.Run(Play.Server(), "frames 600", "tap ui.btn.plus", "frames 30", "dump");
+            var dumps = Play.Run(Play.Server(), "frames 5", "ad", "frames 600", "tap ui.btn.plus", "frames 60",
+                "dump", "tap T_BTN_FREE", "frames 120", "dump").Split("Main Camera\n");
+            Assert.True(Shown(dumps[1], "\"T_WND_FOOD_FREE\""));
+            Assert.False(Shown(dumps[2], "\"T_WND_TITLE_FOOD\""));
+            Assert.True(Shown(dumps[2], "\"40\""));
 
+            var output = Play.Run(Play.Server(), "frames 600", "tap ui.btn.plus", "frames 30", "dump");
             Assert.True(Shown(output, "\"T_WND_TITLE_FOOD\""));
             Assert.True(Shown(output, "\"T_WND_FOOD_AMOUNT{30}\""));
             Assert.False(Shown(output, "\"T_WND_FOOD_FREE\""));

@@ -1,5 +1,5 @@
 // Stand-in for the ads SDK's rewarded video (GoogleMobileAds.Api): never shows a real ad. LoadAd raises nothing
-// (no fill, no callback) and IsLoaded stays false, unless a test calls LoadForTests, which marks an ad loaded
+// (no fill, no callback) and IsLoaded stays false, unless a test (or the player's `ad` command) calls LoadForTests, which marks an ad loaded
 // and raises OnAdLoaded; Show of such an ad raises OnAdOpening, OnAdStarted, OnAdRewarded (if the test asked
 // for the reward) and OnAdClosed in that order, on the caller's thread.
 using System;
