@@ -39,23 +39,5 @@ namespace GooglePlayGames
         {
             return _localUser.authenticated ? "server-auth-code" : null;
         }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            callback?.Invoke(false);
-        }
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            callback?.Invoke(false);
-        }
-
-        public void ShowAchievementsUI()
-        {
-        }
-
-        public void ShowLeaderboardUI()
-        {
-        }
     }
 }

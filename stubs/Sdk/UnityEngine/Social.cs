@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Social: a local platform whose user is signed out unless a test sets it.
-using System;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -17,26 +16,6 @@ namespace UnityEngine
         public static ILocalUser localUser
         {
             get { return Active.localUser; }
-        }
-
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Active.ReportScore(score, board, callback);
-        }
-
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            Active.ReportProgress(achievementID, progress, callback);
-        }
-
-        public static void ShowAchievementsUI()
-        {
-            Active.ShowAchievementsUI();
-        }
-
-        public static void ShowLeaderboardUI()
-        {
-            Active.ShowLeaderboardUI();
         }
 
         internal static void Reset()

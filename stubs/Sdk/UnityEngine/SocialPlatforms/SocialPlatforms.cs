@@ -20,10 +20,6 @@ namespace UnityEngine.SocialPlatforms
     public interface ISocialPlatform
     {
         ILocalUser localUser { get; }
-        void ReportScore(long score, string board, Action<bool> callback);
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
-        void ShowAchievementsUI();
-        void ShowLeaderboardUI();
     }
 
     public class LocalUser : ILocalUser
@@ -56,24 +52,6 @@ namespace UnityEngine.SocialPlatforms
         public ILocalUser localUser
         {
             get { return _user; }
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            callback?.Invoke(false);
-        }
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            callback?.Invoke(false);
-        }
-
-        public void ShowAchievementsUI()
-        {
-        }
-
-        public void ShowLeaderboardUI()
-        {
         }
     }
 }
