@@ -6,14 +6,6 @@ namespace BestHTTP
 {
     public class Credentials
     {
-        public Credentials(string userName, string password)
-        {
-            UserName = userName;
-            Password = password;
-        }
-
-        public string UserName { get; }
-        public string Password { get; }
     }
 
     public class HTTPProxy

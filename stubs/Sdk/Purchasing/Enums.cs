@@ -3,40 +3,26 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum FakeStoreUIMode
     {
-        Default,
-        StandardUser,
-        DeveloperUser
+        StandardUser = 1
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        ProductUnavailable = 2
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Pending = 1
     }
 }

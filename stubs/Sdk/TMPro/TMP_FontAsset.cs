@@ -5,6 +5,5 @@ namespace TMPro
 {
     public class TMP_FontAsset : Object
     {
-        public Material material { get; set; }
     }
 }

@@ -17,21 +17,12 @@ namespace TMPro
 
         public TMP_FontAsset font { get; set; }
         public Material fontMaterial { get; set; }
-        public Material fontSharedMaterial { get { return fontMaterial; } set { fontMaterial = value; } }
         public float fontSize { get; set; } = 36f;
-        public bool enableAutoSizing { get; set; }
-        public float fontSizeMin { get; set; }
-        public float fontSizeMax { get; set; }
-        public FontStyles fontStyle { get; set; }
         public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
         public TextOverflowModes overflowMode { get; set; } = TextOverflowModes.Overflow;
         public bool enableWordWrapping { get; set; } = true;
-        public bool richText { get; set; } = true;
         public bool enableVertexGradient { get; set; }
         public VertexGradient colorGradient { get; set; }
-        public float characterSpacing { get; set; }
-        public float lineSpacing { get; set; }
-        public Vector4 margin { get; set; }
 
         /// <summary>Text with rich-text tags removed, as it would be shown.</summary>
         public string ShownText
@@ -69,29 +60,6 @@ namespace TMPro
                 }
                 return lines * fontSize * 1.2f;
             }
-        }
-
-        public Vector2 GetPreferredValues()
-        {
-            return new Vector2(preferredWidth, preferredHeight);
-        }
-
-        public Vector2 GetPreferredValues(string s)
-        {
-            string saved = _text;
-            _text = s ?? "";
-            Vector2 v = GetPreferredValues();
-            _text = saved;
-            return v;
-        }
-
-        public void SetText(string s)
-        {
-            text = s;
-        }
-
-        public void ForceMeshUpdate()
-        {
         }
 
         private static string StripTags(string s)
