@@ -29,11 +29,6 @@ namespace UnityEngine
             return (T)LoadAsset(name, typeof(T));
         }
 
-        public Object LoadAsset(string name)
-        {
-            return LoadAsset(name, typeof(Object));
-        }
-
         public Object LoadAsset(string name, Type type)
         {
             if (_assets != null && (type == typeof(TextAsset) || type == typeof(Object)))
@@ -41,14 +36,6 @@ namespace UnityEngine
                     ? new TextAsset(System.Text.Encoding.UTF8.GetBytes(_assets[name].ToJsonString())) { name = name }
                     : null;
             return Resources.LoadFrom(_folder, name, type);
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-        }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
         }
     }
 }

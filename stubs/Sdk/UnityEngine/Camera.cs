@@ -11,11 +11,6 @@ namespace UnityEngine
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float fieldOfView = 60f;
-        public float depth;
-        public int cullingMask = -1;
 
         public Camera()
         {
@@ -33,10 +28,6 @@ namespace UnityEngine
                 return go.AddComponent<Camera>();
             }
         }
-
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         /// <summary>Orthographic mapping: screen centre is the camera position, orthographicSize is half the screen height.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -63,9 +54,6 @@ namespace UnityEngine
     public enum CameraClearFlags
     {
         Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
+        SolidColor = 2
     }
 }

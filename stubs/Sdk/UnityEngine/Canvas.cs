@@ -7,20 +7,10 @@ namespace UnityEngine
         public Camera worldCamera;
         public float planeDistance = 100f;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool overrideSorting;
-        public bool pixelPerfect;
-        public float scaleFactor = 1f;
-
-        public static void ForceUpdateCanvases()
-        {
-        }
     }
 
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceCamera = 1
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour: a part of a GameObject; Behaviour adds the enabled flag.
-using System;
 
 namespace UnityEngine
 {
@@ -26,32 +25,6 @@ namespace UnityEngine
         {
             get { return _gameObject == null ? base.name : _gameObject.name; }
             set { if (_gameObject == null) base.name = value; else _gameObject.name = value; }
-        }
-
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
-        public T GetComponent<T>()
-        {
-            return _gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return _gameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return _gameObject.GetComponentInChildren<T>();
         }
 
         internal override void OnDestroyed()

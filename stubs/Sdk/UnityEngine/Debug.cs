@@ -30,16 +30,6 @@ namespace UnityEngine
             Write("exception: ", e);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("error: ", string.Format(format, args));
-        }
-
         private static void Write(string kind, object message)
         {
             if (!Quiet)

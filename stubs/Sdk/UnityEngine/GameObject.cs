@@ -26,24 +26,12 @@ namespace UnityEngine
             Roots.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform
         {
             get { return _transform; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public string tag { get; set; } = "Untagged";
-
-        public int layer { get; set; }
 
         public bool activeSelf
         {
@@ -101,13 +89,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in Components)
-                if (type.IsInstanceOfType(c) && !c.Destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -116,29 +97,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            for (int i = 0; i < _transform.childCount; i++)
-            {
-                T c = _transform.GetChild(i).gameObject.GetComponentInChildren<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         /// <summary>A snapshot of every live component, for the host loop.</summary>
         public List<Component> ComponentList()
         {
             return new List<Component>(Components);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in All())
-                if (go.name == name) return go;
-            return null;
         }
 
         /// <summary>Every live object, roots first then their children depth-first.</summary>

@@ -1,9 +1,8 @@
-// Stand-in for the Unity player loop: Host.Frame runs Awake/Start/Update and the coroutines of live MonoBehaviours, frame by frame; Host.Click sends a click to an object's pointer handlers; Host.Tap clicks what the raycasters find at a screen point.
+// Stand-in for the Unity player loop: Host.Frame runs Awake/Start/Update and the coroutines of live MonoBehaviours, frame by frame; Host.Tap sends a click to the pointer handlers of what the raycasters find at a screen point.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Text;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -69,58 +68,16 @@ namespace UnityEngine
             StepRoutines(true);
         }
 
-        /// <summary>Runs n frames.</summary>
-        public static void Frames(int n, float deltaTime = 1f / 30f)
-        {
-            for (int i = 0; i < n; i++) Frame(deltaTime);
-        }
-
         /// <summary>Holds the key (a name as Input.GetKey takes it: "up", "escape", "a") for the next frame.</summary>
         public static void PressKey(string key)
         {
             Input.Pending.Add(Input.Norm(key));
         }
 
-        public static void PressKey(KeyCode key)
-        {
-            PressKey(Input.KeyName(key));
-        }
-
         /// <summary>Finishes the open on-screen keyboard with the text (null cancels it); false when none is open.</summary>
         public static bool FinishKeyboard(string text)
         {
             return TouchScreenKeyboard.Finish(text);
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every live script.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (Script s in Scripts.ToArray())
-            {
-                if (!Live(s)) continue;
-                MethodInfo m = s.Behaviour.GetType().GetMethod("OnApplicationPause",
-                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
-                if (m == null) continue;
-                try
-                {
-                    m.Invoke(s.Behaviour, new object[] { paused });
-                }
-                catch (TargetInvocationException e)
-                {
-                    Debug.LogException(e.InnerException ?? e);
-                }
-            }
-        }
-
-        /// <summary>
-        /// Sends a click to the object: pointer down, up and click, each to the handlers of the nearest
-        /// object (itself or a parent) that has one, as the event system does. False when nothing handled it.
-        /// </summary>
-        public static bool Click(GameObject go)
-        {
-            if (go == null || !go.activeInHierarchy) return false;
-            Vector3 p = go.transform.position;
-            return Click(go, new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f));
         }
 
         /// <summary>
@@ -184,75 +141,6 @@ namespace UnityEngine
                     Catch(() => h.OnPointerClick(data));
             }
             return handled;
-        }
-
-        /// <summary>
-        /// The live object tree, one object a line, indented by depth: name, "(off)" when not active,
-        /// and the text of a text component in quotes.
-        /// </summary>
-        public static string Dump()
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (GameObject root in GameObject.Roots.ToArray()) Dump(root, 0, sb);
-            return sb.ToString();
-        }
-
-        private static void Dump(GameObject go, int depth, StringBuilder sb)
-        {
-            sb.Append(' ', depth * 2).Append(go.name);
-            if (!go.activeSelf) sb.Append(" (off)");
-            string text = TextOf(go);
-            if (text != null) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
-            sb.Append('\n');
-            for (int i = 0; i < go.transform.childCount; i++) Dump(go.transform.GetChild(i).gameObject, depth + 1, sb);
-        }
-
-        /// <summary>The shown text of the object's text component, or null.</summary>
-        public static string TextOf(GameObject go)
-        {
-            TMPro.TMP_Text t = go.GetComponent<TMPro.TMP_Text>();
-            return t == null ? null : t.ShownText;
-        }
-
-        /// <summary>
-        /// The first active object whose name is the given one, else the first active object whose shown
-        /// text is it (or whose text holds it), else null; with a text match, the nearest object up the
-        /// tree that has a pointer handler is returned, as a tap on the text would reach it.
-        /// </summary>
-        public static GameObject Find(string nameOrText)
-        {
-            List<GameObject> all = GameObject.All();
-            foreach (GameObject go in all)
-                if (go.activeInHierarchy && go.name == nameOrText) return go;
-            GameObject byText = null;
-            foreach (GameObject go in all)
-                if (go.activeInHierarchy && TextOf(go) == nameOrText) { byText = go; break; }
-            if (byText == null)
-                foreach (GameObject go in all)
-                {
-                    string t = TextOf(go);
-                    if (go.activeInHierarchy && t != null && nameOrText.Length > 0 && t.Contains(nameOrText)) { byText = go; break; }
-                }
-            if (byText == null) return null;
-            return Handler<IPointerClickHandler>(byText) ?? Handler<IPointerUpHandler>(byText) ?? Handler<IPointerDownHandler>(byText) ?? byText;
-        }
-
-        /// <summary>Destroys every object and forgets all scripts, coroutines, keys, time and unsaved prefs (for tests).</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in GameObject.Roots.ToArray()) Object.DestroyImmediate(go);
-            GameObject.Roots.Clear();
-            Scripts.Clear();
-            ByBehaviour.Clear();
-            Routines.Clear();
-            Camera.All.Clear();
-            Input.Held.Clear();
-            Input.Pending.Clear();
-            Time.Reset();
-            TouchScreenKeyboard.Reset();
-            Social.Reset();
-            Application.Reset();
-            EventSystem.current = null;
         }
 
         private static GameObject Handler<T>(GameObject go)
@@ -410,19 +298,6 @@ namespace UnityEngine
             Routines.Add(r);
             Step(r);
             return r.Handle;
-        }
-
-        internal static void StopCoroutine(Coroutine c)
-        {
-            if (c == null) return;
-            foreach (Routine r in Routines.ToArray())
-                if (r.Handle == c) End(r);
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Routine r in Routines.ToArray())
-                if (ReferenceEquals(r.Handle.Owner, owner) && r.Handle.Routine == routine) End(r);
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)

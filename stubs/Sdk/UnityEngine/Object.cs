@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Object: a named thing that can be destroyed; destroyed objects compare equal to null.
-using System;
 
 namespace UnityEngine
 {
@@ -48,11 +47,6 @@ namespace UnityEngine
         }
 
         public static void Destroy(Object obj)
-        {
-            DestroyImmediate(obj);
-        }
-
-        public static void Destroy(Object obj, float t)
         {
             DestroyImmediate(obj);
         }

@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random _rnd = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            _rnd = new System.Random(seed);
-        }
-
         public static float value
         {
             get { return (float)_rnd.NextDouble(); }
@@ -19,11 +14,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : _rnd.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)_rnd.NextDouble() * (max - min);
         }
     }
 }

@@ -14,26 +14,12 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         /// <summary>The built-in resources copied beside the assembly (empty splash atlases).</summary>
         public static readonly string BuiltInFolder = Path.Combine(AppContext.BaseDirectory, "UnityResources");
 
         public static Object Load(string path, Type type)
         {
             return LoadFrom(Folder, path, type) ?? LoadFrom(BuiltInFolder, path, type);
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            return new T[0];
-        }
-
-        public static void UnloadUnusedAssets()
-        {
         }
 
         /// <summary>

@@ -17,10 +17,5 @@ namespace UnityEngine
         {
             get { return Active.localUser; }
         }
-
-        internal static void Reset()
-        {
-            _active = null;
-        }
     }
 }

@@ -7,15 +7,6 @@ namespace UnityEngine
     {
         private readonly byte[] _bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            _bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         public TextAsset(byte[] bytes)
         {
             _bytes = bytes ?? new byte[0];
@@ -24,11 +15,6 @@ namespace UnityEngine
         public string text
         {
             get { return Encoding.UTF8.GetString(_bytes); }
-        }
-
-        public byte[] bytes
-        {
-            get { return _bytes; }
         }
 
         public override string ToString()

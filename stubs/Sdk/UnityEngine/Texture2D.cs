@@ -6,8 +6,6 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public TextureWrapMode wrapMode { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public int anisoLevel { get; set; } = 1;
     }
 
     public sealed class Texture2D : Texture
@@ -18,15 +16,6 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-        }
-
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height)
-        {
-        }
-
-        public static Texture2D whiteTexture
-        {
-            get { return new Texture2D(4, 4); }
         }
 
         /// <summary>Keeps the bytes; a PNG header gives the size, anything else keeps the current size.</summary>
@@ -46,43 +35,10 @@ namespace UnityEngine
             }
             return data != null && data.Length > 0;
         }
-
-        public byte[] EncodeToPNG()
-        {
-            return _data ?? new byte[0];
-        }
-
-        public void Apply()
-        {
-        }
-
-        public void Resize(int w, int h)
-        {
-            width = w;
-            height = h;
-        }
     }
 
     public enum TextureWrapMode
     {
-        Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureFormat
-    {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5
+        Clamp = 1
     }
 }

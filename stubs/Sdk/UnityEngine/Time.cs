@@ -11,12 +11,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 30f;
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; } = 1f / 30f;
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
 
         public static float realtimeSinceStartup
         {
@@ -30,16 +26,6 @@ namespace UnityEngine
             deltaTime = dt * timeScale;
             time += deltaTime;
             frameCount++;
-        }
-
-        internal static void Reset()
-        {
-            time = 0;
-            unscaledTime = 0;
-            frameCount = 0;
-            deltaTime = 1f / 30f;
-            unscaledDeltaTime = 1f / 30f;
-            timeScale = 1f;
         }
     }
 }

@@ -14,17 +14,11 @@ namespace UnityEngine
         /// <summary>The keyboard the last Open returned, until it is finished.</summary>
         public static TouchScreenKeyboard Current { get; private set; }
 
-        public static bool isSupported { get { return true; } }
-        public static bool hideInput { get; set; }
-
         public string text { get; set; }
         public Status status { get; set; }
         public int characterLimit { get; set; }
         public bool active { get; set; }
         public TouchScreenKeyboardType type { get; private set; }
-
-        public bool done { get { return status == Status.Done; } }
-        public bool wasCanceled { get { return status == Status.Canceled; } }
 
         private TouchScreenKeyboard(string text, TouchScreenKeyboardType type)
         {
@@ -32,11 +26,6 @@ namespace UnityEngine
             this.type = type;
             status = Status.Visible;
             active = true;
-        }
-
-        public static TouchScreenKeyboard Open(string text)
-        {
-            return Open(text, TouchScreenKeyboardType.Default);
         }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection = true,
@@ -65,24 +54,10 @@ namespace UnityEngine
             Current = null;
             return true;
         }
-
-        internal static void Reset()
-        {
-            Current = null;
-        }
     }
 
     public enum TouchScreenKeyboardType
     {
-        Default = 0,
-        ASCIICapable = 1,
-        NumbersAndPunctuation = 2,
-        URL = 3,
-        NumberPad = 4,
-        PhonePad = 5,
-        NamePhonePad = 6,
-        EmailAddress = 7,
-        Social = 9,
-        Search = 10
+        Default = 0
     }
 }

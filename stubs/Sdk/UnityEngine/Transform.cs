@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Transform: parent, ordered children and the local position/scale/rotation values set on it.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform _parent;
         internal readonly List<Transform> Children = new List<Transform>();
@@ -83,23 +82,6 @@ namespace UnityEngine
             list.Insert(index, this);
         }
 
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public Transform Find(string n)
-        {
-            foreach (Transform c in Children)
-                if (c.name == n) return c;
-            return null;
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRotation.eulerAngles; }
@@ -135,23 +117,6 @@ namespace UnityEngine
                 Vector3 s = _parent.lossyScale;
                 return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
             }
-        }
-
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return localEulerAngles; }
-            set { localEulerAngles = value; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(Children).GetEnumerator();
         }
     }
 }

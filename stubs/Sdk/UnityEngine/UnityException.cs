@@ -5,16 +5,5 @@ namespace UnityEngine
 {
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
-        public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception inner) : base(message, inner)
-        {
-        }
     }
 }

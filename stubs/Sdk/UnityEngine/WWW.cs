@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.WWW: a real GET (or POST with a body) through UnityWebRequest; yieldable until isDone.
+// Stand-in for UnityEngine.WWW: a real GET through UnityWebRequest; yieldable until isDone.
 using System;
-using System.Collections;
 using System.Text;
 using UnityEngine.Networking;
 
@@ -17,24 +16,7 @@ namespace UnityEngine
             _request.SendWebRequest();
         }
 
-        public WWW(string url, byte[] postData)
-        {
-            this.url = url;
-            _request = new UnityWebRequest(url, UnityWebRequest.kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(postData));
-            _request.SendWebRequest();
-        }
-
         public string url { get; private set; }
-
-        public bool isDone
-        {
-            get { return _request.isDone; }
-        }
-
-        public float progress
-        {
-            get { return _request.downloadProgress; }
-        }
 
         /// <summary>Null when the request succeeded, as WWW reports it.</summary>
         public string error
@@ -50,16 +32,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return _request.isDone ? _request.downloadHandler.data : new byte[0]; }
-        }
-
-        public string text
-        {
-            get { return _request.isDone ? Encoding.UTF8.GetString(bytes) : ""; }
-        }
-
-        public long responseCode
-        {
-            get { return _request.responseCode; }
         }
 
         public override bool keepWaiting

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's yield instructions (YieldInstruction, WaitForSeconds, WaitForEndOfFrame, WaitUntil, WaitWhile, CustomYieldInstruction, AsyncOperation, Coroutine): Host.Frame waits on them.
+// Stand-in for UnityEngine's yield instructions (YieldInstruction, WaitForSeconds, WaitForEndOfFrame, WaitUntil, CustomYieldInstruction, AsyncOperation, Coroutine): Host.Frame waits on them.
 using System;
 using System.Collections;
 
@@ -18,46 +18,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            _until = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < _until; }
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -75,21 +42,6 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            _predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return _predicate(); }
-        }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         private bool _isDone;
@@ -99,22 +51,10 @@ namespace UnityEngine
             get { return _isDone; }
         }
 
-        public virtual float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed;
-
-        /// <summary>Marks the operation done and tells the listeners.</summary>
+        /// <summary>Marks the operation done.</summary>
         public void Finish()
         {
             _isDone = true;
-            completed?.Invoke(this);
         }
     }
 

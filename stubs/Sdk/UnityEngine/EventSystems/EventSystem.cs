@@ -15,25 +15,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        public GameObject currentSelectedGameObject { get; private set; }
-        public int pixelDragThreshold { get; set; } = 10;
-        public bool sendNavigationEvents { get; set; } = true;
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            currentSelectedGameObject = selected;
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return false;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return false;
-        }
-
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             foreach (GameObject go in GameObject.All())
@@ -45,10 +26,5 @@ namespace UnityEngine.EventSystems
     public abstract class BaseRaycaster : UIBehaviour
     {
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
-
-        public virtual Camera eventCamera
-        {
-            get { return null; }
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine.EventSystems handler interfaces: Host.Click calls the pointer ones.
+// Stand-in for the UnityEngine.EventSystems handler interfaces: Host.Tap calls the pointer down, up and click ones.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler
@@ -7,12 +7,10 @@ namespace UnityEngine.EventSystems
 
     public interface IPointerEnterHandler : IEventSystemHandler
     {
-        void OnPointerEnter(PointerEventData eventData);
     }
 
     public interface IPointerExitHandler : IEventSystemHandler
     {
-        void OnPointerExit(PointerEventData eventData);
     }
 
     public interface IPointerDownHandler : IEventSystemHandler
@@ -32,41 +30,17 @@ namespace UnityEngine.EventSystems
 
     public interface IInitializePotentialDragHandler : IEventSystemHandler
     {
-        void OnInitializePotentialDrag(PointerEventData eventData);
     }
 
     public interface IBeginDragHandler : IEventSystemHandler
     {
-        void OnBeginDrag(PointerEventData eventData);
     }
 
     public interface IDragHandler : IEventSystemHandler
     {
-        void OnDrag(PointerEventData eventData);
     }
 
     public interface IEndDragHandler : IEventSystemHandler
     {
-        void OnEndDrag(PointerEventData eventData);
-    }
-
-    public interface IDropHandler : IEventSystemHandler
-    {
-        void OnDrop(PointerEventData eventData);
-    }
-
-    public interface IScrollHandler : IEventSystemHandler
-    {
-        void OnScroll(PointerEventData eventData);
-    }
-
-    public interface ISelectHandler : IEventSystemHandler
-    {
-        void OnSelect(BaseEventData eventData);
-    }
-
-    public interface IDeselectHandler : IEventSystemHandler
-    {
-        void OnDeselect(BaseEventData eventData);
     }
 }

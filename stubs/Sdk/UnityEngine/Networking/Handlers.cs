@@ -1,7 +1,6 @@
-// Stand-in for UnityEngine.Networking upload and download handlers: UploadHandlerRaw sends bytes; DownloadHandlerBuffer keeps the body; DownloadHandlerFile writes it to a file.
+// Stand-in for UnityEngine.Networking upload and download handlers: DownloadHandlerBuffer keeps the body; DownloadHandlerFile writes it to a file.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine.Networking
 {
@@ -9,18 +8,9 @@ namespace UnityEngine.Networking
     {
         public byte[] data { get; protected set; }
         public string contentType { get; set; }
-        public float progress { get { return 0f; } }
 
         public void Dispose()
         {
-        }
-    }
-
-    public sealed class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data)
-        {
-            this.data = data;
         }
     }
 
@@ -31,15 +21,6 @@ namespace UnityEngine.Networking
         public virtual byte[] data
         {
             get { return null; }
-        }
-
-        public virtual string text
-        {
-            get
-            {
-                byte[] d = data;
-                return d == null ? null : Encoding.UTF8.GetString(d);
-            }
         }
 
         internal virtual void Begin(long? length)
@@ -81,11 +62,6 @@ namespace UnityEngine.Networking
         {
             lock (_body) _body.Write(buffer, 0, count);
         }
-
-        public static string GetContent(UnityWebRequest www)
-        {
-            return www.downloadHandler == null ? null : www.downloadHandler.text;
-        }
     }
 
     public sealed class DownloadHandlerFile : DownloadHandler
@@ -97,12 +73,6 @@ namespace UnityEngine.Networking
         {
             _path = path;
         }
-
-        public DownloadHandlerFile(string path, bool append) : this(path)
-        {
-        }
-
-        public bool removeFileOnAbort { get; set; }
 
         internal override void Begin(long? length)
         {

@@ -10,11 +10,6 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
-        public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
-        public const string kHttpVerbDELETE = "DELETE";
 
         private static readonly HttpClient Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = true })
         {
@@ -30,10 +25,6 @@ namespace UnityEngine.Networking
         private bool _networkError;
         private CancellationTokenSource _cancel;
         private UnityWebRequestAsyncOperation _operation;
-
-        public UnityWebRequest()
-        {
-        }
 
         public UnityWebRequest(string url)
         {
@@ -55,13 +46,11 @@ namespace UnityEngine.Networking
         }
 
         public string url { get; set; }
-        public Uri uri { get { return new Uri(url); } set { url = value.ToString(); } }
         public string method { get; set; } = kHttpVerbGET;
         /// <summary>Seconds; 0 means no limit.</summary>
         public int timeout { get; set; }
         public bool useHttpContinue { get; set; } = true;
         public bool chunkedTransfer { get; set; }
-        public int redirectLimit { get; set; } = 32;
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
         public DownloadHandler downloadHandler { get; set; }
@@ -73,45 +62,8 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get { return _isDone && _networkError; } }
         public bool isHttpError { get { return _isDone && !_networkError && _responseCode >= 400; } }
         public float downloadProgress { get { return _isDone ? 1f : _downloadProgress; } }
-        public float uploadProgress { get { return _isDone ? 1f : 0f; } }
         public ulong downloadedBytes { get; private set; }
         public ulong uploadedBytes { get; private set; }
-        public bool isModifiable { get { return _operation == null; } }
-
-        public static UnityWebRequest Get(string url)
-        {
-            return new UnityWebRequest(url, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        }
-
-        public static UnityWebRequest Post(string url, string postData)
-        {
-            var r = new UnityWebRequest(url, kHttpVerbPOST, new DownloadHandlerBuffer(),
-                new UploadHandlerRaw(System.Text.Encoding.UTF8.GetBytes(postData ?? "")));
-            r.uploadHandler.contentType = "application/x-www-form-urlencoded";
-            return r;
-        }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            _headers[name] = value;
-        }
-
-        public string GetRequestHeader(string name)
-        {
-            return _headers.TryGetValue(name, out string v) ? v : null;
-        }
-
-        public string GetResponseHeader(string name)
-        {
-            foreach (KeyValuePair<string, string> kv in _responseHeaders)
-                if (string.Equals(kv.Key, name, StringComparison.OrdinalIgnoreCase)) return kv.Value;
-            return null;
-        }
-
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            return _responseHeaders;
-        }
 
         /// <summary>The older name of SendWebRequest.</summary>
         public AsyncOperation Send()
@@ -133,11 +85,6 @@ namespace UnityEngine.Networking
             UnityWebRequestAsyncOperation op = _operation;
             Task.Run(() => Run(op, _cancel.Token));
             return op;
-        }
-
-        public void Abort()
-        {
-            _cancel?.Cancel();
         }
 
         private async Task Run(UnityWebRequestAsyncOperation op, CancellationToken token)
@@ -225,10 +172,5 @@ namespace UnityEngine.Networking
         }
 
         public UnityWebRequest webRequest { get; private set; }
-
-        public override float progress
-        {
-            get { return webRequest.downloadProgress; }
-        }
     }
 }

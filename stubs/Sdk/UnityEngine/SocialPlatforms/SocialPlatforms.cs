@@ -5,16 +5,12 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface IUserProfile
     {
-        string userName { get; }
-        string id { get; }
     }
 
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
         bool authenticated { get; }
-        bool underage { get; }
     }
 
     public interface ISocialPlatform
@@ -28,20 +24,11 @@ namespace UnityEngine.SocialPlatforms
         public bool SignInSucceeds;
 
         public bool authenticated { get; set; }
-        public bool underage { get { return false; } }
-        public string userName { get; set; } = "";
-        public string id { get; set; } = "";
 
         public void Authenticate(Action<bool> callback)
         {
             authenticated = SignInSucceeds;
             callback?.Invoke(authenticated);
-        }
-
-        public void Authenticate(Action<bool, string> callback)
-        {
-            authenticated = SignInSucceeds;
-            callback?.Invoke(authenticated, authenticated ? null : "signed out");
         }
     }
 

@@ -9,20 +9,11 @@ namespace UnityEngine.UI
         public enum Transition
         {
             None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            ColorTint
         }
 
         public Transition transition { get; set; } = Transition.ColorTint;
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
-
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
-        }
 
         public virtual bool IsInteractable()
         {
@@ -34,18 +25,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnPointerExit(PointerEventData eventData)
-        {
-        }
-
-        public virtual void Select()
         {
         }
     }
