@@ -4,12 +4,14 @@
 //   GET  /time                 Unix seconds as a bare number (src/system/TimeSync.cs)
 //   GET  /assets/index/<res>.json, /assets/<file>   the asset index and the files it lists
 //   GET  /push                 the push websocket named by the `pushd` reply
+//   GET  /push/stop, /push/start   take the push websocket down and up again
 // Its data (library, new player's state, battle configs, fixed replies) are the JSON files
 // in data/ beside it; GAME_SERVER_DATA may point at another data folder.
 // Start: dotnet run --project stubs/Server -- 8090
 // (port from the first argument, else env GAME_SERVER_PORT, else 8090;
 // GAME_SERVER_FORCE_UPDATE=1 answers `indexer` with HTTP 426; GAME_SERVER_ITEMS, a JSON array of items,
-// replaces the new player's items of those type ids.)
+// replaces the new player's items of those type ids; GAME_SERVER_PUSH_URL replaces the push server
+// address that `pushd` gives.)
 
 using System.Net;
 using System.Text;
@@ -48,6 +50,13 @@ public static class Program
             if (path == "/push" && ctx.Request.IsWebSocketRequest)
             {
                 await Push.Serve(ctx);
+                return;
+            }
+
+            if (path == "/push/stop" || path == "/push/start")
+            {
+                if (path == "/push/stop") Push.Stop(); else Push.Start();
+                Write(ctx, 200, "ok", "text/plain");
                 return;
             }
 

@@ -8,15 +8,41 @@ namespace Server;
 /// <summary>
 /// The push websocket (src/system/ws/WebSocketWrapper.cs), subprotocol pushd-protocol, text frames
 /// {m, d}: on ~ready it sends ~connect-ready; on ~auth with "userId:a:n:s" it sends ~auth and then
-/// the pushes listed in data/pushes.json.
+/// the pushes listed in data/pushes.json. GET /push/stop closes the open sockets and refuses new ones
+/// (HTTP 503) until GET /push/start, so a run can see the push side go down and come back.
 /// </summary>
 public static class Push
 {
+    private static volatile bool _down;
+    private static readonly HashSet<WebSocket> Open = new();
+
+    public static void Stop()
+    {
+        _down = true;
+        lock (Open)
+            foreach (var ws in Open)
+                ws.Abort();
+        Console.WriteLine("push: stopped");
+    }
+
+    public static void Start()
+    {
+        _down = false;
+        Console.WriteLine("push: started");
+    }
+
     public static async Task Serve(HttpListenerContext ctx)
     {
+        if (_down)
+        {
+            ctx.Response.StatusCode = 503;
+            ctx.Response.Close();
+            return;
+        }
         var protocol = ctx.Request.Headers["Sec-WebSocket-Protocol"];
         var wsCtx = await ctx.AcceptWebSocketAsync(string.IsNullOrEmpty(protocol) ? null : protocol.Split(',')[0].Trim());
         var ws = wsCtx.WebSocket;
+        lock (Open) Open.Add(ws);
         var buffer = new byte[64 * 1024];
         Console.WriteLine("push: connected");
         try
@@ -61,6 +87,10 @@ public static class Push
         catch (WebSocketException e)
         {
             Console.WriteLine("push: " + e.Message);
+        }
+        finally
+        {
+            lock (Open) Open.Remove(ws);
         }
         Console.WriteLine("push: closed");
     }

@@ -16,7 +16,8 @@ public static class StartMethods
         m["auth"] = c => new JsonObject { ["userInfo"] = c.User.UserInfo() };
         m["pushd"] = c => new JsonObject
         {
-            ["servers"] = new JsonArray("ws://127.0.0.1:" + Program.Port + "/push"),
+            ["servers"] = new JsonArray(Environment.GetEnvironmentVariable("GAME_SERVER_PUSH_URL") is { Length: > 0 } url
+                ? url : "ws://127.0.0.1:" + Program.Port + "/push"),
             ["sign"] = "s", ["appId"] = "a", ["network"] = "n",
         };
         m["changeName"] = c =>
