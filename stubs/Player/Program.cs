@@ -5,6 +5,7 @@
 //   key <name>      hold the key for one frame (Input.GetKey)
 //   type <text>     finish the open on-screen keyboard with the text, then run a frame
 //   frames N        run N frames
+//   pause on|off    send OnApplicationPause(true|false), as when the app goes to the background and back
 //   dump            print the live UI tree: names, active flag, texts and image sprite keys
 //   quit            stop (so does the end of input)
 // Frames run at 30 per second of wall clock, as a player would, so network replies arrive in game time
@@ -63,6 +64,10 @@ namespace Player
                         break;
                     case "type":
                         if (!Host.FinishKeyboard(arg)) Console.WriteLine("type: no keyboard is open");
+                        RunFrames(1);
+                        break;
+                    case "pause":
+                        Host.Pause(arg == "on");
                         RunFrames(1);
                         break;
                     case "frames":

@@ -21,7 +21,7 @@ public static class Push
         _down = true;
         lock (Open)
             foreach (var ws in Open)
-                ws.Abort();
+                _ = ws.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "push stopped", CancellationToken.None);
         Console.WriteLine("push: stopped");
     }
 
@@ -56,7 +56,8 @@ public static class Push
                     r = await ws.ReceiveAsync(buffer, CancellationToken.None);
                     if (r.MessageType == WebSocketMessageType.Close)
                     {
-                        await ws.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+                        if (ws.State == WebSocketState.CloseReceived)
+                            await ws.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
                         return;
                     }
                     text.Append(Encoding.UTF8.GetString(buffer, 0, r.Count));

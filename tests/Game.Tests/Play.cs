@@ -109,6 +109,80 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>A copy of the server stand-in's data folder to change for one test (GAME_SERVER_DATA).</summary>
+        public static string DataCopy()
+        {
+            var from = Path.Combine(Path.GetDirectoryName(Bin("Server")), "data");
+            var to = Path.Combine(Path.GetTempPath(), "game-test-data-" + Guid.NewGuid().ToString("N"));
+            foreach (var file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(to, Path.GetRelativePath(from, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            return to;
+        }
+
+        /// <summary>A GET on the server stand-in (e.g. "/push/stop"), for a step the server's side takes.</summary>
+        public static void Get(string url, string path)
+        {
+            using (var http = new HttpClient())
+                http.GetStringAsync(url + path).Wait();
+        }
+
+        /// <summary>
+        /// A new player kept running, fed commands step by step, so a test can act between steps.
+        /// </summary>
+        public sealed class Session : IDisposable
+        {
+            private readonly Process _process;
+            private readonly string _data;
+            private int _step;
+
+            public Session(string url)
+            {
+                _data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(_data);
+                var info = new ProcessStartInfo("dotnet", "\"" + Bin("Player") + "\"")
+                {
+                    RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+                    UseShellExecute = false
+                };
+                info.Environment["GAME_SERVER_URL"] = url;
+                info.Environment["GAME_DATA_DIR"] = _data;
+                info.Environment["PLAYER_FRAME_MS"] = "4";
+                _process = Process.Start(info);
+                _process.ErrorDataReceived += (s, e) => { };
+                _process.BeginErrorReadLine();
+            }
+
+            /// <summary>Runs the commands; returns what the player printed for them.</summary>
+            public string Do(params string[] commands)
+            {
+                // The player answers an unknown command with "unknown command: <it>": that line ends the step.
+                var mark = "step" + ++_step;
+                foreach (var c in commands)
+                    _process.StandardInput.WriteLine(c);
+                _process.StandardInput.WriteLine(mark);
+                _process.StandardInput.Flush();
+                var output = new System.Text.StringBuilder();
+                while (true)
+                {
+                    var read = _process.StandardOutput.ReadLineAsync();
+                    if (!read.Wait(180000)) throw new TimeoutException("the player did not finish a step");
+                    if (read.Result == null || read.Result == "unknown command: " + mark) return output.ToString();
+                    output.AppendLine(read.Result);
+                }
+            }
+
+            public void Dispose()
+            {
+                try { _process.Kill(); } catch (Exception) { }
+                _process.Dispose();
+                try { Directory.Delete(_data, true); } catch (Exception) { }
+            }
+        }
+
         /// <summary>As Run, keeping the player's storage in the folder data (a rerun is the same player).</summary>
         public static string RunIn(string data, string url, params string[] commands)
         {
