@@ -92,8 +92,10 @@ public static class Push
         finally
         {
             lock (Open) Open.Remove(ws);
+            // Ends the connection, which the client waits for after the close handshake.
+            ws.Dispose();
+            Console.WriteLine("push: closed");
         }
-        Console.WriteLine("push: closed");
     }
 
     private static Task Send(WebSocket ws, JsonNode msg)

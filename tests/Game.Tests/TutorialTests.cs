@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using coregame.cli;
+using coregame.engine;
+using coregame.engine.input;
+using library.tutorialItem;
+using tutor.runner;
+using utils.SimpleJSON;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("Battle engine")]
+    public class TutorialTests
+    {
+        // Launched at player level 1 with mission 7 not done: the game skips the village and starts
+        // mission 5, whose start scenario (library tutorial 1) tells its story and ends the mission.
+        private static readonly (string, string) FirstRun =
+            ("GAME_SERVER_ITEMS", "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":0}]");
+
+        [Fact]
+        public void FirstRunStartsMissionFiveWithItsStoryOnce()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            try
+            {
+                var url = Play.Server(FirstRun);
+                var first = Play.RunIn(data, url, "frames 600", "dump");
+                // The story bubble over the battle field, no village.
+                Assert.Contains("\"T_TUT_1\"", first);
+                Assert.Contains("\"T_COREGAME_CLICK_TO_CONTINUE\"", first);
+                Assert.Contains("[coregame.stick.back]", first);
+                Assert.DoesNotContain("[ui.nav.map]", first);
+
+                // The scenario is not repeatable: the next launch starts mission 5 without it.
+                var again = Play.RunIn(data, url, "frames 600", "dump");
+                Assert.Contains("[coregame.stick.back]", again);
+                Assert.DoesNotContain("\"T_TUT_1\"", again);
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (System.Exception) { }
+            }
+        }
+
+        [Fact]
+        public void ImmortalHeroSurvivesAHitThatWouldKill()
+        {
+            // Monster 2 beside the hero with one hit that kills; a start scenario of mission 5 makes
+            // the hero immortal.
+            const string config = """
+                {"width":3,"height":1,"randomSeed":7,
+                 "tiles":[{"terrainId":1,"terrain":"sea"}],"field":[1,1,1],
+                 "prototypes":[
+                   {"prototypeId":100,"type":"hero","level":1,"stamina":20,"agility":20,"strength":20,"attackSpeed":1,"critMultiplier":1.5},
+                   {"prototypeId":200,"type":"monster","health":1000,"attack":1000,"radius":1}],
+                 "items":[{"id":1,"prototypeId":100,"x":0,"y":0},{"id":2,"prototypeId":200,"x":1,"y":0}],
+                 "mission":{"entries":[{"id":1,"isMain":true,"type":"kill","targetTypeIds":[200],"count":1}]},
+                 "skills":[],"skillRecharge":{"step":1}}
+                """;
+            const string scenario = """
+                {"scenarioId":901,"type":"inMission","repeatable":true,
+                 "trigger":{"type":"start","missionId":5},"actions":[{"order":1,"type":"immortal"}]}
+                """;
+            Scenarios.Register(new List<TutorialItem> { TutorialItem.FromJSON(JSON.Parse(scenario)) });
+
+            var engine = new CoreEngine(JSON.Parse(config));
+            Scenarios.RegisterMissionTutorials(5, engine.AddScenario);
+            engine.SetRenderer(new CliRenderer());
+            engine.Start();
+            engine.FeedPlayerInput(PlayerInput.Left);
+            engine.FeedPlayerInput(PlayerInput.Down);
+
+            Assert.Contains("\"status\":\"uncomplete\"", engine.GetJsonStatistics());
+        }
+    }
+
+    public class MapTutorialTests
+    {
+        // Team level 1 with mission 7 won and item 610 at 0: the start hands over to the tutorial.
+        private const string FirstSteps =
+            "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":1},{\"typeId\":610,\"amount\":0}]";
+
+        [Fact]
+        public void TheFirstStepsRunOnceOnTheStageMap()
+        {
+            var url = Play.Server(("GAME_SERVER_ITEMS", FirstSteps));
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            try
+            {
+                var dumps = Play.Dumps(Play.RunIn(data, url, "frames 600", "dump", "tap T_TUT_1", "frames 5", "dump",
+                    "tap stage_201", "frames 60", "dump"));
+                Assert.Contains("[mission.stage.s201.normal]", dumps[0]);
+                Assert.Contains("[ui.shade.black50]", dumps[0]);
+                Assert.Contains("\"T_TUT_1\"", dumps[0]);
+                Assert.DoesNotContain("[ui.tutor.arrow]", dumps[0]);
+
+                Assert.DoesNotContain("T_TUT_1", dumps[1]);
+                Assert.Contains("[ui.tutor.arrow]", dumps[1]);
+                Assert.Contains("\"T_TUT_2\"", dumps[1]);
+
+                Assert.Contains("[mission.map.back.s201]", dumps[2]);
+                Assert.DoesNotContain("[ui.shade.black50]", dumps[2]);
+                Assert.DoesNotContain("[ui.tutor.arrow]", dumps[2]);
+                Assert.DoesNotContain("T_TUT_2", dumps[2]);
+
+                var again = Play.Dumps(Play.RunIn(data, url, "frames 600", "dump"))[0];
+                Assert.Contains("[mission.stage.s201.normal]", again);
+                Assert.DoesNotContain("[ui.shade.black50]", again);
+                Assert.DoesNotContain("T_TUT_1", again);
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (Exception) { }
+            }
+        }
+
+        [Fact]
+        public void Item610SendsTheTeamLevel1PlayerToTheVillage()
+        {
+            var output = Play.Run(Play.Server(("GAME_SERVER_ITEMS", FirstSteps.Replace("610,\"amount\":0", "610,\"amount\":1"))),
+                "frames 600", "dump");
+            Assert.Contains("[ui.nav.map]", output);
+            Assert.DoesNotContain("[ui.shade.black50]", output);
+            Assert.DoesNotContain("T_TUT_1", output);
+        }
+
+        [Fact]
+        public void AStepWhoseButtonIsNotShownEndsTheScenario()
+        {
+            var dir = Play.DataCopy();
+            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
+            File.WriteAllText(lib, File.ReadAllText(lib).Replace("\"tag\": \"stage_201\"", "\"tag\": \"mission_icon_99\""));
+            var dumps = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", FirstSteps), ("GAME_SERVER_DATA", dir)),
+                "frames 600", "tap T_TUT_1", "frames 5", "dump", "tap stage_201", "frames 60", "dump"));
+            Assert.DoesNotContain("[ui.shade.black50]", dumps[0]);
+            Assert.DoesNotContain("[ui.tutor.arrow]", dumps[0]);
+            Assert.DoesNotContain("T_TUT_2", dumps[0]);
+            Assert.Contains("[mission.map.back.s201]", dumps[1]);
+        }
+    }
+}
