@@ -31,6 +31,9 @@ public static class Rpc
         MissionMethods.Register(Methods);
         ShopMethods.Register(Methods);
         SocialMethods.Register(Methods);
+        QuestMethods.Register(Methods);
+        ClanMethods.Register(Methods);
+        ArenaMethods.Register(Methods);
         RatingMethods.Register(Methods);
         VideoMethods.Register(Methods);
     }

@@ -10,6 +10,12 @@ public static class SocialMethods
 {
     public static void Register(Dictionary<string, Func<Call, JsonNode>> m)
     {
+        // The history of data/chat.json for the chat asked ("global", "local" or "clan").
+        m["chatList"] = c => new JsonObject
+        {
+            ["messages"] = Data.Read("chat.json")[(string)c.Args["chat"] ?? ""]?.DeepClone() ?? new JsonArray(),
+        };
+
         m["chatMessage"] = c => new JsonObject
         {
             ["message"] = new JsonObject { ["msg"] = c.Args["msg"]?.DeepClone(), ["ts"] = Data.Now },
@@ -24,22 +30,6 @@ public static class SocialMethods
                 ["message"] = new JsonObject { ["msg"] = c.Args["msg"]?.DeepClone(), ["ts"] = Data.Now },
                 ["info"] = reply["alliance"]?.DeepClone() ?? new JsonObject(),
             };
-        };
-
-        m["arenaSetDefenders"] = c =>
-        {
-            c.User.Rest["defenders"] = c.Args["heroes"]?.DeepClone();
-            return Rpc.Ok();
-        };
-
-        m["arenaGet"] = c =>
-        {
-            var reply = Data.Read("replies/arenaGet.json");
-            if (c.User.Rest["defenders"] is JsonArray d) reply["userArena"]!["defenders"] = d.DeepClone();
-            // GAME_SERVER_ARENA_REWARD, a JSON array of items, is the reward waiting from the last tournament.
-            var reward = Environment.GetEnvironmentVariable("GAME_SERVER_ARENA_REWARD");
-            if (!string.IsNullOrEmpty(reward)) reply["userArena"]!["availableReward"] = JsonNode.Parse(reward);
-            return reply;
         };
     }
 }

@@ -124,6 +124,12 @@ public static class Users
         }
     }
 
+    /// <summary>The user of this id, or null.</summary>
+    public static User Get(int id)
+    {
+        lock (All) return All.GetValueOrDefault(id);
+    }
+
     /// <summary>
     /// The user of the X-User-Id/X-Secret headers. An id this run doesn't know (the stand-in keeps
     /// no files) becomes a new player with that id and secret; a wrong secret gives null.

@@ -11,10 +11,9 @@ namespace Game.Tests
             var output = Play.Run(Play.Server(), "frames 600", "dump", "tap ui.chat.icon", "frames 30", "dump",
                 "tap T_TAB_CHAT_WORLD", "frames 30", "dump");
             var dumps = Play.Dumps(output);
-            // The chat marker and the mail marker.
+            // The chat marker (the world message) and the mail marker.
             Assert.Equal(2, dumps[0].Split("[ui.chat.marker]").Length - 1);
             Assert.Contains("\"T_WND_TITLE_CHAT\"", dumps[1]);
-            Assert.DoesNotContain("\"hello\"", dumps[1]);
             Assert.Contains("\"Bob\"", dumps[2]);
             Assert.Contains("\"hello\"", dumps[2]);
             Assert.DoesNotContain("T_WND_CHAT_DISCONNECT", dumps[2]);
@@ -47,7 +46,7 @@ namespace Game.Tests
         public void AChannelOtherThanGlobalGoesToTheLocalChatUnlessItIsRu()
         {
             var dir = Play.DataCopy();
-            File.WriteAllText(Path.Combine(dir, "pushes.json"), "[" + Chat("en", "l1", "hi") + "," + Chat("ru", "r1", "privet") + "]");
+            File.WriteAllText(Path.Combine(dir, "pushes.json"), "[" + Chat("en", "p1", "hi") + "," + Chat("ru", "p2", "privet") + "]");
             var output = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_DATA", dir)), "frames 600", "tap ui.chat.icon", "frames 30", "dump"))[0];
             Assert.Contains("\"hi\"", output);
             Assert.DoesNotContain("privet", output);
@@ -60,10 +59,12 @@ namespace Game.Tests
         [Fact]
         public void WithoutThePushServerTheChatOnlyOffersToClose()
         {
-            var output = Play.Run(Play.Server(("GAME_SERVER_PUSH_URL", "ws://127.0.0.1:9/push")),
+            var output = Play.Run(Play.Server(("GAME_SERVER_REPLIES",
+                    """{"pushd": {"servers": ["ws://127.0.0.1:9/push"], "sign": "s", "appId": "a", "network": "n"}}""")),
                 "frames 600", "dump", "tap ui.chat.icon", "frames 30", "dump", "tap OK", "frames 30", "dump");
             var dumps = Play.Dumps(output);
-            Assert.DoesNotContain("[ui.chat.marker]", dumps[0]);
+            // Only the mail marker, which the mailbox reply lights: no chat marker.
+            Assert.Equal(1, dumps[0].Split("[ui.chat.marker]").Length - 1);
             Assert.Contains("\"T_WND_CHAT_DISCONNECT\"", dumps[1]);
             Assert.DoesNotContain("T_WND_TITLE_CHAT", dumps[2]);
         }
