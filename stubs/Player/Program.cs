@@ -9,6 +9,7 @@
 //   login <token>   the user completes the next social login dialog, which gives this access token
 //   ad              the ad network fills the next rewarded video (a blank one, watched to the end)
 //   frames N        run N frames
+//   pause on|off    send OnApplicationPause(true|false), as when the app goes to the background and back
 //   dump            print the live UI tree: names, active flag, texts and image sprite keys
 //   quit            stop (so does the end of input)
 // Frames run at 30 per second of wall clock, as a player would, so network replies arrive in game time
@@ -73,6 +74,10 @@ namespace Player
                         break;
                     case "type":
                         if (!Host.FinishKeyboard(arg)) Console.WriteLine("type: no keyboard is open");
+                        RunFrames(1);
+                        break;
+                    case "pause":
+                        Host.Pause(arg == "on");
                         RunFrames(1);
                         break;
                     case "login":

@@ -8,15 +8,41 @@ namespace Server;
 /// <summary>
 /// The push websocket (src/system/ws/WebSocketWrapper.cs), subprotocol pushd-protocol, text frames
 /// {m, d}: on ~ready it sends ~connect-ready; on ~auth with "userId:a:n:s" it sends ~auth and then
-/// the pushes listed in data/pushes.json.
+/// the pushes listed in data/pushes.json. GET /push/stop closes the open sockets and refuses new ones
+/// (HTTP 503) until GET /push/start, so a run can see the push side go down and come back.
 /// </summary>
 public static class Push
 {
+    private static volatile bool _down;
+    private static readonly HashSet<WebSocket> Open = new();
+
+    public static void Stop()
+    {
+        _down = true;
+        lock (Open)
+            foreach (var ws in Open)
+                _ = ws.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "push stopped", CancellationToken.None);
+        Console.WriteLine("push: stopped");
+    }
+
+    public static void Start()
+    {
+        _down = false;
+        Console.WriteLine("push: started");
+    }
+
     public static async Task Serve(HttpListenerContext ctx)
     {
+        if (_down)
+        {
+            ctx.Response.StatusCode = 503;
+            ctx.Response.Close();
+            return;
+        }
         var protocol = ctx.Request.Headers["Sec-WebSocket-Protocol"];
         var wsCtx = await ctx.AcceptWebSocketAsync(string.IsNullOrEmpty(protocol) ? null : protocol.Split(',')[0].Trim());
         var ws = wsCtx.WebSocket;
+        lock (Open) Open.Add(ws);
         var buffer = new byte[64 * 1024];
         Console.WriteLine("push: connected");
         try
@@ -30,7 +56,8 @@ public static class Push
                     r = await ws.ReceiveAsync(buffer, CancellationToken.None);
                     if (r.MessageType == WebSocketMessageType.Close)
                     {
-                        await ws.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
+                        if (ws.State == WebSocketState.CloseReceived)
+                            await ws.CloseAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
                         return;
                     }
                     text.Append(Encoding.UTF8.GetString(buffer, 0, r.Count));
@@ -62,7 +89,13 @@ public static class Push
         {
             Console.WriteLine("push: " + e.Message);
         }
-        Console.WriteLine("push: closed");
+        finally
+        {
+            lock (Open) Open.Remove(ws);
+            // Ends the connection, which the client waits for after the close handshake.
+            ws.Dispose();
+            Console.WriteLine("push: closed");
+        }
     }
 
     private static Task Send(WebSocket ws, JsonNode msg)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using coregame.cli;
@@ -82,6 +83,72 @@ namespace Game.Tests
             engine.FeedPlayerInput(PlayerInput.Down);
 
             Assert.Contains("\"status\":\"uncomplete\"", engine.GetJsonStatistics());
+        }
+    }
+
+    public class MapTutorialTests
+    {
+        // Team level 1 with mission 7 won and item 610 at 0: the start hands over to the tutorial.
+        private const string FirstSteps =
+            "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":1},{\"typeId\":610,\"amount\":0}]";
+
+        [Fact]
+        public void TheFirstStepsRunOnceOnTheStageMap()
+        {
+            var url = Play.Server(("GAME_SERVER_ITEMS", FirstSteps));
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(data);
+            try
+            {
+                var dumps = Play.Dumps(Play.RunIn(data, url, "frames 600", "dump", "tap T_TUT_1", "frames 5", "dump",
+                    "tap stage_201", "frames 60", "dump"));
+                Assert.Contains("[mission.stage.s201.normal]", dumps[0]);
+                Assert.Contains("[ui.shade.black50]", dumps[0]);
+                Assert.Contains("\"T_TUT_1\"", dumps[0]);
+                Assert.DoesNotContain("[ui.tutor.arrow]", dumps[0]);
+
+                Assert.DoesNotContain("T_TUT_1", dumps[1]);
+                Assert.Contains("[ui.tutor.arrow]", dumps[1]);
+                Assert.Contains("\"T_TUT_2\"", dumps[1]);
+
+                Assert.Contains("[mission.map.back.s201]", dumps[2]);
+                Assert.DoesNotContain("[ui.shade.black50]", dumps[2]);
+                Assert.DoesNotContain("[ui.tutor.arrow]", dumps[2]);
+                Assert.DoesNotContain("T_TUT_2", dumps[2]);
+
+                var again = Play.Dumps(Play.RunIn(data, url, "frames 600", "dump"))[0];
+                Assert.Contains("[mission.stage.s201.normal]", again);
+                Assert.DoesNotContain("[ui.shade.black50]", again);
+                Assert.DoesNotContain("T_TUT_1", again);
+            }
+            finally
+            {
+                try { Directory.Delete(data, true); } catch (Exception) { }
+            }
+        }
+
+        [Fact]
+        public void Item610SendsTheTeamLevel1PlayerToTheVillage()
+        {
+            var output = Play.Run(Play.Server(("GAME_SERVER_ITEMS", FirstSteps.Replace("610,\"amount\":0", "610,\"amount\":1"))),
+                "frames 600", "dump");
+            Assert.Contains("[ui.nav.map]", output);
+            Assert.DoesNotContain("[ui.shade.black50]", output);
+            Assert.DoesNotContain("T_TUT_1", output);
+        }
+
+        [Fact]
+        public void AStepWhoseButtonIsNotShownEndsTheScenario()
+        {
+            var dir = Play.DataCopy();
+            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
+            File.WriteAllText(lib, File.ReadAllText(lib).Replace("\"tag\": \"stage_201\"", "\"tag\": \"mission_icon_99\""));
+            var dumps = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", FirstSteps), ("GAME_SERVER_DATA", dir)),
+                "frames 600", "tap T_TUT_1", "frames 5", "dump", "tap stage_201", "frames 60", "dump"));
+            Assert.DoesNotContain("[ui.shade.black50]", dumps[0]);
+            Assert.DoesNotContain("[ui.tutor.arrow]", dumps[0]);
+            Assert.DoesNotContain("T_TUT_2", dumps[0]);
+            Assert.Contains("[mission.map.back.s201]", dumps[1]);
         }
     }
 }
