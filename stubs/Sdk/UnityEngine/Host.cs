@@ -80,6 +80,26 @@ namespace UnityEngine
             return TouchScreenKeyboard.Finish(text);
         }
 
+        /// <summary>Sends OnApplicationPause(paused) to every live script.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (Script s in Scripts.ToArray())
+            {
+                if (!Live(s)) continue;
+                MethodInfo m = s.Behaviour.GetType().GetMethod("OnApplicationPause",
+                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(bool) }, null);
+                if (m == null) continue;
+                try
+                {
+                    m.Invoke(s.Behaviour, new object[] { paused });
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException ?? e);
+                }
+            }
+        }
+
         /// <summary>
         /// A finger's tap at the screen point (pixels, origin bottom left): the raycasters of the event
         /// system find the topmost target there, which gets the click. The object hit, or null when
