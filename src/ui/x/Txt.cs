@@ -489,8 +489,8 @@ namespace ui.x {
       );
     }
     /// <returns>Load from txt.CoreAttr</returns>
-    public static IObj CoreAttr(L text, int z = 1, int zIndex = 1) {
-      // As in the other CoreAttr overload, z (or zIndex) is not forwarded.
+    public static IObj CoreAttr(L text, int z = 1) {
+      // As in the other CoreAttr overload, z is not forwarded.
       return new XTxt(
         text, U.Default, 
         (U)28.0, TxtPreset.CoreAttr, TextAlignmentOptions.Capline, Layout.Block, 0.0, 0.0

@@ -279,15 +279,14 @@ namespace ui.x {
         public static IImg Img(
             Prop<string> assetKey,
             Prop<bool> show,
-            double angle = 0, int z = 1,
-            int? zOfs = null, int? image = null, int? level = null, double rot = 0
+            double angle = 0, int z = 1
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
+            Anchor.Middle, 0, 0, 1, 1, angle, 1, z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -300,13 +299,13 @@ namespace ui.x {
         public static IImg Img(
             Prop<string> assetKey,
             double angle = 0, int z = 1,
-            int? zOfs = null, int? image = null, int? level = null, double rot = 0
+            int? zOfs = null
         ) => new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
+            Anchor.Middle, 0, 0, 1, 1, angle, 1, zOfs ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -319,14 +318,14 @@ namespace ui.x {
             string assetKey,
             Prop<bool> show,
             double angle = 0, int z = 1,
-            int? zOfs = null, int? image = null, int? level = null, double rot = 0
+            int? zOfs = null, double rot = 0
         ) => new XImg(
             assetKey,
             show,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
+            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -338,13 +337,13 @@ namespace ui.x {
         public static IImg Img(
             string assetKey,
             double angle = 0, int z = 1,
-            int? zOfs = null, int? image = null, int? level = null, double rot = 0, Prop<bool> vis = null
-        ) => vis != null ? Img(assetKey, vis, angle + rot, zOfs ?? image ?? level ?? z) : new XImg(
+            int? zOfs = null, int? image = null, int? level = null, Prop<bool> vis = null
+        ) => vis != null ? Img(assetKey, vis, angle, zOfs ?? image ?? level ?? z) : new XImg(
             assetKey,
             U.Default, U.Default,
             0, 0, 0, 0,
             Layout.Block,
-            Anchor.Middle, 0, 0, 1, 1, angle + rot, 1, zOfs ?? image ?? level ?? z,
+            Anchor.Middle, 0, 0, 1, 1, angle, 1, zOfs ?? image ?? level ?? z,
             Anchor.Middle,
             "[Img]",
             ImageMode.Simple
@@ -383,31 +382,19 @@ namespace ui.x {
             double x = 0, double y = 0,
             double scaleX = 1, double scaleY = 1, double angle = 0,
             int z = 1,
-            string id = null,
-            // the same settings under the names some callers use
-            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
-            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
-            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
-            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
-            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
-            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
-            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
-            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
+            string id = null
         ) =>
-            (IImg) new XImg(
+            new XImg(
                 assetKey,
                 show,
-                width ?? w ?? U.Default, height ?? h ?? U.Default,
-                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
+                width ?? U.Default, height ?? U.Default,
+                padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
-                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
-                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
-                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
-                alignment ?? anchorParent,
+                anchor, x, y, scaleX, scaleY, angle, 1, z,
+                alignment,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            )[children];
+            );
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -422,28 +409,18 @@ namespace ui.x {
             int z = 1,
             string id = null,
             // the same settings under the names some callers use
-            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
-            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
-            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
-            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
-            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
-            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
-            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
-            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
+            int? anchorStretch_H = null
         ) =>
-            (IImg) new XImg(
+            new XImg(
                 assetKey,
-                width ?? w ?? U.Default, height ?? h ?? U.Default,
-                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
+                width ?? U.Default, height ?? U.Default,
+                padL, padR, padT, padB,
                 Layout.Fixed,
-                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
-                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
-                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
-                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
-                alignment ?? anchorParent,
+                anchor, x, y, scaleX, scaleY, angle, 1, anchorStretch_H ?? z,
+                alignment,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            )[children];
+            );
 
         /// <summary>
         /// Similar to the other ImgFixed, but emits its own assetKey.  The image is loaded via FileServices.
@@ -459,29 +436,23 @@ namespace ui.x {
             int z = 1,
             string id = null,
             // the same settings under the names some callers use
-            Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
-            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
-            Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
-            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
-            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
-            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
-            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
-            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, IObj children = null
+            Anchor anchorMax = null, Anchor alignContent = null, Anchor crossAnchor = null,
+            Anchor markerType = null, Anchor anchorCenter = null, double right = 0, double anchorX = 0, double xpad = 0, double top = 0, double anchorY = 0, double pad = 0, int? zOfs = null, int? priority = null
         ) =>
-            (IImg) new XImg(
+            new XImg(
                 assetKey,
                 show,
-                width ?? w ?? U.Default, height ?? h ?? U.Default,
-                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
+                width ?? U.Default, height ?? U.Default,
+                padL + pad, padR + pad, padT + pad, padB + pad,
                 Layout.Fixed,
-                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
-                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
-                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
-                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
-                alignment ?? anchorParent,
+                anchor ?? anchorMax ?? alignContent ?? crossAnchor ?? markerType ?? anchorCenter,
+                x + right + anchorX + xpad,
+                y + top + anchorY,
+                scaleX, scaleY, angle, 1, zOfs ?? priority ?? z,
+                alignment,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
-            )[children];
+            );
 
 
         /// <summary>
@@ -498,23 +469,22 @@ namespace ui.x {
             string id = null,
             // the same settings under the names some callers use
             Anchor anchorMax = null, Anchor alignContent = null, Anchor anchorOut = null, Anchor crossAnchor = null,
-            Anchor markerType = null, Anchor anchorCenter = null, Anchor anchorSelf = null, Anchor ra = null,
+            Anchor markerType = null, Anchor anchorSelf = null, Anchor ra = null,
             Anchor anchorParent = null, U w = null, U h = null, double? relWidth = null, double? relHeight = null,
-            double left = 0, double right = 0, double posX = 0, double anchorX = 0, double offX = 0, double markerX = 0,
-            double xpad = 0, double marginRight = 0, double pl = 0, double pr = 0,
-            double top = 0, double bottom = 0, double posY = 0, double anchorY = 0, double offY = 0, double markerY = 0,
-            double ypad = 0, double marginTop = 0, double pt = 0, double pad = 0, double offTop = 0,
-            int? zOfs = null, int? zIndex = null, int? priority = null, int? anchorStretch_H = null, params IObj[] children
+            double left = 0, double right = 0, double posX = 0, double offX = 0, double markerX = 0, double marginRight = 0, double pl = 0, double pr = 0,
+            double top = 0, double bottom = 0, double posY = 0, double offY = 0, double markerY = 0,
+            double ypad = 0, double marginTop = 0, double pt = 0, double offTop = 0,
+            int? zOfs = null, int? zIndex = null, int? anchorStretch_H = null, params IObj[] children
         ) =>
             (IImg) new XImg(
                 assetKey,
                 width ?? w ?? U.Default, height ?? h ?? U.Default,
-                padL + pad, padR + pad, padT + pad + offTop, padB + pad,
+                padL, padR, padT + offTop, padB,
                 Layout.Fixed,
-                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorCenter ?? anchorSelf ?? ra,
-                x + left + right + posX + anchorX + offX + markerX + xpad + marginRight + pl + pr,
-                y + top + bottom + posY + anchorY + offY + markerY + ypad + marginTop + pt,
-                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? priority ?? anchorStretch_H ?? z,
+                anchor ?? anchorMax ?? alignContent ?? anchorOut ?? crossAnchor ?? markerType ?? anchorSelf ?? ra,
+                x + left + right + posX + offX + markerX + marginRight + pl + pr,
+                y + top + bottom + posY + offY + markerY + ypad + marginTop + pt,
+                relWidth ?? scaleX, relHeight ?? scaleY, angle, 1, zOfs ?? zIndex ?? anchorStretch_H ?? z,
                 alignment ?? anchorParent,
                 id ?? "[ImgFx]",
                 ImageMode.Simple
@@ -1104,7 +1074,7 @@ namespace ui.x {
             int z = 1,
             string id = null,
             bool animate = false,
-            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
+            double marginBot = 0, double h = 0
         ) =>
             new XBtn(
                 assetKey,
@@ -1112,12 +1082,12 @@ namespace ui.x {
                 width ?? U.Default, height ?? U.Default,
                 padL, padR, padT, padB + marginBot + h,
                 Layout.Block,
-                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
+                Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, z,
                 alignment,
                 id ?? "[Btn]",
                 ImageMode.Sliced,
                 handler,
-                animate || isInputEnabled
+                animate
             );
 
         /// <summary>
@@ -1154,13 +1124,12 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false,
-            double marginBot = 0, double h = 0, bool isInputEnabled = false, int? level = null
+            bool animate = false, bool isInputEnabled = false, int? level = null
         ) =>
             new XBtn(
                 assetKey,
                 width ?? U.Default, height ?? U.Default,
-                padL, padR, padT, padB + marginBot + h,
+                padL, padR, padT, padB,
                 Layout.Block,
                 Anchor.Middle, 0, 0, scaleX, scaleY, 0, opacity, level ?? z,
                 alignment,
@@ -1208,8 +1177,7 @@ namespace ui.x {
             double opacity = 1,
             int z = 1,
             string id = null,
-            bool animate = false,
-            IObj children = null)
+            bool animate = false)
             => (IBtn) new XBtn(
                 assetKey,
                 show,
@@ -1222,7 +1190,7 @@ namespace ui.x {
                 ImageMode.Sliced,
                 handler,
                 animate
-            )[children];
+            );
 
         /// <summary>
         /// Create a sliced Fixed_position Button_2d element which loads an image file using FileServices.
