@@ -25,9 +25,6 @@ namespace system.sound
         /// </summary>
         public static string LastEffect { get; private set; }
 
-        public static string PlayingMusic => MusicOn ? Music : null;
-        public static string PlayingAmbient => SoundOn ? Ambient : null;
-
         public static void SetMusic(bool on)
         {
             MusicOn = on;

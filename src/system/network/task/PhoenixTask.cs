@@ -18,8 +18,6 @@ namespace system.network.task
         public readonly string Request;
         public readonly string Url;
         public readonly int Timeout;
-        public readonly bool NoAuth;
-        public readonly int RequestId;
         public readonly RetryPolicy Policy;
         public readonly Dictionary<string, string> Headers = new Dictionary<string, string>();
 
@@ -36,9 +34,7 @@ namespace system.network.task
             Request = request;
             Url = url;
             Timeout = timeout;
-            NoAuth = noAuth;
             _callback = callback;
-            RequestId = requestId;
             Policy = policy;
 
             if (!noAuth)
