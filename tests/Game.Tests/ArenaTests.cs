@@ -14,17 +14,13 @@ namespace Game.Tests
                 ("GAME_SERVER_ARENA_REWARD", reward));
 
         /// <summary>The dumps of one run, in order, without the inactive objects.</summary>
-        private static string[] Dumps(string output) =>
-            ("\n" + output).Split("\nMain Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)")))).ToArray();
-
         private static int Count(string text, string what) =>
             text.Split('\n').Count(l => l.Contains(what));
 
         [Fact]
         public void ArenaFight_DefenceAttackHistoryReplay()
         {
-            var d = Dumps(Play.Run(Arena(100, 30, 3, "[{\"typeId\":3,\"amount\":100}]"),
+            var d = Play.Dumps(Play.Run(Arena(100, 30, 3, "[{\"typeId\":3,\"amount\":100}]"),
                 "frames 900", "dump",
                 "tap T_BTN_ARENA_GO", "frames 60", "dump",
                 "tap T_BTN_ARENA_CHANGE", "frames 10", "tap hero.h100.normal", "frames 10", "tap T_BTN_SAVE", "frames 60", "dump",
@@ -56,7 +52,7 @@ namespace Game.Tests
         [Fact]
         public void ArenaShop_BuySoldOutRefresh_TokensForGems()
         {
-            var d = Dumps(Play.Run(Arena(100, 30, 0),
+            var d = Play.Dumps(Play.Run(Arena(100, 30, 0),
                 "frames 900", "tap Map", "frames 60", "tap ui.pvp.mapicon", "frames 60", "tap T_TAB_ARENA_LAWKA", "frames 60", "dump",
                 "tap 50", "frames 60", "dump",
                 "tap OK", "frames 60", "dump",

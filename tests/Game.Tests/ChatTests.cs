@@ -7,14 +7,10 @@ namespace Game.Tests
     public class ChatTests
     {
         /// <summary>The active objects of each `dump`, in order.</summary>
-        private static string[] Dumps(string output) =>
-            output.Split("\nMain Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)")))).ToArray();
-
         [Fact]
         public void ChatSendsOncePerThreeSecondsAndMailDeclines()
         {
-            var d = Dumps(Play.Run(Play.Server(),
+            var d = Play.Dumps(Play.Run(Play.Server(),
                 "frames 600", "tap ui.chat.icon", "frames 60", "dump",
                 "tap ui.shade.white00", "type hi", "tap T_BTN_CHAT_SEND", "frames 30", "dump",
                 "tap ui.shade.white00", "type again", "tap T_BTN_CHAT_SEND", "frames 5", "dump",
@@ -49,7 +45,7 @@ namespace Game.Tests
         {
             // A ban reply: the bubble fails, and after the 3 s throttle Send stays the dark one,
             // whose tap tells the ban's notice.
-            var banned = Dumps(Play.Run(
+            var banned = Play.Dumps(Play.Run(
                 Play.Server(("GAME_SERVER_REPLIES", """{"chatMessage": {"ts": "$now+60", "notice": "T_CHAT_BANNED"}}""")),
                 "frames 600", "tap ui.chat.icon", "frames 60", "tap ui.shade.white00", "type hi", "tap T_BTN_CHAT_SEND",
                 "frames 1000", "tap ui.btn.dark", "frames 5", "dump"))[0];
@@ -58,7 +54,7 @@ namespace Game.Tests
             Assert.Contains("[ui.chat.btn.ban]", banned);
             Assert.Contains("\"T_CHAT_BANNED\"", banned);
 
-            var offline = Dumps(Play.Run(
+            var offline = Play.Dumps(Play.Run(
                 Play.Server(("GAME_SERVER_REPLIES", """{"pushd": {"servers": ["ws://127.0.0.1:9/push"], "sign": "s", "appId": "a", "network": "n"}}""")),
                 "frames 600", "tap ui.chat.icon", "frames 60", "dump"))[0];
             Assert.Contains("\"T_WND_CHAT_DISCONNECT\"", offline);

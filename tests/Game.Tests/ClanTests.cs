@@ -9,10 +9,6 @@ namespace Game.Tests
         private static readonly (string, string) Gold500 = ("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":500}]");
 
         /// <summary>The active objects of each `dump`, in order.</summary>
-        private static string[] Dumps(string output) =>
-            output.Split("\nMain Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)")))).ToArray();
-
         private static readonly string[] OpenCreateTab =
         {
             "frames 600", "tap Clans", "frames 60", "tap T_TAB_CLAN_CREATE", "frames 10"
@@ -28,7 +24,7 @@ namespace Game.Tests
         [Fact]
         public void FindCreateHelpAndDisband()
         {
-            var d = Dumps(Play.Run(Play.Server(Gold500),
+            var d = Play.Dumps(Play.Run(Play.Server(Gold500),
                 "frames 600", "tap Clans", "frames 60", "dump",
                 "tap T_TAB_CLAN_CREATE", "frames 10", "tap T_WND_CLAN_PICK_NAME", "type x!", "frames 5", "dump",
                 "tap OK", "tap T_WND_CLAN_PICK_NAME", "type Wolves", "tap T_WND_CLAN_MOTTO", "type We sail",
@@ -63,7 +59,7 @@ namespace Game.Tests
         [Fact]
         public void PreviewListsMembersAndJoinRequestLocksTheButton()
         {
-            var d = Dumps(Play.Run(Play.Server(Gold500),
+            var d = Play.Dumps(Play.Run(Play.Server(Gold500),
                 "frames 600", "tap Clans", "frames 60", "tap Sharks", "frames 30", "dump",
                 "tap T_BTN_CLAN_JOIN_OPEN", "frames 30", "dump"));
 
@@ -79,13 +75,13 @@ namespace Game.Tests
         [Fact]
         public void CreateRefusedForTakenNameOrShortGold()
         {
-            var taken = Dumps(Play.Run(Play.Server(Gold500), Create("Sharks")))[0];
+            var taken = Play.Dumps(Play.Run(Play.Server(Gold500), Create("Sharks")))[0];
             Assert.Contains("\"T_ERROR_ALLIANCE_NAME_TAKEN\"", taken);
             Assert.Contains("\"500\"", taken);
             Assert.DoesNotContain("\"T_TAB_CLAN_FORT\"", taken);
 
             // Short of gold the client opens the shop and sends nothing.
-            var poor = Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":50}]")), Create("Otters")))[0];
+            var poor = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":50}]")), Create("Otters")))[0];
             Assert.Contains("\"T_TAB_LAWKA\"", poor);
             Assert.DoesNotContain("\"T_TAB_CLAN_FORT\"", poor);
         }

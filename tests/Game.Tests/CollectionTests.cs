@@ -10,7 +10,7 @@ namespace Game.Tests
             // Collection 700 (ship 1's one part): level 1 costs 50 gold and 2 of resource 300, gives bonus 45 +5.
             // The ship (collection 609) level 2 costs 1000 gold.
             var server = Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":1200},{\"typeId\":300,\"amount\":2}]"));
-            var d = HeroTests.Dumps(Play.Run(server, "frames 600",
+            var d = Play.Dumps(Play.Run(server, "frames 600",
                 "tap T_ITEM_SHIP_NAME_1", "frames 5", "tap T_ITEM_700_NAME", "frames 10", "dump",
                 "tap col_btn_upgrade", "frames 100", "dump",
                 "tap ok", "frames 100", "dump",
@@ -47,7 +47,7 @@ namespace Game.Tests
         public void ShortOfGoldShowsWhereToGetAndSendsNothing()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":10},{\"typeId\":300,\"amount\":2}]"));
-            var d = HeroTests.Dumps(Play.Run(server, "frames 600",
+            var d = Play.Dumps(Play.Run(server, "frames 600",
                 "tap T_ITEM_SHIP_NAME_1", "frames 5", "tap T_ITEM_700_NAME", "frames 10",
                 "tap T_BTN_IMPROVE", "frames 10", "dump"));
 

@@ -6,14 +6,6 @@ namespace Game.Tests
 {
     public class ConfigTests
     {
-        /// <summary>The dumps of a run, in order, each with the active objects' lines only.</summary>
-        private static string[] Dumps(string output)
-        {
-            return output.Split("Main Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)"))))
-                .ToArray();
-        }
-
         private static int Lights(string dump)
         {
             return Regex.Matches(dump, @"\[ui\.rating\.greenlight\]").Count;
@@ -23,7 +15,7 @@ namespace Game.Tests
         public void GearOpensConfigWhereTogglesNameLanguageAndSocialLoginWork()
         {
             var server = Play.Server();
-            var d = Dumps(Play.Run(server, "frames 600",
+            var d = Play.Dumps(Play.Run(server, "frames 600",
                 "tap ui.settings.gear.small", "frames 30", "dump",
                 "tap T_WND_CONFIG_NOTIFICATIONS", "frames 30", "tap T_WND_CONFIG_MUSIC", "frames 10", "dump",
                 "tap T_BTN_CHANGE", "frames 10", "type Alice", "frames 10", "tap T_BTN_SAVE", "frames 90", "dump",
@@ -61,7 +53,7 @@ namespace Game.Tests
         public void BadOrShortNamesAreRefusedAndAnUnaffordableSaveAsksForGems()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":2,\"amount\":10}]"));
-            var d = Dumps(Play.Run(server, "frames 600",
+            var d = Play.Dumps(Play.Run(server, "frames 600",
                 "tap ui.settings.gear.small", "frames 30", "tap T_BTN_CHANGE", "frames 10",
                 "type B@d!", "frames 10", "dump",
                 "tap OK", "frames 5", "tap Player", "frames 5", "type Al", "frames 10", "dump",

@@ -14,7 +14,7 @@ namespace Game.Tests
         public void EquipAllTakeOffAndCraftWithGems()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", Start));
-            var d = HeroTests.Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
+            var d = Play.Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
                 "tap upgrade_hero_500", "frames 5", "tap T_TAB_EQUIP", "frames 5", "dump",
                 "tap T_BTN_EQUIP_EQUIPALL", "frames 100", "dump",
                 "tap ui.equipment.item.range.weapon.normal", "frames 10", "dump",
@@ -56,7 +56,7 @@ namespace Game.Tests
 
             // Its own server (no gems here), so its log holds this run's calls only.
             var shortOfGold = Play.Server(("GAME_SERVER_ITEMS", Start.Replace("\"amount\":10}", "\"amount\":0}")));
-            var gold = HeroTests.Dumps(Play.Run(shortOfGold, commands))[0];
+            var gold = Play.Dumps(Play.Run(shortOfGold, commands))[0];
             Assert.Contains("\"T_ITEM_3_NAME\"", gold);
             Assert.Contains("\"100\"", gold);
             Assert.Contains("\"T_WND_HOWTOGET_BUYGOLD\"", gold);
@@ -64,7 +64,7 @@ namespace Game.Tests
 
             var lone = Play.Server(("GAME_SERVER_ITEMS",
                 "[{\"typeId\":500,\"level\":2,\"tier\":1,\"slots\":[0,0,0,0]},{\"typeId\":800,\"amount\":1},{\"typeId\":3,\"amount\":1000}]"));
-            var one = HeroTests.Dumps(Play.Run(lone, commands))[0];
+            var one = Play.Dumps(Play.Run(lone, commands))[0];
             Assert.Contains("\"T_ITEM_EQUIP_RANGE_0_1_NAME\"", one);
             Assert.Contains("\"T_WND_HOWTOGET_NOWHERE\"", one);
             Assert.DoesNotContain("heroItemUpgrade", Play.ServerLog(lone));

@@ -9,19 +9,11 @@ namespace Game.Tests
         private const string Start =
             "[{\"typeId\":520,\"amount\":30},{\"typeId\":521,\"amount\":3},{\"typeId\":3,\"amount\":500},{\"typeId\":16,\"amount\":1000}]";
 
-        /// <summary>The dumps of a run, in order, each with the active objects' lines only.</summary>
-        internal static string[] Dumps(string output)
-        {
-            return output.Split("Main Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)"))))
-                .ToArray();
-        }
-
         [Fact]
         public void HireLevelUpMasteryAndSkill()
         {
             var server = Play.Server(("GAME_SERVER_ITEMS", Start));
-            var d = Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
+            var d = Play.Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10",
                 "tap hire_500", "frames 100", "dump",
                 "tap OK", "frames 5", "dump",
                 "tap upgrade_hero_500", "frames 5", "tap hero_level_upgrade", "frames 100", "dump",
@@ -58,7 +50,7 @@ namespace Game.Tests
             // Hero 500 is hired already, so the one hire button left is 501's dark one.
             var server = Play.Server(("GAME_SERVER_ITEMS",
                 "[{\"typeId\":521,\"amount\":3},{\"typeId\":500,\"level\":1,\"tier\":1,\"slots\":[0,0,0,0]}]"));
-            var d = Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10", "dump",
+            var d = Play.Dumps(Play.Run(server, "frames 600", "tap Team", "frames 10", "dump",
                 "tap T_BTN_HERO_HIRE", "frames 10", "dump"));
 
             Assert.Contains("\"3/10\"", d[0]);

@@ -6,19 +6,11 @@ namespace Game.Tests
 {
     public class NavigationTests
     {
-        /// <summary>The dumps of a run, in order, each with the active objects' lines only.</summary>
-        private static string[] Dumps(string output)
-        {
-            return output.Split("Main Camera\n").Skip(1)
-                .Select(d => string.Join("\n", d.Split('\n').Where(l => !l.Contains("(inactive)"))))
-                .ToArray();
-        }
-
         [Fact]
         public void LoginPopupThenVillageStageMapRegionAndBack()
         {
             var server = Play.Server(("GAME_SERVER_ARENA_REWARD", "[{\"typeId\":3,\"amount\":100}]"));
-            var d = Dumps(Play.Run(server, "frames 600", "dump",
+            var d = Play.Dumps(Play.Run(server, "frames 600", "dump",
                 "tap splash.btn.close", "frames 30", "dump",
                 "tap Map", "frames 30", "dump",
                 "tap T_ITEM_201_NAME", "frames 30", "dump",
@@ -54,7 +46,7 @@ namespace Game.Tests
         [Fact]
         public void LockedArenaAndLockedStageOpenTheirWindowsOnly()
         {
-            var d = Dumps(Play.Run(Play.Server(), "frames 600", "dump",
+            var d = Play.Dumps(Play.Run(Play.Server(), "frames 600", "dump",
                 "tap map", "frames 30",
                 "tap T_WND_TITLE_ARENA", "frames 10", "dump",
                 "tap OK", "frames 10", "dump",

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -21,7 +20,7 @@ namespace Game.Tests
         [Fact]
         public void BatchReachesServerAndReplyReachesHandlerOnFrameLoop()
         {
-            var port = FreePort();
+            var port = Play.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -87,15 +86,6 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
                 listener.Stop();
             }
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint) l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Game.Tests
             return Path.Combine(root, "stubs", project, "bin", dir.Parent.Name, dir.Name, project + ".dll");
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
@@ -110,8 +110,7 @@ namespace Game.Tests
         /// <summary>Runs a new player against the server at url with these commands; returns what it printed.</summary>
         public static string Run(string url, params string[] commands)
         {
-            var data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(data);
+            var data = TempDir();
             try
             {
                 return RunIn(data, url, commands);
@@ -162,19 +161,8 @@ namespace Game.Tests
 
             public Session(string url)
             {
-                _data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(_data);
-                var info = new ProcessStartInfo("dotnet", "\"" + Bin("Player") + "\"")
-                {
-                    RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
-                    UseShellExecute = false
-                };
-                info.Environment["GAME_SERVER_URL"] = url;
-                info.Environment["GAME_DATA_DIR"] = _data;
-                info.Environment["PLAYER_FRAME_MS"] = "4";
-                _process = Process.Start(info);
-                _process.ErrorDataReceived += (s, e) => { };
-                _process.BeginErrorReadLine();
+                _data = TempDir();
+                _process = StartPlayer(url, _data);
             }
 
             /// <summary>Runs the commands; returns what the player printed for them.</summary>
@@ -207,19 +195,8 @@ namespace Game.Tests
         /// <summary>As Run, keeping the player's storage in the folder data (a rerun is the same player).</summary>
         public static string RunIn(string data, string url, params string[] commands)
         {
-            var info = new ProcessStartInfo("dotnet", "\"" + Bin("Player") + "\"")
+            using (var process = StartPlayer(url, data))
             {
-                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
-                UseShellExecute = false
-            };
-            info.Environment["GAME_SERVER_URL"] = url;
-            info.Environment["GAME_DATA_DIR"] = data;
-            info.Environment["PLAYER_FRAME_MS"] = "4";
-            using (var process = Process.Start(info))
-            {
-                var log = new System.Text.StringBuilder();
-                process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
-                process.BeginErrorReadLine();
                 foreach (var c in commands)
                     process.StandardInput.WriteLine(c);
                 process.StandardInput.WriteLine("quit");
@@ -232,6 +209,30 @@ namespace Game.Tests
                 }
                 return output.Result;
             }
+        }
+
+        private static string TempDir()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>The player against the server at url, its storage in data, fed through standard input.</summary>
+        private static Process StartPlayer(string url, string data)
+        {
+            var info = new ProcessStartInfo("dotnet", "\"" + Bin("Player") + "\"")
+            {
+                RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+                UseShellExecute = false
+            };
+            info.Environment["GAME_SERVER_URL"] = url;
+            info.Environment["GAME_DATA_DIR"] = data;
+            info.Environment["PLAYER_FRAME_MS"] = "4";
+            var process = Process.Start(info);
+            process.ErrorDataReceived += (s, e) => { };
+            process.BeginErrorReadLine();
+            return process;
         }
     }
 }

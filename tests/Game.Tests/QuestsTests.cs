@@ -6,14 +6,6 @@ namespace Game.Tests
 {
     public class QuestsTests
     {
-        /// <summary>The player's output split at each dump (a dump starts with "Main Camera").</summary>
-        internal static string[] Dumps(string output) =>
-            output.Split("Main Camera\n").Skip(1).ToArray();
-
-        /// <summary>Only the active lines of a dump (an inactive object's line says so).</summary>
-        internal static string Active(string dump) =>
-            string.Join("\n", dump.Split('\n').Where(l => !l.Contains("(inactive)")));
-
         /// <summary>The header's texts: level, gems, gold, food (they follow its last bar).</summary>
         internal static string[] Header(string dump) =>
             dump.Substring(dump.LastIndexOf("[ui.bar.light]", StringComparison.Ordinal)).Split('\n')
@@ -24,11 +16,11 @@ namespace Game.Tests
         {
             var server = Play.Server(("GAME_SERVER_DAILY_BONUS", "{\"todayFarmed\":false}"),
                 ("GAME_SERVER_ITEMS", "[{\"typeId\":710,\"state\":3,\"progress\":1}]"));
-            var d = Dumps(Play.Run(server, "frames 1500", "dump",
+            var d = Play.Dumps(Play.Run(server, "frames 1500", "dump",
                 "tap T_BTN_QUEST_TAKE", "frames 150", "dump",
                 "tap T_TAB_QUESTS_MAIN", "frames 30", "tap ui.btn.down", "frames 10",
                 "tap T_BTN_QUEST_COMPLETE", "frames 150", "dump",
-                "tap OK", "frames 150", "dump")).Select(Active).ToArray();
+                "tap OK", "frames 150", "dump"));
 
             Assert.Equal(4, d.Length);
             Assert.Contains("\"T_WND_TITLE_QUESTS\"", d[0]);
@@ -56,13 +48,13 @@ namespace Game.Tests
             var server = Play.Server(("GAME_SERVER_DAILY_QUEST",
                 "{\"dailyQuests\":[{\"id\":1,\"progress\":3},{\"id\":2,\"progress\":1},{\"id\":3,\"progress\":0}]," +
                 "\"chests\":[1,0,0],\"rewards\":[{\"typeId\":2,\"amount\":5}]}"));
-            var d = Dumps(Play.Run(server, "frames 1500", "dump",
+            var d = Play.Dumps(Play.Run(server, "frames 1500", "dump",
                 "tap quests", "frames 30",
                 "tap ui.daily.blue.chest.close", "frames 30", "dump",
                 "tap T_BTN_CONTINUE", "frames 10",
                 "tap ui.daily.green.chest.close", "frames 150", "dump",
                 "tap OK", "frames 10",
-                "tap T_TAB_QUESTS_DAILY_BONUS", "frames 30", "dump")).Select(Active).ToArray();
+                "tap T_TAB_QUESTS_DAILY_BONUS", "frames 30", "dump"));
 
             // Today's bonus is taken: nothing opens by itself.
             Assert.DoesNotContain("\"T_WND_TITLE_QUESTS\"", d[0]);

@@ -9,11 +9,11 @@ namespace Game.Tests
         [Fact]
         public void ALotIsBoughtWithGems_FoodWithGemsFromTheHeader()
         {
-            var d = Dumps(Play.Run(Play.Server(), "frames 1500",
+            var d = Play.Dumps(Play.Run(Play.Server(), "frames 1500",
                 "tap team", "frames 30", "tap T_TAB_LAWKA", "frames 30", "dump",
                 "tap 50", "frames 150", "dump",
                 "tap OK", "frames 10", "tap ui.btn.plus", "frames 30", "dump",
-                "tap T_BTN_FOOD_BUY", "frames 150", "dump")).Select(Active).ToArray();
+                "tap T_BTN_FOOD_BUY", "frames 150", "dump"));
 
             Assert.Contains("\"T_WND_LAWKA_AMOUNT{10}\"", d[0]);
             Assert.Contains("\"50\"", d[0]);
@@ -34,11 +34,11 @@ namespace Game.Tests
         [Fact]
         public void ShortOfGemsALotShowsNoRubies_TheStoreAnswersUnpaid()
         {
-            var d = Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":2,\"amount\":10}]")), "frames 1500",
+            var d = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":2,\"amount\":10}]")), "frames 1500",
                 "tap team", "frames 30", "tap T_TAB_LAWKA", "frames 30",
                 "tap 50", "frames 150", "dump",
                 "tap T_BTN_GETRUBIES", "frames 30", "dump",
-                "tap 99 USD", "frames 30", "dump")).Select(Active).ToArray();
+                "tap 99 USD", "frames 30", "dump"));
 
             // No request: the gems stay.
             Assert.Contains("\"T_WND_TITLE_NORUBIES\"", d[0]);
@@ -58,10 +58,10 @@ namespace Game.Tests
         [Fact]
         public void AGemBoxPreviewsItsContentAndPays()
         {
-            var d = Dumps(Play.Run(Play.Server(), "frames 1500",
+            var d = Play.Dumps(Play.Run(Play.Server(), "frames 1500",
                 "tap team", "frames 30", "tap T_TAB_LAWKA", "frames 30",
                 "tap ui.daily.violet.chest.close", "frames 20", "dump",
-                "tap OK", "frames 10", "tap 25", "frames 150", "dump")).Select(Active).ToArray();
+                "tap OK", "frames 10", "tap 25", "frames 150", "dump"));
 
             Assert.Contains("\"T_WND_TITLE_LOOTBOX\"", d[0]);
             Assert.Contains("[res.gold.small]", d[0]);

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,7 +23,7 @@ namespace Game.Tests
         [Fact]
         public void OnlyARewardedVideoIsReportedToTheServer()
         {
-            var port = FreePort();
+            var port = Play.FreePort();
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -161,15 +160,6 @@ namespace Game.Tests
                 ui.scene.Ticker.SceneTick();
                 Thread.Sleep(5);
             }
-        }
-
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            var port = ((IPEndPoint) l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
         }
     }
 }
