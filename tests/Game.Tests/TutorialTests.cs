@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using coregame.cli;
 using coregame.engine;
 using coregame.engine.input;
@@ -51,6 +52,31 @@ namespace Game.Tests
             finally
             {
                 try { Directory.Delete(data, true); } catch (System.Exception) { }
+            }
+        }
+
+        [Fact]
+        public void AnEndScenarioTalksAfterTheLastKillAndBeforeTheVictory()
+        {
+            // Mission 5's story moved to its end, without the action that ends the mission.
+            var dir = Play.DataCopy();
+            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
+            var text = Regex.Replace(File.ReadAllText(lib), ",\\s*{\\s*\"order\": 2,\\s*\"type\": \"endMission\"\\s*}", "");
+            File.WriteAllText(lib, text.Replace("\"start\"", "\"end\""));
+            var url = Play.Server(FirstRun, ("GAME_SERVER_DATA", dir));
+            using (var player = new Play.Session(url))
+            {
+                var dumps = Play.Dumps(player.Do("frames 600", "dump", "key right", "frames 30", "key right", "frames 300", "dump"));
+                Assert.DoesNotContain("\"T_TUT_1\"", dumps[0]);
+                Assert.Contains("[coregame.stick.back]", dumps[0]);
+                Assert.Contains("\"T_TUT_1\"", dumps[1]);
+                Assert.DoesNotContain("T_WND_TITLE_AHOY_VICTORY", dumps[1]);
+                Assert.DoesNotContain("missionEnd", Play.ServerLog(url));
+
+                var after = Play.Dumps(player.Do("tap T_TUT_1", "frames 300", "dump"))[0];
+                Assert.DoesNotContain("T_TUT_1", after);
+                Assert.Contains("\"T_WND_TITLE_AHOY_VICTORY\"", after);
+                Assert.Contains("\"missionEnd\",\"arguments\":{\"moves\":[\"R\",\"R\"]", Play.ServerLog(url));
             }
         }
 

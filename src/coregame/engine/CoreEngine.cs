@@ -160,6 +160,7 @@ namespace coregame.engine {
             if (input == PlayerInput.Complete && _ctx.MissionManager.Status == MissionManager.CompleteStatus.CompletedMain) {
                 _ctx.StatisticsManager.SetString("status", "victory");
 
+                _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
                 _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
                 
                 _ctx.Renderer.Log(_ctx.StatisticsManager.GetJson());
@@ -285,12 +286,14 @@ namespace coregame.engine {
                 
                 _ctx.Renderer.Log(_ctx.StatisticsManager.GetJson());
                 
+                _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
                 _ctx.Then(_ctx.Renderer.CompleteMission(false, GetPlayerMoves()));
             } else if (_ctx.MissionManager.Status == MissionManager.CompleteStatus.CompletedAll) {
                 _ctx.StatisticsManager.SetString("status", "victory");
                 
                 _ctx.Renderer.Log(_ctx.StatisticsManager.GetJson());
                 
+                _ctx.Then(_ctx.KinoManager.OnMissionEnd(_ctx));
                 _ctx.Then(_ctx.Renderer.CompleteMission(true, GetPlayerMoves()));
             } else if (_ctx.MissionManager.Status == MissionManager.CompleteStatus.CompletedMain) {
                 _ctx.Renderer.AllowComplete();
