@@ -111,6 +111,16 @@ namespace Game.Tests
             Assert.False(Shown(bought, "\"100\""));
         }
 
+        // The map shows the active promo's icon on its event button, and the map is built once.
+        [Fact]
+        public void TheMapShowsTheActivePromoOnce()
+        {
+            var map = Play.Dumps(Play.Run(Play.Server(("GAME_SERVER_REPLIES", Promo + "}")),
+                "frames 600", "tap map", "frames 60", "dump"))[0];
+            Assert.True(Shown(map, "[promo.icon.5]"));
+            Assert.Single(map.Split('\n'), l => l.Contains("[mission.stage.s201.normal]"));
+        }
+
         // The header food "+" opens the food window; with an ad filled (the player's `ad`) it offers
         // free food, and watching it closes the window and raises the food (30 + 10); with no ad
         // loaded (the stand-in loads none) it offers only the gem lots.
