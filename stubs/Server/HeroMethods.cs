@@ -89,6 +89,8 @@ public static class HeroMethods
             {
                 var slot = Data.Int(Data.LibItem(itemId), "slot");
                 if (c.User.Get(itemId) < 1 || slot < 0 || slot >= slots.Count) continue;
+                // The item worn there before goes back to stock.
+                if ((int)slots[slot]! != 0) c.User.Add((int)slots[slot]!, 1);
                 slots[slot] = itemId;
                 c.User.Add(itemId, -1);
             }

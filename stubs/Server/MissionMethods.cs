@@ -5,8 +5,8 @@ namespace Server;
 /// <summary>
 /// Missions and stages. missionStart answers the battle config of data/missions/<missionId>.json
 /// (else default.json) plus attemptId and the mission's stageId, and takes the attempt cost.
-/// missionEnd answers victory when moves came (the stand-in does not replay them), gives the
-/// mission's rewards (each reward's min) and marks it completed.
+/// missionEnd replays the moves sent on the attempt's battle config and answers victory when they
+/// win it; a victory gives the mission's rewards (each reward's min) and marks it completed.
 /// </summary>
 public static class MissionMethods
 {
