@@ -6,14 +6,18 @@ namespace Server;
 /// <summary>
 /// Clans: the clans of data/clans.json (other players, who never act) plus those the players
 /// create, kept in memory. A player is in at most one clan; a request to join or invite is only
-/// answered, nobody joins by it. Daily help: a player sends help to every other member once and
-/// farms data/replies/allianceDailyHelpFarm.json once; both push the new help state.
+/// answered, nobody joins by it. Each player's mailbox starts as data/replies/mailbox.json; accepting
+/// a clan's invitation there joins that clan, a user's request adds that user to the player's clan,
+/// and the clan's players get it pushed. userInfo: the server's players from their state, others from
+/// their clans.json or getTop.json row. Daily help: a player sends help to every other member once
+/// and farms data/replies/allianceDailyHelpFarm.json once; both push the new help state.
 /// </summary>
 public static class ClanMethods
 {
     private static readonly Dictionary<int, JsonObject> Clans = new();
     private static readonly Dictionary<int, int> ClanOf = new();
     private static readonly Dictionary<int, JsonObject> Help = new();
+    private static readonly Dictionary<int, JsonArray> Mail = new();
     private static int _nextId = 100;
 
     public static void Register(Dictionary<string, Func<Call, JsonNode>> m)
@@ -100,11 +104,22 @@ public static class ClanMethods
             var clan = Clans.GetValueOrDefault(Own(c.User));
             var member = clan == null ? null : Members(clan).FirstOrDefault(x => Data.Int(x, "id") == c.Int("userId"));
             if (member != null && Role(clan, c.User.Id) == 255) Members(clan).Remove(member);
+            PushClan(Own(c.User), 0);
             return new JsonObject();
         };
 
         m["allianceRequest2a"] = c => new JsonObject();
         m["allianceRequest2u"] = c => new JsonObject();
+
+        m["mailbox"] = c =>
+        {
+            var reply = Data.Read("replies/mailbox.json");
+            reply["data"]!["data"]!["list"] = MailOf(c.User).DeepClone();
+            return reply;
+        };
+        m["allianceAccept"] = c => Answer(c, true);
+        m["allianceDecline"] = c => Answer(c, false);
+        m["userInfo"] = c => Profile(c.Int("userId"));
 
         m["allianceDailyHelp"] = c => new JsonObject { ["type"] = "ally.helpChanged", ["data"] = HelpOf(c.User).DeepClone() };
 
@@ -131,12 +146,80 @@ public static class ClanMethods
         };
     }
 
-    private static int Own(User user) => ClanOf.GetValueOrDefault(user.Id);
+    /// <summary>The id of the player's clan, or 0.</summary>
+    public static int Own(User user) => ClanOf.GetValueOrDefault(user.Id);
 
     private static JsonArray Members(JsonObject clan) => clan["members"]!.AsArray();
 
-    private static int Role(JsonObject clan, int userId) =>
-        Data.Int(Members(clan).FirstOrDefault(x => Data.Int(x, "id") == userId), "allianceRole");
+    private static JsonObject Member(JsonObject clan, int userId) =>
+        clan == null ? null : Members(clan).FirstOrDefault(x => Data.Int(x, "id") == userId) as JsonObject;
+
+    private static int Role(JsonObject clan, int userId) => Data.Int(Member(clan, userId), "allianceRole");
+
+    private static JsonArray MailOf(User user)
+    {
+        if (!Mail.TryGetValue(user.Id, out var list))
+            Mail[user.Id] = list = (JsonArray)Data.Read("replies/mailbox.json")["data"]!["data"]!["list"]!.DeepClone();
+        return list;
+    }
+
+    /// <summary>allianceAccept / allianceDecline {requestId, by}: the request leaves the mailbox.</summary>
+    private static JsonNode Answer(Call c, bool accept)
+    {
+        var mail = MailOf(c.User);
+        var request = mail.FirstOrDefault(r => Data.Int(r, "requestId") == c.Int("requestId") && (string)r!["by"] == (string)c.Args["by"]);
+        if (request == null) return Error("T_ERROR_ALLIANCE_REQUEST_NOT_FOUND");
+        var byUser = (string)request["by"] == "user";
+        var clan = Clans.GetValueOrDefault(byUser ? Own(c.User) : Data.Int(request, "allianceId"));
+        if (accept && byUser && Role(clan, c.User.Id) != 255) return Error("T_ERROR_ALLIANCE_NOT_LEADER");
+        if (accept && !byUser && (clan == null || Own(c.User) != 0)) return Error("T_ERROR_ALLIANCE_ALREADY_IN");
+        mail.Remove(request);
+        if (!accept) return new JsonObject();
+        // The one who joins leaves the clan they were in, keeping their row.
+        var id = byUser ? Data.Int(request, "userId") : c.User.Id;
+        var row = Clans.Values.Select(k => Member(k, id)).FirstOrDefault(x => x != null);
+        row?.Parent!.AsArray().Remove(row);
+        row ??= new JsonObject { ["id"] = id };
+        row["allianceRole"] = 0;
+        Members(clan).Add(row);
+        if (!byUser) ClanOf[id] = Data.Int(clan, "id");
+        PushClan(Data.Int(clan, "id"), id);
+        return new JsonObject();
+    }
+
+    /// <summary>Pushes the clan to its players: ally.joined to the one who joined, ally.changed to the others.</summary>
+    private static void PushClan(int clanId, int joined)
+    {
+        foreach (var id in ClanOf.Where(p => p.Value == clanId).Select(p => p.Key))
+            Push.To(id, new JsonObject
+            {
+                ["m"] = id == joined ? "ally.joined" : "ally.changed", ["d"] = new JsonObject { ["data"] = Info(null, clanId) },
+            });
+    }
+
+    /// <summary>The userInfo reply (also a chat message's user) for the player of this id.</summary>
+    public static JsonObject Profile(int id)
+    {
+        var clan = Clans.Values.FirstOrDefault(k => Member(k, id) != null);
+        var user = Users.Get(id);
+        var info = user != null
+            ? new JsonObject
+            {
+                ["name"] = user.Name, ["level"] = user.Get(6),
+                ["heroes"] = new JsonArray(user.Items.Values
+                    .Where(i => (string)Data.LibItem(Data.Int(i, "typeId"))?["type"] == "hero" && Data.Int(i, "level") > 0)
+                    .Select(i => (JsonNode)new JsonObject { ["typeId"] = Data.Int(i, "typeId"), ["level"] = Data.Int(i, "level") }).ToArray()),
+            }
+            : (JsonObject)(Member(clan, id) ?? Data.Read("replies/getTop.json").AsObject()
+                .SelectMany(t => Data.Objs(t.Value, "top")).FirstOrDefault(r => Data.Int(r, "userId") == id))?.DeepClone();
+        if (info == null) return Error("T_ERROR_USER_NOT_FOUND");
+        info["id"] = id;
+        info["allianceId"] = Data.Int(clan, "id");
+        info["allianceRole"] = Role(clan, id);
+        info["emblem"] = clan?["flag"]?.DeepClone() ?? "-1";
+        info["allianceName"] = clan?["title"]?.DeepClone();
+        return info;
+    }
 
     /// <summary>The clan as allianceInfo shows it: the players' own rows filled from their state.</summary>
     private static JsonNode Info(User asker, int id)

@@ -8,19 +8,21 @@ namespace Server;
 /// <summary>
 /// The push websocket (src/system/ws/WebSocketWrapper.cs), subprotocol pushd-protocol, text frames
 /// {m, d}: on ~ready it sends ~connect-ready; on ~auth with "userId:a:n:s" it sends ~auth and then
-/// the pushes listed in data/pushes.json. GET /push/stop closes the open sockets and refuses new ones
-/// (HTTP 503) until GET /push/start, so a run can see the push side go down and come back.
+/// the pushes listed in data/pushes.json; To sends a method's push to the player's open sockets.
+/// GET /push/stop closes the open sockets and refuses new ones (HTTP 503) until GET /push/start, so a
+/// run can see the push side go down and come back.
 /// </summary>
 public static class Push
 {
     private static volatile bool _down;
-    private static readonly HashSet<WebSocket> Open = new();
+    // Each open socket and the id of the player it authed (0 before ~auth).
+    private static readonly Dictionary<WebSocket, int> Open = new();
 
     public static void Stop()
     {
         _down = true;
         lock (Open)
-            foreach (var ws in Open)
+            foreach (var ws in Open.Keys)
                 _ = ws.CloseOutputAsync(WebSocketCloseStatus.EndpointUnavailable, "push stopped", CancellationToken.None);
         Console.WriteLine("push: stopped");
     }
@@ -42,7 +44,7 @@ public static class Push
         var protocol = ctx.Request.Headers["Sec-WebSocket-Protocol"];
         var wsCtx = await ctx.AcceptWebSocketAsync(string.IsNullOrEmpty(protocol) ? null : protocol.Split(',')[0].Trim());
         var ws = wsCtx.WebSocket;
-        lock (Open) Open.Add(ws);
+        lock (Open) Open[ws] = 0;
         var buffer = new byte[64 * 1024];
         Console.WriteLine("push: connected");
         try
@@ -78,6 +80,7 @@ public static class Push
                         await ws.CloseAsync(WebSocketCloseStatus.PolicyViolation, "bad auth", CancellationToken.None);
                         return;
                     }
+                    lock (Open) Open[ws] = int.TryParse(parts[0], out var id) ? id : 0;
                     await Send(ws, new JsonObject { ["m"] = "~auth" });
                     if (Data.Exists("pushes.json"))
                         foreach (var push in Data.Read("pushes.json").AsArray())
@@ -96,6 +99,14 @@ public static class Push
             ws.Dispose();
             Console.WriteLine("push: closed");
         }
+    }
+
+    /// <summary>Sends a push {m, d} to the open sockets of the player.</summary>
+    public static void To(int userId, JsonNode msg)
+    {
+        lock (Open)
+            foreach (var ws in Open.Where(p => p.Value == userId).Select(p => p.Key))
+                _ = Send(ws, msg);
     }
 
     private static Task Send(WebSocket ws, JsonNode msg)

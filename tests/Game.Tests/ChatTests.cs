@@ -17,7 +17,7 @@ namespace Game.Tests
                 // The first tap closes the tooltip.
                 "tap T_TAB_CHAT_CLAN", "tap T_TAB_CHAT_CLAN", "frames 30", "dump",
                 "tap ui.chat.mail", "frames 60", "dump",
-                "tap T_BTN_CLAN_REQUEST_DECLINE", "frames 30", "dump"));
+                "tap T_BTN_CLAN_REQUEST_DECLINE", "frames 30", "tap T_BTN_CLAN_REQUEST_DECLINE", "frames 30", "dump"));
 
             Assert.Contains("\"T_WND_TITLE_CHAT\"", d[0]);
             Assert.Contains("\"hello\"", d[0]);

@@ -73,6 +73,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MailAcceptJoinsTheClanOrTakesTheUserInWhoCanBeKicked()
+        {
+            // A server of its own: Ann leaves Sharks here.
+            var server = Play.Server(("GAME_SERVER_ITEMS", "[{\"typeId\":3,\"amount\":1000}]"));
+            string[] Mail(params string[] then) =>
+                new[] { "tap Journal", "frames 30", "tap T_TAB_MAIL", "frames 30" }.Concat(then).ToArray();
+
+            // The second Accept is the Sea Wolves' invitation.
+            var joined = Play.Dumps(Play.Run(server, new[] { "frames 600" }.Concat(Mail("tap T_BTN_CLAN_REQUEST_ACCEPT #2",
+                "frames 60", "tap splash.btn.close", "frames 10", "tap Clans", "frames 60", "dump")).ToArray()))[0];
+            Assert.Contains("\"Sea Wolves\"", joined);
+            Assert.Contains("\"2/20\"", joined);
+            Assert.Contains("\"T_TAB_CLAN_FORT\"", joined);
+
+            // Ann's request, accepted from her profile, puts her among the members; the kick takes her out.
+            var d = Play.Dumps(Play.Run(server, Create("Otters").Concat(new[] { "tap splash.btn.close", "frames 10" })
+                .Concat(Mail("tap T_BTN_CLAN_REQUEST_ACCEPT", "frames 60", "tap T_BTN_CLAN_ACTION_ACCEPT", "frames 60",
+                    "tap splash.btn.close", "frames 10", "tap Clans", "frames 60", "dump",
+                    "tap Ann", "frames 30", "tap T_BTN_CLAN_ACTION_KICK", "frames 2800", "tap T_BTN_YES", "frames 60", "dump"))
+                .ToArray()));
+            Assert.Contains("\"Ann\"", d[1]);
+            Assert.Contains("\"2/20\"", d[1]);
+            Assert.DoesNotContain("\"Ann\"", d[2]);
+            Assert.Contains("\"1/20\"", d[2]);
+        }
+
+        [Fact]
         public void CreateRefusedForTakenNameOrShortGold()
         {
             var taken = Play.Dumps(Play.Run(Play.Server(Gold500), Create("Sharks")))[0];
