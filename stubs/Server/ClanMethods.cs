@@ -102,7 +102,7 @@ public static class ClanMethods
         m["allianceDismissMember"] = c =>
         {
             var clan = Clans.GetValueOrDefault(Own(c.User));
-            var member = clan == null ? null : Members(clan).FirstOrDefault(x => Data.Int(x, "id") == c.Int("userId"));
+            var member = Member(clan, c.Int("userId"));
             if (member != null && Role(clan, c.User.Id) == 255) Members(clan).Remove(member);
             PushClan(Own(c.User), 0);
             return new JsonObject();
