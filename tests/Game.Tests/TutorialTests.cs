@@ -81,6 +81,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHandSkillActionPointsAtTheSkillBeforeTheDialogue()
+        {
+            // Mission 5's start scenario: a hand over its heal skill (type 5), then the story.
+            var dir = Play.DataCopy();
+            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
+            var text = Regex.Replace(File.ReadAllText(lib), ",\\s*{\\s*\"order\": 2,\\s*\"type\": \"endMission\"\\s*}", "");
+            File.WriteAllText(lib, Regex.Replace(text, "\"order\": 1,(\\s*\"type\": \"dialogue\")",
+                "\"order\": 1, \"type\": \"handSkill\", \"skillTypeId\": 5 }, { \"order\": 2,$1"));
+            var url = Play.Server(FirstRun, ("GAME_SERVER_DATA", dir));
+            var dump = Play.Dumps(Play.Run(url, "frames 600", "dump"))[0];
+            Assert.Contains("[coregame.stick.back]", dump);
+            Assert.Contains("[ui.tutor.hand]", dump);
+            Assert.Contains("\"T_TUT_1\"", dump);
+        }
+
+        [Fact]
         public void ImmortalHeroSurvivesAHitThatWouldKill()
         {
             // Monster 2 beside the hero with one hit that kills; a start scenario of mission 5 makes

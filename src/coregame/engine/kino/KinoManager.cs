@@ -125,6 +125,8 @@ namespace coregame.engine.kino {
 					return DoZoom(action as TutorialItemActionsZoom, ctx);
 				case TutorialItemActionsType.ShowHand:
 					return DoShowHand(action as TutorialItemActionsShowHand, ctx);
+				case TutorialItemActionsType.HandSkill:
+					return DoHandSkill(action as TutorialItemActionsHandSkill, ctx);
 				case TutorialItemActionsType.HideHand:
 					return DoHideHand(action as TutorialItemActionsHideHand, ctx);
 				case TutorialItemActionsType.ShowSwipe:
@@ -223,6 +225,11 @@ namespace coregame.engine.kino {
 
 		private Chainable DoShowHand(TutorialItemActionsShowHand action, Context ctx) {
 			return ctx.Renderer.ShowEffect(new effect.TutorHandEffect(true), ctx.GetTileOrNullAt(action.X, action.Y));
+		}
+
+		private Chainable DoHandSkill(TutorialItemActionsHandSkill action, Context ctx) {
+			int index = ctx.SkillManager.SkillsList.FindIndex(s => s.SkillId == action.SkillTypeId);
+			return ctx.Renderer.ShowEffect(new effect.SkillHandEffect(index), null);
 		}
 
 		private Chainable DoHideHand(TutorialItemActionsHideHand action, Context ctx) {
