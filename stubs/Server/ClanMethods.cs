@@ -114,7 +114,7 @@ public static class ClanMethods
         m["mailbox"] = c =>
         {
             var reply = Data.Read("replies/mailbox.json");
-            reply["data"]!["data"]!["list"] = MailOf(c.User).DeepClone();
+            reply["data"]!["data"]!["list"] = MailOf(c.User.Id).DeepClone();
             return reply;
         };
         m["allianceAccept"] = c => Answer(c, true);
@@ -156,17 +156,24 @@ public static class ClanMethods
 
     private static int Role(JsonObject clan, int userId) => Data.Int(Member(clan, userId), "allianceRole");
 
-    private static JsonArray MailOf(User user)
+    private static JsonArray MailOf(int userId)
     {
-        if (!Mail.TryGetValue(user.Id, out var list))
-            Mail[user.Id] = list = (JsonArray)Data.Read("replies/mailbox.json")["data"]!["data"]!["list"]!.DeepClone();
+        if (!Mail.TryGetValue(userId, out var list))
+            Mail[userId] = list = (JsonArray)Data.Read("replies/mailbox.json")["data"]!["data"]!["list"]!.DeepClone();
         return list;
+    }
+
+    /// <summary>Whether the player's mailbox still holds this request (same requestId and by).</summary>
+    public static bool InMail(int userId, JsonNode request)
+    {
+        lock (Rpc.Methods)
+            return MailOf(userId).Any(r => Data.Int(r, "requestId") == Data.Int(request, "requestId") && (string)r!["by"] == (string)request["by"]);
     }
 
     /// <summary>allianceAccept / allianceDecline {requestId, by}: the request leaves the mailbox.</summary>
     private static JsonNode Answer(Call c, bool accept)
     {
-        var mail = MailOf(c.User);
+        var mail = MailOf(c.User.Id);
         var request = mail.FirstOrDefault(r => Data.Int(r, "requestId") == c.Int("requestId") && (string)r!["by"] == (string)c.Args["by"]);
         if (request == null) return Error("T_ERROR_ALLIANCE_REQUEST_NOT_FOUND");
         var byUser = (string)request["by"] == "user";

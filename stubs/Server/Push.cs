@@ -8,7 +8,8 @@ namespace Server;
 /// <summary>
 /// The push websocket (src/system/ws/WebSocketWrapper.cs), subprotocol pushd-protocol, text frames
 /// {m, d}: on ~ready it sends ~connect-ready; on ~auth with "userId:a:n:s" it sends ~auth and then
-/// the pushes listed in data/pushes.json; To sends a method's push to the player's open sockets.
+/// the pushes listed in data/pushes.json (a clan request only while it is in the player's mailbox);
+/// To sends a method's push to the player's open sockets.
 /// GET /push/stop closes the open sockets and refuses new ones (HTTP 503) until GET /push/start, so a
 /// run can see the push side go down and come back.
 /// </summary>
@@ -80,11 +81,14 @@ public static class Push
                         await ws.CloseAsync(WebSocketCloseStatus.PolicyViolation, "bad auth", CancellationToken.None);
                         return;
                     }
-                    lock (Open) Open[ws] = int.TryParse(parts[0], out var id) ? id : 0;
+                    var user = int.TryParse(parts[0], out var id) ? id : 0;
+                    lock (Open) Open[ws] = user;
                     await Send(ws, new JsonObject { ["m"] = "~auth" });
                     if (Data.Exists("pushes.json"))
+                        // A clan request is pushed only while it is still in the player's mailbox.
                         foreach (var push in Data.Read("pushes.json").AsArray())
-                            await Send(ws, push);
+                            if (!((string)push!["m"]!).StartsWith("ally.request") || ClanMethods.InMail(user, push["d"]!["data"]!))
+                                await Send(ws, push);
                 }
             }
         }

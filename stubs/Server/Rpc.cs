@@ -18,7 +18,8 @@ public class Call
 public static class Rpc
 {
     private static readonly HashSet<string> NoAuth = new() { "indexer", "register", "wipe" };
-    private static readonly Dictionary<string, Func<Call, JsonNode>> Methods = new();
+    // The calls run under its lock, as does what reads their state from another thread.
+    internal static readonly Dictionary<string, Func<Call, JsonNode>> Methods = new();
 
     // GAME_SERVER_REPLIES, e.g. {"getAllianceTop":{"errorKey":"T_ERROR_X"}}: those methods answer
     // that JSON ("$now" resolved as in the data files) instead of their usual reply.
