@@ -163,24 +163,26 @@ public static class ClanMethods
         return list;
     }
 
+    /// <summary>The request in the player's mailbox with the asked requestId and by, or null.</summary>
+    private static JsonNode Request(int userId, JsonNode asked) =>
+        MailOf(userId).FirstOrDefault(r => Data.Int(r, "requestId") == Data.Int(asked, "requestId") && (string)r!["by"] == (string)asked["by"]);
+
     /// <summary>Whether the player's mailbox still holds this request (same requestId and by).</summary>
     public static bool InMail(int userId, JsonNode request)
     {
-        lock (Rpc.Methods)
-            return MailOf(userId).Any(r => Data.Int(r, "requestId") == Data.Int(request, "requestId") && (string)r!["by"] == (string)request["by"]);
+        lock (Rpc.Methods) return Request(userId, request) != null;
     }
 
     /// <summary>allianceAccept / allianceDecline {requestId, by}: the request leaves the mailbox.</summary>
     private static JsonNode Answer(Call c, bool accept)
     {
-        var mail = MailOf(c.User.Id);
-        var request = mail.FirstOrDefault(r => Data.Int(r, "requestId") == c.Int("requestId") && (string)r!["by"] == (string)c.Args["by"]);
+        var request = Request(c.User.Id, c.Args);
         if (request == null) return Error("T_ERROR_ALLIANCE_REQUEST_NOT_FOUND");
         var byUser = (string)request["by"] == "user";
         var clan = Clans.GetValueOrDefault(byUser ? Own(c.User) : Data.Int(request, "allianceId"));
         if (accept && byUser && Role(clan, c.User.Id) != 255) return Error("T_ERROR_ALLIANCE_NOT_LEADER");
         if (accept && !byUser && (clan == null || Own(c.User) != 0)) return Error("T_ERROR_ALLIANCE_ALREADY_IN");
-        mail.Remove(request);
+        MailOf(c.User.Id).Remove(request);
         if (!accept) return new JsonObject();
         // The one who joins leaves the clan they were in, keeping their row.
         var id = byUser ? Data.Int(request, "userId") : c.User.Id;

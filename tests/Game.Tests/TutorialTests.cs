@@ -20,6 +20,19 @@ namespace Game.Tests
         private static readonly (string, string) FirstRun =
             ("GAME_SERVER_ITEMS", "[{\"typeId\":6,\"amount\":1},{\"typeId\":7,\"completed\":0}]");
 
+        /// <summary>
+        /// A first-run server on a data copy whose mission-5 story lacks the action that ends the
+        /// mission, with change applied to the library text.
+        /// </summary>
+        private static string StoryServer(Func<string, string> change)
+        {
+            var dir = Play.DataCopy();
+            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
+            var text = Regex.Replace(File.ReadAllText(lib), ",\\s*{\\s*\"order\": 2,\\s*\"type\": \"endMission\"\\s*}", "");
+            File.WriteAllText(lib, change(text));
+            return Play.Server(FirstRun, ("GAME_SERVER_DATA", dir));
+        }
+
         [Fact]
         public void FirstRunStartsMissionFiveWithItsStoryOnce()
         {
@@ -58,12 +71,8 @@ namespace Game.Tests
         [Fact]
         public void AnEndScenarioTalksAfterTheLastKillAndBeforeTheVictory()
         {
-            // Mission 5's story moved to its end, without the action that ends the mission.
-            var dir = Play.DataCopy();
-            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
-            var text = Regex.Replace(File.ReadAllText(lib), ",\\s*{\\s*\"order\": 2,\\s*\"type\": \"endMission\"\\s*}", "");
-            File.WriteAllText(lib, text.Replace("\"start\"", "\"end\""));
-            var url = Play.Server(FirstRun, ("GAME_SERVER_DATA", dir));
+            // Mission 5's story moved to its end.
+            var url = StoryServer(text => text.Replace("\"start\"", "\"end\""));
             using (var player = new Play.Session(url))
             {
                 var dumps = Play.Dumps(player.Do("frames 600", "dump", "key right", "frames 30", "key right", "frames 300", "dump"));
@@ -84,12 +93,8 @@ namespace Game.Tests
         public void AHandSkillActionPointsAtTheSkillBeforeTheDialogue()
         {
             // Mission 5's start scenario: a hand over its heal skill (type 5), then the story.
-            var dir = Play.DataCopy();
-            var lib = Path.Combine(dir, "assets", "lib", "lib.json");
-            var text = Regex.Replace(File.ReadAllText(lib), ",\\s*{\\s*\"order\": 2,\\s*\"type\": \"endMission\"\\s*}", "");
-            File.WriteAllText(lib, Regex.Replace(text, "\"order\": 1,(\\s*\"type\": \"dialogue\")",
+            var url = StoryServer(text => Regex.Replace(text, "\"order\": 1,(\\s*\"type\": \"dialogue\")",
                 "\"order\": 1, \"type\": \"handSkill\", \"skillTypeId\": 5 }, { \"order\": 2,$1"));
-            var url = Play.Server(FirstRun, ("GAME_SERVER_DATA", dir));
             var dump = Play.Dumps(Play.Run(url, "frames 600", "dump"))[0];
             Assert.Contains("[coregame.stick.back]", dump);
             Assert.Contains("[ui.tutor.hand]", dump);
