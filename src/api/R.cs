@@ -474,11 +474,11 @@ namespace api
                 var info = response["info"];
                 id               = info["id"].AsInt;
                 ownerId          = info["ownerId"].AsInt;
-                // ToString() on a SimpleJSON string node returns its JSON form, so string fields
-                // read this way keep their surrounding quotes, unlike fields read through .Value.
-                flag             = info["flag"].ToString();
-                title            = info["title"].ToString();
-                description      = info["description"].ToString();
+                // ToString() on a SimpleJSON string node returns its JSON form with surrounding
+                // quotes, so string fields are read through .Value instead.
+                flag             = info["flag"].Value;
+                title            = info["title"].Value;
+                description      = info["description"].Value;
                 open             = info["open"].AsBool;
                 membersCount     = info["membersCount"].AsInt;
                 level            = info["level"].AsInt;
@@ -502,7 +502,7 @@ namespace api
             {
                 id    = info["id"].AsInt;
                 level = info["level"].AsInt;
-                title = info["title"].ToString();
+                title = info["title"].Value;
             }
         }
 
