@@ -38,7 +38,8 @@ namespace coregame.engine.kino {
 		private Chainable OnTrigger<T>(Predicate<T> predicate, Context ctx)
 			where T : InMissionTrigger {
 			TutorialItemInMission script = _active.Find(i =>
-				i.Trigger.GetType() == typeof(T) && predicate.Invoke((T) i.Trigger));
+				i.Trigger.GetType() == typeof(T) && predicate.Invoke((T) i.Trigger)
+				&& (i.Trigger.SkillTypeId == 0 || ctx.SkillManager.SkillsList.FindIndex(s => s.SkillId == i.Trigger.SkillTypeId) >= 0));
 			if (script != null) {
 				// A skill-bound scenario stays active and is skipped when the player lacks that
 				// skill, so it can fire later.
