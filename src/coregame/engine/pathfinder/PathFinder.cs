@@ -81,14 +81,14 @@ namespace coregame.engine.pathfinder
             }
 
             var screenCenterY = hero.Y;
-            if (screenCenterY < 2)
+            if (screenCenterY < 3)
             {
-                screenCenterY = 2;
+                screenCenterY = 3;
             }
 
-            if (screenCenterY > _ctx.Height - 3)
+            if (screenCenterY > _ctx.Height - 4)
             {
-                screenCenterY = _ctx.Height - 3;
+                screenCenterY = _ctx.Height - 4;
             }
 
             var dx = target.X - screenCenterX;
