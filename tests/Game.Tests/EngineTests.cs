@@ -95,6 +95,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NapalmBesideAWallIsCast()
+        {
+            // A 3x2 map with a wall below the hero: the fire's diagonal steps pass the wall's corners.
+            var walled = Plain
+                .Replace("\"height\":1", "\"height\":2")
+                .Replace("\"terrain\":\"sea\"}]", "\"terrain\":\"sea\"},{\"terrainId\":2,\"terrain\":\"wall\"}]")
+                .Replace("\"field\":[1,1,1]", "\"field\":[1,1,1,1,2,1]")
+                .Replace("\"x\":0,\"y\":0}", "\"x\":1,\"y\":0}")
+                .Replace("\"x\":2,\"y\":0}", "\"x\":0,\"y\":1}")
+                .Replace("\"action\":\"heal\",\"energyCapacity\":3,\"params\":[20]", "\"action\":\"napalm\",\"energyCapacity\":1,\"params\":[5,2,2]");
+
+            var stats = Battle(walled, "U", "NA").GetJsonStatistics();
+            Assert.Contains("\"skill_usage\":[{\"typeId\":5,\"count\":1}]", stats);
+        }
+
+        [Fact]
         public void HeroDeathIsDefeat()
         {
             // A monster next to the hero that one hit kills with: it waits the turn it is seen, then

@@ -29,7 +29,7 @@ namespace coregame.engine.pathfinder.alg
                 var xx = cell[0];
                 var yy = cell[1];
                 if (isWall(xx, yy)) return false;
-                if (xx0 != xx && yy0 != yy && isWall(xx0, yy) && isWall(yy0, xx)) return false;
+                if (xx0 != xx && yy0 != yy && isWall(xx0, yy) && isWall(xx, yy0)) return false;
                 xx0 = xx;
                 yy0 = yy;
             }
