@@ -376,7 +376,7 @@ namespace coregame.renderer {
 			}
 
 			if (type == AttackType.Lightning) {
-				var magic = C.Ani(type.Animation, zIndex, from.X + ( to.X - from.X)/2, from.Y + ( to.Y - from.Y)/2);
+				var magic = C.Ani(type.Animation, zIndex, from.X + ( to.X - from.X)/2.0, from.Y + ( to.Y - from.Y)/2.0);
 				magic.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI ;
 				return M.Create(_root, magic)
 					.Then(M.Wait(0.12))
@@ -441,8 +441,10 @@ namespace coregame.renderer {
 				}
 
 				if (!show && _hand != null) {
-					// _hand is not reset to null here, so a later show will not create a new hand.
-					return M.Destroy(_hand);
+					// _hand is reset to null here, so a later show creates a new hand.
+					var oldHand = _hand;
+					_hand = null;
+					return M.Destroy(oldHand);
 				}
 			}
 
