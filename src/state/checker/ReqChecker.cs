@@ -51,15 +51,15 @@ namespace state.checker {
     }
 
     /// <summary>
-    /// Unlike Check, this does not filter nulls, so a Hero item returns a null entry and
-    /// CheckSingleOk throws on reading Rejected.
+    /// Like Check, null entries (Hero type) are skipped rather than counted as rejections.
     /// </summary>
     public static bool CheckOk(Requirements requirements) {
       return Enumerable.All(requirements.Items, CheckSingleOk);
     }
 
     public static bool CheckSingleOk(RequirementsItem item) {
-      return !(CheckAny<RejectEntry>(item, false).Rejected);
+      var entry = CheckAny<RejectEntry>(item, false);
+      return entry == null || !entry.Rejected;
     }
 
     public static Prop<RejectEntry> CreateSinglePropChecker(RequirementsItem item) {
