@@ -170,7 +170,7 @@ namespace state.equip
             {
                 var available = kv.Key.NumValue.Get();
                 if (kv.Value > available)
-                    heroes.AddRange(kv.Key.UsedForHeroes);
+                    heroes.AddRange(kv.Key.UsedForHeroes.OrderBy(i => i).Take(kv.Value - available));
             }
 
             heroes.Sort();
