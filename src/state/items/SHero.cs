@@ -253,10 +253,9 @@ namespace state.items
 				ExtraBonuses[b.First.TypeId].Set(ExtraBonuses[b.First.TypeId].Get() + b.Second);
 			}
 
-			// Skills[0] is read without a null check, so a hero whose skill slot 0 is empty throws
-			// here.
+			// An empty skill slot 0 contributes nothing to the rating.
 			var migth = 1 +
-			            0.35 * Skills[0].NumValue.Get() +
+			            0.35 * (Skills[0] == null ? 0 : Skills[0].NumValue.Get()) +
 			            0.16 * Bonus(44) +
 			            0.10 * Bonus(46) +
 			            0.50 * Bonus(45) +
