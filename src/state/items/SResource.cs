@@ -14,6 +14,8 @@ namespace state.items
 {
 	public class SResource : SBaseItem<LibraryItemResource>
 	{
+		private bool _loadedFromServer;
+
 		public SResource(LibraryItemResource libItem) : base(libItem)
 		{
 			// Resource 6 starts at 1, not 0.
@@ -26,6 +28,8 @@ namespace state.items
 		public override void UpdateFromJson(JSONNode node)
 		{
 			var prev = NumValue.Get();
+			var wasLoaded = _loadedFromServer;
+			_loadedFromServer = true;
 
 			NumValue.Set(node["amount"].AsInt);
 
@@ -36,9 +40,9 @@ namespace state.items
 				Profile.ChangeProfileValues(Misc.GetFieldFromResourceId(TypeId), current);
 			}
 
-			// Skipped on the first load, when prev is still 0, so the initial value sends no team
+			// Skipped on the first load from the server, so the initial value sends no team
 			// level event.
-			if (TypeId == 6 && prev > 0)
+			if (TypeId == 6 && wasLoaded && prev > 0)
 			{
 				Profile.ChangeProfileValues(Misc.GetFieldFromResourceId(TypeId), current);
 				StatEvents.Complete.TeamLevel(current);
