@@ -43,7 +43,7 @@ namespace state.wheretoget
 						Txt.NormalLeft(GameState.OfTypeId(stageId).Name(), U.Default), 
 						Txt.NormalLeft(L.Fixed(")"), U.Default)]],
 				Btn.WhereToGet(L.Btn.Getres.Mission, 
-					isSlot && ((SStageSlot) _mission).IsStageAvailable() || ((SMission) _mission).IsAvailable() &&
+					isSlot ? ((SStageSlot) _mission).IsStageAvailable() : ((SMission) _mission).IsAvailable() &&
 					((SMission) _mission).IsStageAvailable(), 
 					() => MWindow.SlotOrMissionPreview(_mission), 140
 				)
