@@ -14,6 +14,7 @@ namespace system
         public static IEnumerator SyncTime()
         {
             var times = new double[3];
+            var count = 0;
             for (var i = 0; i < 3; i++)
             {
                 var time = utils.UnixTime.Microtime();
@@ -27,9 +28,14 @@ namespace system
 
                 var requestTime = Math.Round(req.ResultTime - time, 4);
                 times[i] = requestTime;
+                count++;
+            }
+            if (count == 0)
+            {
+                yield break;
             }
             var res = times.Aggregate((double a, double b) => a + b);
-            var diff = Math.Round(res / times.Length, 4);
+            var diff = Math.Round(res / count, 4);
             utils.UnixTime.AddShift(diff);
         }
 
