@@ -36,8 +36,9 @@ namespace Game.Tests
                 Assert.DoesNotContain("T_WND_CHAT_DISCONNECT", back);
                 Assert.Contains("\"hello\"", back);
 
-                // In the background the push channel is closed; back in front it connects again.
+                // In the background the push channel is closed and stays closed; back in front it connects again.
                 Assert.Contains("\"T_WND_CHAT_DISCONNECT\"", Play.Dumps(player.Do("pause on", "frames 5", "dump"))[0]);
+                Assert.Contains("\"T_WND_CHAT_DISCONNECT\"", Play.Dumps(player.Do("frames 300", "dump"))[0]);
                 Assert.DoesNotContain("T_WND_CHAT_DISCONNECT", Play.Dumps(player.Do("pause off", "frames 300", "dump"))[0]);
             }
         }

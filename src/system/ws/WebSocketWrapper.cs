@@ -52,7 +52,9 @@ namespace system.ws
 			{
 				if (_instance._webSocket != null)
 				{
-					_instance._webSocket.Close();
+					var ws = _instance._webSocket;
+					_instance._webSocket = null;
+					ws.Close();
 				}
 
 				_instance.Connected.Set(false);
