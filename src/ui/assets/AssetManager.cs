@@ -70,6 +70,7 @@ namespace ui.assets
 			yield return helper.Parallel(packNames
 				.Select(p => RequirePack(myLoadedAssetBundle, p, slicePerPack))
 				.ToArray());
+			if (myLoadedAssetBundle != null) myLoadedAssetBundle.Unload(false);
 		}
 
 		private IEnumerator RequireLocal()

@@ -37,5 +37,10 @@ namespace UnityEngine
                     : null;
             return Resources.LoadFrom(_folder, name, type);
         }
+
+        /// <summary>Nothing to release: the assets read from the bundle are plain objects that stay usable.</summary>
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+        }
     }
 }
