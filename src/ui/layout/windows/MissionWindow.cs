@@ -424,7 +424,9 @@ namespace ui.layout.windows
                     ],
 
                     X.Div(null, null, 0, 0, 0, 0, null, 1, 1, 10)[
-                        Btn.GreenWithCost(L.Btn.Tobattle, food.NumValue.Map(v => v >= cost), ToBattle, () =>
+                        food == null
+                            ? (IObj)tutor.tag.TagStorage.Tag(Btn.AlwaysGreen(L.Btn.Tobattle, ToBattle, 160f), "mission_wnd_start")
+                            : Btn.GreenWithCost(L.Btn.Tobattle, food.NumValue.Map(v => v >= cost), ToBattle, () =>
                         {
                             MWindow.BuyFood(false);
                         }, food, cost, 160, "mission_wnd_start")
