@@ -35,7 +35,8 @@ namespace Game.Tests
             var dumps = Play.Run(server, "frames 600", "tap Journal", "frames 30", "dump",
                     "tap T_WND_RATING_BY_MIGHT", "frames 30", "dump",
                     "tap T_TAB_JOURNAL", "frames 30", "dump",
-                    "tap T_TAB_RATINGS", "frames 5", "tap T_WND_RATING_BY_CLAN", "frames 30", "dump")
+                    "tap T_TAB_RATINGS", "frames 5", "tap T_WND_RATING_BY_CLAN", "frames 30", "dump",
+                    "tap OK", "frames 5", "tap T_WND_RATING_BY_MIGHT", "frames 30", "dump")
                 .Split("Main Camera\n");
 
             var week = dumps[1];
@@ -54,6 +55,8 @@ namespace Game.Tests
             Assert.True(Shown(clan, "\"T_WND_TITLE_ERROR\""));
             Assert.True(Shown(clan, "\"T_ERROR_TOP_CLOSED\""));
             Assert.False(Shown(clan, "\"Carol\""));
+            // Back to the might top after the failed clan request: its rows show again.
+            Assert.True(Shown(dumps[5], "\"Carol\""));
 
             var journal = dumps[3];
             Assert.True(Shown(journal, "\"T_JOURNAL_TITLE_1\""));

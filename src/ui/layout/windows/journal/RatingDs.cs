@@ -27,9 +27,13 @@ namespace ui.layout.windows.journal {
             // Combines type and period into one id, e.g. type 3 with period 1 gives 10. This is
             // unique only while periodId stays within 0..2.
             int cid = typeId * 3 + periodId;
-            // A cache hit returns without touching target or myPlace, so the caller's current
-            // values stay in place.
-            if (_cacheId == cid) return;
+            // A cache hit pushes the cached rows and place to target and myPlace without a
+            // request.
+            if (_cacheId == cid) {
+                target.Set(_cache);
+                myPlace.Set(_myPlace);
+                return;
+            }
 
             // Clears the view before the request so stale rows from another ranking are not shown
             // while waiting.
