@@ -134,6 +134,7 @@ namespace ui.scene.splashLoader
 
         private void Complete()
         {
+            if (InitCompleted) return;
             InitCompleted = true;
             _completeCallback();
         }
