@@ -54,6 +54,7 @@ namespace ui.scene.splashLoader
 
         private static bool _needDownloadIndexer = true;
         private static bool _needUpdateAssets = true;
+        private static bool _indexerDownloadFailed;
 
         
         public static IEnumerator ProcessIndexer(string[] packs, CoroutineHelper helper)
@@ -151,7 +152,8 @@ namespace ui.scene.splashLoader
             gameInit.CheckHalt();
             // The index URL is saved only after the downloads, so an interrupted run fetches the
             // index again.
-            LocalStorage.RemoteIndexUrl = actualIndexerUrl.Value;
+            if (!(needDownloadIndexer && _indexerDownloadFailed))
+                LocalStorage.RemoteIndexUrl = actualIndexerUrl.Value;
             gameInit.Progress.StageChangeTo(ProgressPartType.InitLib, ProgressPartType.DownloadAssets, false);
 
             yield return InitLib();
@@ -179,6 +181,7 @@ namespace ui.scene.splashLoader
         private static IEnumerator DownloadIndexer(string url, string localPath)
         {
             Debug.Log("Start download indexer  at " + UnityEngine.Time.realtimeSinceStartup);
+            _indexerDownloadFailed = false;
 
             var www = new WWW(url);
             yield return www;
@@ -192,6 +195,7 @@ namespace ui.scene.splashLoader
             }
 
             Debug.Log(www.error);
+            _indexerDownloadFailed = true;
             GameInit.Instance.Error(GameInit.ErrorStateType.Network);
             Debug.Log("End download indexer  at " + UnityEngine.Time.realtimeSinceStartup);
 
