@@ -101,6 +101,7 @@ namespace ui.scene.splashLoader.indexer
                         Debug.LogError("Checking md5: " + md5 + " / " + _hash);
                         uwr.Dispose();
                         uwr = MakeRequest(path);
+                        continue;
                         
                     }
                 }
