@@ -265,6 +265,9 @@ namespace ui.x.prop {
                 child.Parents.Remove(this);
                 if (State != NodeState.Valid) {
                     child.ModifiedParents--;
+                    if (child.ModifiedParents == 0) {
+                        AddToModified(child);
+                    }
                 }
             }
             _children.Clear();
@@ -285,7 +288,7 @@ namespace ui.x.prop {
             }
             
             // Update watchers
-            foreach (var node in Watchers) {
+            foreach (var node in Watchers.ToArray()) {
                 if (node.ModifiedParents == 0) {
                     node.Settle();
                 }

@@ -27,8 +27,8 @@ namespace ui.x.prop {
         }
 
         public void Destroy() {
-            _element.Destroy();
             _action.Destroy();
+            _element.Destroy();
         }
     }
 }
