@@ -63,7 +63,7 @@ public class XImg : XObj, IImg {
 
 	public UiColor		Color { set {
 		_color = value;
-		if (_active)_image.color = value;
+		if (_active)_image.color = new UiColor(value.r, value.g, value.b, (float) RealOpacity);
 	}}
 
 	UiColor	_color = UiColor.white;
