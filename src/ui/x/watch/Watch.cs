@@ -48,6 +48,7 @@ namespace ui.x.watch {
         public void Settle() {
             if (_modified && _modifiedParents == 0) {
                 _inRegistry = false;
+                _modified = false;
                 _handler();
                 foreach (var child in _children) {
                     // The decrement comes before the recursive call, so the child runs its handler
