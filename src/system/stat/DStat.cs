@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using state;
 using system.stat.events;
 
 namespace system.stat
@@ -69,9 +70,9 @@ namespace system.stat
             {
                 switch (resourceId)
                 {
-                    case 2: return "gems";
-                    case 3: return "gold";
-                    case 6: return "userLevel";
+                    case PermanentId.IdGem: return "gems";
+                    case PermanentId.IdGold: return "gold";
+                    case PermanentId.IdPlayerLevel: return "userLevel";
                     default: return "resource_" + resourceId;
                 }
             }

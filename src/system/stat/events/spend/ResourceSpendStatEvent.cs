@@ -1,3 +1,5 @@
+using state;
+
 namespace system.stat.events.spend
 {
     public class ResourceSpendStatEvent : BasicEvent, IFacebookStatEvent
@@ -14,7 +16,7 @@ namespace system.stat.events.spend
 
         public void TouchFacebook()
         {
-            if (_resourceId == 2)
+            if (_resourceId == PermanentId.IdGem)
             {
             }
         }
