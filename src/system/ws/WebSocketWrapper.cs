@@ -134,8 +134,8 @@ namespace system.ws
 			// on UnixTime.Microtime's scale.
 			yield return new WaitUntil(() =>
 			{
-				var elapsed = global::utils.UnixTime.Microtime() - _connectionStartTime < 30;
-				var r = !elapsed || Connected.Get() || _failed;
+				var inTime = global::utils.UnixTime.Microtime() - _connectionStartTime < 30;
+				var r = !inTime || Connected.Get() || _failed;
 				return r;
 			});
 			
