@@ -135,8 +135,7 @@ namespace system.ws
 			yield return new WaitUntil(() =>
 			{
 				var inTime = global::utils.UnixTime.Microtime() - _connectionStartTime < 30;
-				var r = !inTime || Connected.Get() || _failed;
-				return r;
+				return !inTime || Connected.Get() || _failed;
 			});
 			
 			if (Connected.Get())
