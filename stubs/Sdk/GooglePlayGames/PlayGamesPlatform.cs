@@ -1,6 +1,6 @@
 // Stand-in for the sign-in SDK's platform (GooglePlayGames.PlayGamesPlatform): Activate makes it Social.Active. Its
-// user is signed out: Authenticate answers false unless a test sets ((LocalUser) localUser).SignInSucceeds; scores and
-// achievements report failure, and there is a server auth code only while signed in.
+// user is signed out: Authenticate answers false unless a test sets ((LocalUser) localUser).SignInSucceeds; there is
+// a server auth code only while signed in.
 using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Color and Color32: float and byte colours that convert into each other.
+// Stand-in for UnityEngine.Color and Color32: float and byte colours; a Color32 converts to a Color.
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RectTransform: holds size, pivot, anchors and anchored position as set; computes rect from them.
+// Stand-in for UnityEngine.RectTransform: holds size and pivot as set.
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
