@@ -87,7 +87,7 @@ public class User
         var info = (JsonObject)Rest.DeepClone();
         info["id"] = Id;
         info["name"] = Name;
-        info["items"] = new JsonArray(Items.Values.Select(i => (JsonNode)i.DeepClone()).ToArray());
+        info["items"] = new JsonArray(Items.Values.Select(i => i.DeepClone()).ToArray());
         return info;
     }
 
@@ -98,7 +98,7 @@ public class User
     public JsonObject TakeChanges()
     {
         if (_changed.Count == 0 && _objects.Count == 0) return null;
-        var items = new JsonArray(_changed.Select(id => (JsonNode)Items[id].DeepClone()).ToArray());
+        var items = new JsonArray(_changed.Select(id => Items[id].DeepClone()).ToArray());
         _changed.Clear();
         // The client reads the name and the notification setting from every push (GameState.UpdateState).
         var changes = new JsonObject { ["id"] = Id, ["name"] = Name, ["notifications"] = Rest["notifications"]?.DeepClone(), ["items"] = items };
