@@ -134,9 +134,8 @@ namespace system.ws
 			// on UnixTime.Microtime's scale.
 			yield return new WaitUntil(() =>
 			{
-				var elapsed = global::utils.UnixTime.Microtime() - _connectionStartTime < 30;
-				var r = !elapsed || Connected.Get() || _failed;
-				return r;
+				var inTime = global::utils.UnixTime.Microtime() - _connectionStartTime < 30;
+				return !inTime || Connected.Get() || _failed;
 			});
 			
 			if (Connected.Get())
