@@ -16,8 +16,8 @@ namespace library.rewardFilter
         {
             ForTypeId = new List<int>();
             // Ids keep config order. Duplicates are kept.
-            var releaseConfigArray = config["forTypeId"].AsArray;
-            foreach (JSONNode itemConfig in releaseConfigArray)
+            var forTypeIdConfigArray = config["forTypeId"].AsArray;
+            foreach (JSONNode itemConfig in forTypeIdConfigArray)
             {
                 var item = itemConfig.AsInt;
                 ForTypeId.Add(item);

@@ -23,7 +23,7 @@ namespace state.daily {
         /// </summary>
         public DayState[] States = new DayState[7 * 4];
         private int _nextDayTs;
-        private int _nextPeriodTa;
+        private int _nextPeriodTs;
         private int _timeToNextCache = int.MaxValue;
 
         public void Init(api.R.DailyBonusResponse data) {
@@ -31,7 +31,7 @@ namespace state.daily {
             _periodId.Set(data.PeriodId);
             CanFarm.Set(!data.TodayFarmed);
             _nextDayTs = data.NextDayTimestamp;
-            _nextPeriodTa = data.NextPeriodTimestamp;
+            _nextPeriodTs = data.NextPeriodTimestamp;
             // Subscribed on every Init call with no matching unsubscribe, so calling Init twice
             // runs Tick twice per tick.
             Ticker.OnTick += Tick;
@@ -67,7 +67,7 @@ namespace state.daily {
                     _timeToNextCache = gap;
                     TimeToNext.Set(L.Fixed(TimeFormat.Format(gap)));
                     // Whole days left in the period, rounded down: 36 hours left shows 1.
-                    ExpiresIn.Set(L.Wnd.Quest.Refresh((_nextPeriodTa - now) / day));
+                    ExpiresIn.Set(L.Wnd.Quest.Refresh((_nextPeriodTs - now) / day));
                 }
             } else if (CanFarm.Get()) {
                 // If the day rolled over while today's bonus is still unclaimed, the deadline

@@ -19,12 +19,12 @@ namespace state.reject
 					       Value = ((ReqAmountFixed) amount).Amount
 				       };
 			case ReqAmountType.Interval:
-				var lmnt = (ReqAmountInterval)amount;
+				var interval = (ReqAmountInterval)amount;
 
 				return new ReqValueInterval
 				       {
-					       Min = lmnt.Min,
-					       Max = lmnt.Max
+					       Min = interval.Min,
+					       Max = interval.Max
 				       };
 
 			default:

@@ -17,9 +17,9 @@ namespace state.reject
 			switch (value.GetReqAmountType())
 			{
 				case ReqAmountType.Fixed:
-					var lmnt = (ReqAmountFixed) value;
+					var fixedAmount = (ReqAmountFixed) value;
 
-					return lmnt.Amount <= amount;
+					return fixedAmount.Amount <= amount;
 
 				case ReqAmountType.Interval:
 					var interval = (ReqAmountInterval) value;

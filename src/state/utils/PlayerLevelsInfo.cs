@@ -40,16 +40,16 @@ namespace state.utils
 		public static int NextLevelXp()
 		{
 			var level = state.GameState.OfTypeId((int) source.Stat.UserLevel).NumValue.Get();
-			var ddd = LevelLibData.FirstOrDefault(d => d.Level == level + 1);
+			var levelData = LevelLibData.FirstOrDefault(d => d.Level == level + 1);
 
-			return ddd == null ? -1 : ddd.Experience;
+			return levelData == null ? -1 : levelData.Experience;
 		}
 
 		public static int CurLevelXp()
 		{
 			var level = state.GameState.OfTypeId((int) source.Stat.UserLevel).NumValue.Get();
-			var ddd = LevelLibData.FirstOrDefault(d => d.Level == level);
-			return ddd == null ? -1 : ddd.Experience;
+			var levelData = LevelLibData.FirstOrDefault(d => d.Level == level);
+			return levelData == null ? -1 : levelData.Experience;
 		}
 
 		public static List<Pair<int,double>> GetBonusesForLevel(int lvl)
