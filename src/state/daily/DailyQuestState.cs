@@ -146,9 +146,9 @@ namespace state.daily {
             if (progress < goals[0]) {
                 Progress.Set((double)progress / 3 / goals[0]);
             } else if (progress < goals[1]) {
-                Progress.Set((double) 0.3333333333333333 + ((double) progress - goals[0]) / 3 / (goals[1] - goals[0]));
+                Progress.Set(0.3333333333333333 + ((double) progress - goals[0]) / 3 / (goals[1] - goals[0]));
             } else if (progress < goals[2]) {
-                Progress.Set((double) 0.6666666666666666 + ((double) progress - goals[1]) / 3 / (goals[2] - goals[1]));
+                Progress.Set(0.6666666666666666 + ((double) progress - goals[1]) / 3 / (goals[2] - goals[1]));
             } else {
                 Progress.Set(1);
             }
