@@ -59,7 +59,7 @@ namespace state.daily {
 
         private void Tick() {
             int now = (int) UnixTime.Microtime();
-            const int day = 1 * 24 * 60 * 60;
+            const int day = TimeFormat.SECONDS_IN_DAY;
             // Labels are rebuilt only when the whole-second gap changes.
             if (now < _nextDayTs) {
                 int gap = _nextDayTs - now;
