@@ -51,8 +51,8 @@ public abstract class LibraryItem {
 			case "stageSlot":
 			return new LibraryItemStageSlot(config);
 		}
-		// Any type outside the cases throws with the whole config text in the message, so one
-		// unknown item aborts whatever loop calls this.
+		// Any type outside the cases throws with the config's Value (not its JSON text) in the
+		// message, so one unknown item aborts whatever loop calls this.
 		throw new Exception("Ignore unssuported type: " + type + " in `" + config + "`");
 	}
 }

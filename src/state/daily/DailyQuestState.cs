@@ -42,8 +42,8 @@ namespace state.daily {
 
         public void Update(utils.SimpleJSON.JSONNode config) {
             utils.SimpleJSON.JSONArray quests = config["dailyQuests"].AsArray;
-            // The payload must contain at least three quests and three chests; fewer throws on the
-            // missing index.
+            // The payload must contain at least three quests and three chests; a missing index reads
+            // as an empty node.
             Quest1.Update(quests[0]);
             Quest2.Update(quests[1]);
             Quest3.Update(quests[2]);

@@ -8,7 +8,7 @@ using static system.storage.LocalStorage;
 namespace state.items
 {
 	/// <summary>
-	/// Completed holds the server "completed" count.
+	/// NumValue holds the server "completed" count.
 	/// </summary>
 	public class SMission : SBaseItem<LibraryItemMission>
 	{

@@ -29,7 +29,7 @@ namespace library.requirements.sub
                      return new ReqAmountInterval(config);
              }
              
-            // Any other type throws, and the message includes the node's JSON text.
+            // Any other type throws, and the message includes the node's Value, not its JSON text.
             throw new Exception("Ignore unssuported type: " + type + " in `" + (string) config + "`");
          }
 

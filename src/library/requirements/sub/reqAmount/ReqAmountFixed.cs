@@ -3,7 +3,7 @@ using utils.SimpleJSON;
 namespace library.requirements.sub.reqAmount
 {
     /// <summary>
-    /// An exact required amount.
+    /// A minimum required amount.
     /// </summary>
     public class ReqAmountFixed : ReqAmount
     {

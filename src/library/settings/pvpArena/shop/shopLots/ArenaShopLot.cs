@@ -5,7 +5,7 @@ namespace library.settings.pvpArena.shop.shopLots {
 
     /// <summary>
     /// One shop lot. Cost here is a single int, unlike the CostItem lists used elsewhere. Order is
-    /// stored as given and is not used to sort.
+    /// stored as given; the arena window sorts lots by it.
     /// </summary>
     public class ArenaShopLot {
         public readonly int Id;
