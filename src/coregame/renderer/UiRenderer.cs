@@ -434,7 +434,7 @@ namespace coregame.renderer {
 			if (effect is TutorHandEffect tutorHandEffect) {
 				// Only one tutorial hand exists at a time; showing while one is present, or hiding
 				// while none is, falls through to an empty step.
-				var show = (effect as TutorHandEffect).Show;
+				var show = tutorHandEffect.Show;
 				if (show && _hand == null) {
 					_hand = C.ImgTiled("ui.hand", @where.X, @where.Y, 1600);
 					return M.Create(_root, _hand);
@@ -480,7 +480,7 @@ namespace coregame.renderer {
 			else if (effect is SkillHandEffect skillHandEffect) {
 
 				// Index 2 is centred: skill slots are 136 pixels apart, so index 0 sits at -272.
-				var x = ((effect as SkillHandEffect).Index - 2) * 136;
+				var x = (skillHandEffect.Index - 2) * 136;
 
 				_hand = X.ImgFixed("ui.tutor.hand", null, null, 0, 0, 0, 0, Anchor.MiddleBottom, null, x, 80, 1,1,-135, 1600);
 				return M.Create(_pane, _hand);
