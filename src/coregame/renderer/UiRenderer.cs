@@ -341,9 +341,9 @@ namespace coregame.renderer {
 		}
 
 		public Chainable Attack(Tile from, Tile to, Damage damage, AttackType type) {
-			var zIndex = 12;
+			var fps = 12;
 			if (type == AttackType.Slash) {
-				var sword = C.Ani(type.Animation, zIndex, (from.X + to.X) / 2.0, (from.Y + to.Y) / 2.0);
+				var sword = C.Ani(type.Animation, fps, (from.X + to.X) / 2.0, (from.Y + to.Y) / 2.0);
 				// Sits at the midpoint between the tiles; the 45 degree offset suggests the sword
 				// art is drawn diagonally.
 				sword.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI - 45;
@@ -351,9 +351,9 @@ namespace coregame.renderer {
 			}
 
 			if (type == AttackType.Bullet || type == AttackType.Ball || type == AttackType.Tripleshot) {
-				var bullet = C.Ani(type.Animation, zIndex, from.X, from.Y);
+				var bullet = C.Ani(type.Animation, fps, from.X, from.Y);
 				bullet.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180/Math.PI;
-				var hit = C.Ani("ani.hitbullet", zIndex, to.X, to.Y);
+				var hit = C.Ani("ani.hitbullet", fps, to.X, to.Y);
 				return M.Create(_root, bullet)
 					.Fork(M.MoveToTile(bullet, to.X, to.Y, 0.25)
 						.Fork(M.Create(_root, hit))
@@ -366,9 +366,9 @@ namespace coregame.renderer {
 				// from the shooter toward the target. With a distance of 3, length is 5 and the
 				// offset is one fifth of the vector.
 				var length = Math.Sqrt((to.X - from.X) * (to.X - from.X) + (to.Y - from.Y) * (to.Y - from.Y)) / 0.6;
-				var bullet = C.Ani(type.Animation, zIndex, from.X + (to.X - from.X) / length, from.Y + (to.Y - from.Y) / length);
+				var bullet = C.Ani(type.Animation, fps, from.X + (to.X - from.X) / length, from.Y + (to.Y - from.Y) / length);
 				bullet.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI ;
-				var hitSniper = C.Ani("ani.hitbullet", zIndex, to.X, to.Y);
+				var hitSniper = C.Ani("ani.hitbullet", fps, to.X, to.Y);
 				return 
 					M.Create(_root, bullet).Then(M.Wait(0.2))
 					.Fork(M.Create(_root, hitSniper))
@@ -376,7 +376,7 @@ namespace coregame.renderer {
 			}
 
 			if (type == AttackType.Lightning) {
-				var magic = C.Ani(type.Animation, zIndex, from.X + ( to.X - from.X)/2.0, from.Y + ( to.Y - from.Y)/2.0);
+				var magic = C.Ani(type.Animation, fps, from.X + ( to.X - from.X)/2.0, from.Y + ( to.Y - from.Y)/2.0);
 				magic.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI ;
 				return M.Create(_root, magic)
 					.Then(M.Wait(0.12))
