@@ -555,11 +555,11 @@ namespace coregame.renderer {
 		public Chainable UpdateSkillNode(Skill skill, bool enemy) {
 			// The amount is read when the step is built, not when it runs, so later changes to the
 			// skill do not affect this update.
-			var diff = skill.Amount;
+			var amount = skill.Amount;
 			return M.Lambda(() => {
-				PvpFooter.UpdateSkillNode(skill, diff);
+				PvpFooter.UpdateSkillNode(skill, amount);
 				// A negative change for an enemy skill marks its owner as dead in the duel header.
-				if (diff < 0 && enemy) {
+				if (amount < 0 && enemy) {
 					_pvpHeader.SetDead(skill.PvpOwner.TypeId);
 				}
 			});
