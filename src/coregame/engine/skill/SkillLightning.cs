@@ -99,12 +99,12 @@ public class SkillLightning : Skill {
 		Tile from = owner.Location;
 		int i = 0;
 		bool killed = false;
-		foreach (Fighter me in enemies) {
+		foreach (Fighter en in enemies) {
 			int dmg = i == 0 ? _damage1 : i == 1 ? _damage2 : _damage3;
-			res.Then(ctx.Renderer.Attack(from, me.Location, new Damage(dmg, false, false), AttackType.Lightning)
-				.Then(me.IncreaseHp(-dmg, owner, ctx)));
-			from = me.Location;
-			if (!me.IsAlive())
+			res.Then(ctx.Renderer.Attack(from, en.Location, new Damage(dmg, false, false), AttackType.Lightning)
+				.Then(en.IncreaseHp(-dmg, owner, ctx)));
+			from = en.Location;
+			if (!en.IsAlive())
 				killed = true;
 
 			i++;
