@@ -83,9 +83,9 @@ namespace coregame.renderer.maneuver.raw
             {
                 // This is time remaining, not time started; below zero the pulse has ended and the
                 // scale is reset.
-                var startedAt = _ut - Time.time;
+                var remaining = _ut - Time.time;
 
-                if (startedAt < 0)
+                if (remaining < 0)
                 {
                     _ut = -1;
                     _dialogue.ScaleX = 1;
@@ -93,16 +93,16 @@ namespace coregame.renderer.maneuver.raw
                 }
                 else
                 {
-                    startedAt /= Duration;
+                    remaining /= Duration;
 
                     // Folds the remaining fraction into a triangle wave peaking at 0.25: 0.1 stays
                     // 0.1, 0.4 becomes 0.1, and 0.8 becomes 0.2 then 0.3 then 0.2.
-                    if (startedAt > 0.5) startedAt = 1 - startedAt;
-                    if (startedAt > 0.25) startedAt = 0.5 - startedAt;
+                    if (remaining > 0.5) remaining = 1 - remaining;
+                    if (remaining > 0.25) remaining = 0.5 - remaining;
 
                     // Peak scale is 1 + 0.25 * 0.15 = 1.0375.
-                    _dialogue.ScaleX = 1 + startedAt * 0.15;
-                    _dialogue.ScaleY = 1 + startedAt * 0.15;
+                    _dialogue.ScaleX = 1 + remaining * 0.15;
+                    _dialogue.ScaleY = 1 + remaining * 0.15;
                 }
             }
 
