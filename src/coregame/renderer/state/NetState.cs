@@ -20,7 +20,7 @@ namespace coregame.renderer.state {
 
         IObj _base;
         IImg _tag;
-        IObj _fire;
+        IObj _rope;
 
         public NetState(MapObject mapObject) : base(mapObject) { }
 
@@ -55,9 +55,9 @@ namespace coregame.renderer.state {
                 }
                 
                 // The null check keeps repeated updates from stacking a second fire animation.
-                if (color == -1 && _fire == null) {
-                    _fire = C.AniLoopAndWait("ani.rope.add", 12, 0, 0);
-                    _base.Add(_fire);
+                if (color == -1 && _rope == null) {
+                    _rope = C.AniLoopAndWait("ani.rope.add", 12, 0, 0);
+                    _base.Add(_rope);
                 }
             });
         }
