@@ -30,7 +30,7 @@ namespace coregame.engine.clinq {
         /// <summary>
         /// Shape 0 means no shape limit; 1 circle, 2 square, 3 napalm tiles, each using _radius.
         /// </summary>
-        public int _shape = 0;
+        public int _shape = AreaType.SingleCell;
         public int _radius;
         public int _flagFilter = 0;
         public MapObjectType[] _moFilter;
@@ -291,14 +291,14 @@ namespace coregame.engine.clinq {
         }
 
         public CQuery<T> Circle(int radius) {
-            _shape = 1;
+            _shape = AreaType.Circle;
             _radius = radius;
 
             return this;
         }
 
         public CQuery<T> Square(int radius) {
-            _shape = 2;
+            _shape = AreaType.Square;
             _radius = radius;
 
             return this;
@@ -308,7 +308,7 @@ namespace coregame.engine.clinq {
         /// Shape 3 selects the napalm tile pattern around the origin.
         /// </summary>
         public CQuery<T> NapalmTiles(int radius) {
-            _shape = 3;
+            _shape = AreaType.XRay;
             _radius = radius;
 
             return this;
