@@ -111,7 +111,7 @@ namespace coregame.engine.pathfinder.alg
                 var y = pos / width;
 
                 var d = wave[pos];
-                if (x > 0 && wave[pos - 1] == -2)
+                if (x > 0 && wave[pos - 1] == NoPath)
                 {
                     wave[pos - 1] = d + 1;
                     queue.Enqueue(pos - 1);
