@@ -268,7 +268,7 @@ namespace coregame.engine.skill
             var res = Q.Sound(SoundEffect.Sword)
                 .Then(Q.Ani("ani.axe", ctx.Me));
             // Hits up to _count random enemies in the 3x3 square around the hero.
-            var es = ctx.Me.Qu.Square(1).Filter<Enemy>(2).Random(_count);
+            var es = ctx.Me.Qu.Square(1).Filter<Enemy>(F.Enemy).Random(_count);
             var r = es.Select(e => e.DamageEnemy(_damage));
             return res.ForkAll(r);
         }
@@ -492,7 +492,7 @@ namespace coregame.engine.skill
         {
             var res = ctx.Renderer.ShowEffect(SoundEffect.Stun);
             // Stuns every Character within the circle around the hero.
-            ctx.Me.Qu.Circle(_radius).Filter<Character>(2).ForEach(m =>
+            ctx.Me.Qu.Circle(_radius).Filter<Character>(F.Enemy).ForEach(m =>
                 res.Then(m.AddBoost(new BoostStun(_duration), ctx)).Then(
                     ctx.Renderer.ShowEffect(new AniEffect("ani.stun"), m.Location)));
             return res;

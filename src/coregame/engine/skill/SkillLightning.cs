@@ -33,7 +33,7 @@ public class SkillLightning : Skill {
 	}
 
 	protected override Chainable ApplyInternal(Context ctx) {
-		List<Character> src = Map.Q.Filter<Character>(2).ToList();
+		List<Character> src = Map.Q.Filter<Character>(F.Enemy).ToList();
 		List<Character> l = Pick(src, ctx.Me);
 		if (l.Count == 0)
 			return ctx.Renderer.Empty();

@@ -38,7 +38,7 @@ public class SkillShaman : Skill {
 
 	protected override Chainable ApplyInternal(Context ctx) {
 		Chainable ch = ctx.Renderer.ShowEffect(SoundEffect.Stun, null);
-		Enemy ex = ctx.Me.Qu.Circle(_radius).Filter(MapObjectType.Monster).Filter<Enemy>(2).Random();
+		Enemy ex = ctx.Me.Qu.Circle(_radius).Filter(MapObjectType.Monster).Filter<Enemy>(F.Enemy).Random();
 		if (ex != null) {
 			// The target's area is revealed before the boost so the stun is visible.
 			ch.Then(Action.OpenMap(ex.Location, 1, true));

@@ -1,4 +1,5 @@
 using coregame.engine.boost;
+using coregame.engine.clinq;
 using coregame.engine.ctx;
 using coregame.engine.effect;
 using coregame.engine.ext;
@@ -60,7 +61,7 @@ public class Barrel : MapObject {
                 else {
                     // Outside PvP only team-2 characters are affected; each hit reports an attack,
                     // or a kill if it was lethal.
-                    tile.Qu.Filter<Character>(2).ForEach(c => {
+                    tile.Qu.Filter<Character>(F.Enemy).ForEach(c => {
                         result.Fork(c.IncreaseHp(-_damage, ctx));
                         if (c.IsAlive()) {
                             ctx.SkillManager.OnAttack();

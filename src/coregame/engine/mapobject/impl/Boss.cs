@@ -66,7 +66,7 @@ public class Boss : Enemy {
     public override Chainable Attack(Context ctx) {
         // Attacks a random team-1 character within X-ray range of its radius; returns an empty
         // chain when none is in range.
-        var target = Map.Q.Filter<Character>(1).Filter(a =>
+        var target = Map.Q.Filter<Character>(F.Ally).Filter(a =>
             TileExt.CanXRayAttack(Location, a.Location, Radius)).Random();
         if (target != null) {
             return Action.OpenMap(Location).Then(new action.impl.AttackAction(this, target).Apply(ctx));

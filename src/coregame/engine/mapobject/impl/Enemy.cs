@@ -1,3 +1,4 @@
+using coregame.engine.clinq;
 using coregame.engine.ctx;
 using JetBrains.Annotations;
 using utils.SimpleJSON;
@@ -38,7 +39,7 @@ public abstract class Enemy : Character {
         // Stats must be calculated here because nothing else fills Damage and Armor before the
         // first turn.
         CalculateStats(out Damage, out Armor, out Effect);
-        CurTeam = 2;
+        CurTeam = F.Enemy;
     }
 
     protected int GetBaseMaxHealth() => _baseHealth;

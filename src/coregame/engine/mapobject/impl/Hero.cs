@@ -67,7 +67,7 @@ namespace coregame.engine.mapobject.impl
             MaxHealth = GetBaseMaxHealth();
             Health = MaxHealth;
             CalculateStats(out Damage, out Armor, out Effect);
-            CurTeam = 1;
+            CurTeam = F.Ally;
         }
         
         public double GetMovementSpeed()
@@ -151,7 +151,7 @@ namespace coregame.engine.mapobject.impl
             // attack any other target
             _target = Location
                 .Qu.Circle(1)
-                .Filter<Enemy>(2)
+                .Filter<Enemy>(F.Enemy)
                 .Filter(e => e.Lifetime > 0)
                 .Any();
             if (_target == null)
@@ -211,7 +211,7 @@ namespace coregame.engine.mapobject.impl
                 return;
             }
             // attack
-            Enemy enemy = tile.Qu.Filter<Enemy>(2).Any();
+            Enemy enemy = tile.Qu.Filter<Enemy>(F.Enemy).Any();
             if (enemy != null)
             {
                 // Bumping into an enemy only selects it as the target. The actual hit happens in

@@ -92,7 +92,7 @@ namespace coregame.engine.mapobject.impl
                 return result;
 
             // When enchanted, the monster targets team 2 instead of team 1.
-            var filteredMap = Map.Q.Filter(IsEnchanted() ? 2 : 1).ToList();
+            var filteredMap = Map.Q.Filter(IsEnchanted() ? F.Enemy : F.Ally).ToList();
             // A Lifetime of -1 marks a monster still hidden in fog. It is revealed once any target
             // comes within its radius.
             if (Lifetime == -1 && Location.FogOfWar && filteredMap.Any(t => Location.InRadius(t.Location, Radius)))
@@ -110,7 +110,7 @@ namespace coregame.engine.mapobject.impl
             if (Lifetime > 0)
             {
                 var closest = Map
-                    .Q.Filter(IsEnchanted() ? 2 : 1)
+                    .Q.Filter(IsEnchanted() ? F.Enemy : F.Ally)
                     .Filter(a => Location.InRadius(a.Location, Aggressivity))
                     .ClosestAttackable(Location, Radius, null);
 
@@ -160,7 +160,7 @@ namespace coregame.engine.mapobject.impl
             if (_attackPoints >= turnAttackPoints)
             {                
                 var target = Map
-                    .Q.Filter<Character>(IsEnchanted() ? 2 : 1)
+                    .Q.Filter<Character>(IsEnchanted() ? F.Enemy : F.Ally)
                     .Filter(a => Location.CanXRayAttack(a.Location, Radius))
                     .Random();
 
