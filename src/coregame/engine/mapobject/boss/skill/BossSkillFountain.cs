@@ -13,7 +13,7 @@ namespace coregame.engine.mapobject.boss.skill {
 /// then waits out a cooldown.
 /// </summary>
 public class BossSkillFountain : BossSkill {
-    private static readonly List<int> Colors = new List<int> {0, 1, 2};
+    private static readonly List<int> Colors = new List<int> {Fountain.Red, Fountain.Orange, Fountain.Green};
 
     private readonly int _amount;
     private readonly int _radius;

@@ -12,7 +12,7 @@ namespace coregame.engine.mapobject.boss.skill {
 /// Like the fountain skill, but the cooldown only starts counting once no net is left on the map.
 /// </summary>
 public class BossSkillNet : BossSkill {
-    private static readonly List<int> Colors = new List<int> {0, 1, 2};
+    private static readonly List<int> Colors = new List<int> {Net.Red, Net.Orange, Net.Green};
 
     private readonly int _amount;
     private readonly int _radius;
