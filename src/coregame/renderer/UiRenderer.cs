@@ -341,7 +341,7 @@ namespace coregame.renderer {
 		}
 
 		public Chainable Attack(Tile from, Tile to, Damage damage, AttackType type) {
-			var fps = 12;
+			var fps = Conf.DefaultFps;
 			if (type == AttackType.Slash) {
 				var sword = C.Ani(type.Animation, fps, (from.X + to.X) / 2.0, (from.Y + to.Y) / 2.0);
 				// Sits at the midpoint between the tiles; the 45 degree offset suggests the sword
@@ -404,20 +404,20 @@ namespace coregame.renderer {
 			if (effect is SimpleEffect simpleEffect) {
 				var type = simpleEffect.type;
 				if (type == EffectType.Heal) {
-					return M.Create(_root, C.Ani("ani.heal", 12, @where.X, @where.Y));
+					return M.Create(_root, C.Ani("ani.heal", Conf.HealFps, @where.X, @where.Y));
 				}
 				if (type == EffectType.Explosion) {
-					return M.Create(_root, C.Ani("ani.blast", 12, @where.X, @where.Y)).Then(M.Wait(0.22));
+					return M.Create(_root, C.Ani("ani.blast", Conf.BlastFps, @where.X, @where.Y)).Then(M.Wait(0.22));
 				}
 			}
 
 			if (effect is AniEffect aniEffect) {
 				var assetKey = aniEffect.AssetKey;
-				return M.Create(_root, C.Ani(assetKey, 12, @where.X, @where.Y));
+				return M.Create(_root, C.Ani(assetKey, Conf.DefaultFps, @where.X, @where.Y));
 			}
 
 			if (effect is PushEffect pushEffect) {
-				var ani = C.Ani("ani.push", 12, @where.X, @where.Y);
+				var ani = C.Ani("ani.push", Conf.DefaultFps, @where.X, @where.Y);
 
 				ani.Angle = pushEffect.Angle;
 				return M.Create(_root, ani);

@@ -56,7 +56,7 @@ namespace coregame.renderer.state {
                 
                 // The null check keeps repeated updates from stacking a second fire animation.
                 if (color == -1 && _rope == null) {
-                    _rope = C.AniLoopAndWait("ani.rope.add", 12, 0, 0);
+                    _rope = C.AniLoopAndWait("ani.rope.add", Conf.DefaultFps, 0, 0);
                     _base.Add(_rope);
                 }
             });
