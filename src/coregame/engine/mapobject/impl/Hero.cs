@@ -169,8 +169,8 @@ namespace coregame.engine.mapobject.impl
 
         public void Act(PlayerInput playerInput, Context ctx)
         {
-            // Any input other than the four directions leaves the tile null, and the next line
-            // then dereferences it.
+            // Any input other than the four directions leaves the tile null, which Sea() rejects
+            // as off the map.
             Tile tile = null;
             if (playerInput == PlayerInput.Up)
                 tile = Location.UpTile;
