@@ -38,7 +38,7 @@ namespace coregame.model
 
         public static int GetNextId()
         {
-            // Thread-safe. The first generated id is 1002, keeping generated ids above 1000 where
+            // Thread-safe. The first generated id is 1001, keeping generated ids above 1000 where
             // config ids are expected to sit.
             return Interlocked.Increment(ref _nextId) + 1000;
         }
