@@ -46,7 +46,7 @@ public class Boss : Enemy {
     }
 
     /// <summary>
-    /// BossArmor switches the character effect to Boss; a value of zero plays the stun animation to
+    /// BossArmor switches the character effect to Armor; a value of zero plays the stun animation to
     /// mark the loss of armour.
     /// </summary>
     public Chainable UpdateExtraArmor(int value, Context ctx) {
