@@ -28,7 +28,7 @@ namespace coregame.engine.clinq {
 
         public Tile _origin;
         /// <summary>
-        /// Shape 0 means no shape limit; 1 circle, 2 square, 3 napalm tiles, each using _radius.
+        /// Shape 0 is the origin cell; 1 circle, 2 square, 3 napalm tiles, each using _radius.
         /// </summary>
         public int _shape = AreaType.SingleCell;
         public int _radius;
