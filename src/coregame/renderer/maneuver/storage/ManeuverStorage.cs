@@ -14,7 +14,7 @@ namespace coregame.renderer.maneuver.storage
 
         /// <summary>
         /// Only allowed during Tick. The new child goes right after the running node, or after its
-        /// last added sibling, so it runs later in this same pass in the order added.
+        /// last added sibling, so it runs from the next Tick on, in the order added.
         /// </summary>
         public void Add(IExecutable child)
         {
@@ -50,8 +50,8 @@ namespace coregame.renderer.maneuver.storage
 
             while (_cur != null)
             {
-                // Next is read before ticking so children inserted during the tick are visited
-                // next.
+                // Next is read before ticking so children inserted during the tick are skipped
+                // until the next Tick.
                 _next = _cur.Next;
                 _insertTarget = _cur;
                 var completed = _cur.Value.Tick(time, this);
