@@ -96,7 +96,7 @@ namespace coregame.renderer.maneuver.raw
                     remaining /= Duration;
 
                     // Folds the remaining fraction into a triangle wave peaking at 0.25: 0.1 stays
-                    // 0.1, 0.4 becomes 0.1, and 0.8 becomes 0.2 then 0.3 then 0.2.
+                    // 0.1, 0.4 becomes 0.1, and 0.7 becomes 0.3 then 0.2.
                     if (remaining > 0.5) remaining = 1 - remaining;
                     if (remaining > 0.25) remaining = 0.5 - remaining;
 
