@@ -33,8 +33,8 @@ public class SkillNapalm : Skill {
 	protected override Chainable ApplyInternal(Context ctx) {
 		Chainable group = ctx.Renderer.ShowEffect(SoundEffect.Napalm, null);
 
-		// Tiles are walked outward from the hero, and each burn waits 0.12 s per unit of distance,
-		// so a tile 3 units away lights after 0.36 s.
+		// Each burn waits 0.12 s per unit of distance from the hero, so a tile 3 units away lights
+		// after 0.36 s.
 		foreach (Tile tile in ctx.PathFinder.GetTilesForNapalm(ctx.Hero.Location, _radius)) {
 			double dist = ctx.PathFinder.GetLinearDistance(tile, ctx.Hero.Location);
 			Chainable c = ctx.Renderer
