@@ -8,7 +8,7 @@ using ui.x.iface;
 
 namespace coregame.renderer.state {
     /// <summary>
-    /// Shows a colored tag on a net tile; a color of -1 removes the tag and starts a looping fire
+    /// Shows a colored tag on a net tile; a color of -1 removes the tag and plays the rope
     /// animation instead.
     /// </summary>
     public class NetState : MapObjectState {
@@ -43,7 +43,7 @@ namespace coregame.renderer.state {
             return M.Lambda(() => {
                 var color = ((Net) MapObject).Color;
                 if (_tag != null) {
-                    // -1 marks the burnt state; the tag is destroyed once and nulled so later
+                    // -1 marks an active net; the tag is destroyed once and nulled so later
                     // updates skip it.
                     if (color == -1) {
                         _tag.Destroy();
@@ -54,7 +54,7 @@ namespace coregame.renderer.state {
                     }
                 }
                 
-                // The null check keeps repeated updates from stacking a second fire animation.
+                // The null check keeps repeated updates from stacking a second rope animation.
                 if (color == -1 && _rope == null) {
                     _rope = C.AniLoopAndWait("ani.rope.add", Conf.DefaultFps, 0, 0);
                     _base.Add(_rope);
