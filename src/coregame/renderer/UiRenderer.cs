@@ -558,7 +558,7 @@ namespace coregame.renderer {
 			var amount = skill.Amount;
 			return M.Lambda(() => {
 				PvpFooter.UpdateSkillNode(skill, amount);
-				// A negative change for an enemy skill marks its owner as dead in the duel header.
+				// A negative amount for an enemy skill marks its owner as dead in the duel header.
 				if (amount < 0 && enemy) {
 					_pvpHeader.SetDead(skill.PvpOwner.TypeId);
 				}
