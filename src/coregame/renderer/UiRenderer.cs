@@ -341,9 +341,9 @@ namespace coregame.renderer {
 		}
 
 		public Chainable Attack(Tile from, Tile to, Damage damage, AttackType type) {
-			var zIndex = 12;
+			var fps = Conf.DefaultFps;
 			if (type == AttackType.Slash) {
-				var sword = C.Ani(type.Animation, zIndex, (from.X + to.X) / 2.0, (from.Y + to.Y) / 2.0);
+				var sword = C.Ani(type.Animation, fps, (from.X + to.X) / 2.0, (from.Y + to.Y) / 2.0);
 				// Sits at the midpoint between the tiles; the 45 degree offset suggests the sword
 				// art is drawn diagonally.
 				sword.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI - 45;
@@ -351,9 +351,9 @@ namespace coregame.renderer {
 			}
 
 			if (type == AttackType.Bullet || type == AttackType.Ball || type == AttackType.Tripleshot) {
-				var bullet = C.Ani(type.Animation, zIndex, from.X, from.Y);
+				var bullet = C.Ani(type.Animation, fps, from.X, from.Y);
 				bullet.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180/Math.PI;
-				var hit = C.Ani("ani.hitbullet", zIndex, to.X, to.Y);
+				var hit = C.Ani("ani.hitbullet", fps, to.X, to.Y);
 				return M.Create(_root, bullet)
 					.Fork(M.MoveToTile(bullet, to.X, to.Y, 0.25)
 						.Fork(M.Create(_root, hit))
@@ -366,9 +366,9 @@ namespace coregame.renderer {
 				// from the shooter toward the target. With a distance of 3, length is 5 and the
 				// offset is one fifth of the vector.
 				var length = Math.Sqrt((to.X - from.X) * (to.X - from.X) + (to.Y - from.Y) * (to.Y - from.Y)) / 0.6;
-				var bullet = C.Ani(type.Animation, zIndex, from.X + (to.X - from.X) / length, from.Y + (to.Y - from.Y) / length);
+				var bullet = C.Ani(type.Animation, fps, from.X + (to.X - from.X) / length, from.Y + (to.Y - from.Y) / length);
 				bullet.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI ;
-				var hitSniper = C.Ani("ani.hitbullet", zIndex, to.X, to.Y);
+				var hitSniper = C.Ani("ani.hitbullet", fps, to.X, to.Y);
 				return 
 					M.Create(_root, bullet).Then(M.Wait(0.2))
 					.Fork(M.Create(_root, hitSniper))
@@ -376,7 +376,7 @@ namespace coregame.renderer {
 			}
 
 			if (type == AttackType.Lightning) {
-				var magic = C.Ani(type.Animation, zIndex, from.X + ( to.X - from.X)/2.0, from.Y + ( to.Y - from.Y)/2.0);
+				var magic = C.Ani(type.Animation, fps, from.X + ( to.X - from.X)/2.0, from.Y + ( to.Y - from.Y)/2.0);
 				magic.Angle = Math.Atan2(to.Y - from.Y, to.X - from.X) * 180 / Math.PI ;
 				return M.Create(_root, magic)
 					.Then(M.Wait(0.12))
@@ -404,20 +404,20 @@ namespace coregame.renderer {
 			if (effect is SimpleEffect simpleEffect) {
 				var type = simpleEffect.type;
 				if (type == EffectType.Heal) {
-					return M.Create(_root, C.Ani("ani.heal", 12, @where.X, @where.Y));
+					return M.Create(_root, C.Ani("ani.heal", Conf.HealFps, @where.X, @where.Y));
 				}
 				if (type == EffectType.Explosion) {
-					return M.Create(_root, C.Ani("ani.blast", 12, @where.X, @where.Y)).Then(M.Wait(0.22));
+					return M.Create(_root, C.Ani("ani.blast", Conf.BlastFps, @where.X, @where.Y)).Then(M.Wait(0.22));
 				}
 			}
 
 			if (effect is AniEffect aniEffect) {
 				var assetKey = aniEffect.AssetKey;
-				return M.Create(_root, C.Ani(assetKey, 12, @where.X, @where.Y));
+				return M.Create(_root, C.Ani(assetKey, Conf.DefaultFps, @where.X, @where.Y));
 			}
 
 			if (effect is PushEffect pushEffect) {
-				var ani = C.Ani("ani.push", 12, @where.X, @where.Y);
+				var ani = C.Ani("ani.push", Conf.DefaultFps, @where.X, @where.Y);
 
 				ani.Angle = pushEffect.Angle;
 				return M.Create(_root, ani);
@@ -434,7 +434,7 @@ namespace coregame.renderer {
 			if (effect is TutorHandEffect tutorHandEffect) {
 				// Only one tutorial hand exists at a time; showing while one is present, or hiding
 				// while none is, falls through to an empty step.
-				var show = (effect as TutorHandEffect).Show;
+				var show = tutorHandEffect.Show;
 				if (show && _hand == null) {
 					_hand = C.ImgTiled("ui.hand", @where.X, @where.Y, 1600);
 					return M.Create(_root, _hand);
@@ -480,7 +480,7 @@ namespace coregame.renderer {
 			else if (effect is SkillHandEffect skillHandEffect) {
 
 				// Index 2 is centred: skill slots are 136 pixels apart, so index 0 sits at -272.
-				var x = ((effect as SkillHandEffect).Index - 2) * 136;
+				var x = (skillHandEffect.Index - 2) * 136;
 
 				_hand = X.ImgFixed("ui.tutor.hand", null, null, 0, 0, 0, 0, Anchor.MiddleBottom, null, x, 80, 1,1,-135, 1600);
 				return M.Create(_pane, _hand);
@@ -555,11 +555,11 @@ namespace coregame.renderer {
 		public Chainable UpdateSkillNode(Skill skill, bool enemy) {
 			// The amount is read when the step is built, not when it runs, so later changes to the
 			// skill do not affect this update.
-			var diff = skill.Amount;
+			var amount = skill.Amount;
 			return M.Lambda(() => {
-				PvpFooter.UpdateSkillNode(skill, diff);
-				// A negative change for an enemy skill marks its owner as dead in the duel header.
-				if (diff < 0 && enemy) {
+				PvpFooter.UpdateSkillNode(skill, amount);
+				// A negative amount for an enemy skill marks its owner as dead in the duel header.
+				if (amount < 0 && enemy) {
 					_pvpHeader.SetDead(skill.PvpOwner.TypeId);
 				}
 			});

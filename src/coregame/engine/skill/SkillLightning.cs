@@ -33,7 +33,7 @@ public class SkillLightning : Skill {
 	}
 
 	protected override Chainable ApplyInternal(Context ctx) {
-		List<Character> src = Map.Q.Filter<Character>(2).ToList();
+		List<Character> src = Map.Q.Filter<Character>(F.Enemy).ToList();
 		List<Character> l = Pick(src, ctx.Me);
 		if (l.Count == 0)
 			return ctx.Renderer.Empty();
@@ -99,12 +99,12 @@ public class SkillLightning : Skill {
 		Tile from = owner.Location;
 		int i = 0;
 		bool killed = false;
-		foreach (Fighter me in enemies) {
+		foreach (Fighter en in enemies) {
 			int dmg = i == 0 ? _damage1 : i == 1 ? _damage2 : _damage3;
-			res.Then(ctx.Renderer.Attack(from, me.Location, new Damage(dmg, false, false), AttackType.Lightning)
-				.Then(me.IncreaseHp(-dmg, owner, ctx)));
-			from = me.Location;
-			if (!me.IsAlive())
+			res.Then(ctx.Renderer.Attack(from, en.Location, new Damage(dmg, false, false), AttackType.Lightning)
+				.Then(en.IncreaseHp(-dmg, owner, ctx)));
+			from = en.Location;
+			if (!en.IsAlive())
 				killed = true;
 
 			i++;
