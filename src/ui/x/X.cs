@@ -1178,7 +1178,7 @@ namespace ui.x {
             int z = 1,
             string id = null,
             bool animate = false)
-            => (IBtn) new XBtn(
+            => new XBtn(
                 assetKey,
                 show,
                 width ?? U.Default, height ?? U.Default,

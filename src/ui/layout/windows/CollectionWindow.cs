@@ -136,7 +136,7 @@ namespace ui.layout.windows
 							Txt.NormalMultilineCenter(L.Wnd.Ship.Do.Upgrade, U.Parent, U.Parent)],
                 WinBlock.Spacer(12),
                 _collection.LevelInfo.IsMaxLevel.Get() ?
-                    (IObj) X.ImgSliced(
+                    X.ImgSliced(
                         "ui.btn.dark",
                         fixedWidth: 260,
                         pb: 4)[

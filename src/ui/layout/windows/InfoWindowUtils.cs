@@ -71,8 +71,8 @@ namespace ui.layout.windows
       return masteryOrLevel is STier
         ? X.HDiv(U.Parent, null, 0, 0, 0, 0, 8, Anchor.LeftMiddle)[
           X.Img(masteryOrLevel.AssetKey(AssetSize.Tiny), image: 1),
-          Txt.Accent(L.Hero.Tier.Letter((int) masteryOrLevel.NumValue.Get())),
-          Txt.Accent(L.Hero.Tier.Name((int) masteryOrLevel.NumValue.Get()))
+          Txt.Accent(L.Hero.Tier.Letter(masteryOrLevel.NumValue.Get())),
+          Txt.Accent(L.Hero.Tier.Name(masteryOrLevel.NumValue.Get()))
         ]
         : X.HDiv(U.Parent, null, 0, 0, 0, 0, 8, Anchor.LeftMiddle)[
           X.Img(masteryOrLevel.AssetKey(AssetSize.Tiny), image: 1),

@@ -139,7 +139,7 @@ namespace ui.layout.windows
                         HDiv(on: U.Parent, onParent: U.Content, pad: 48)[
                             quest.LibItem.Rewards
                                 .Select(item => VDiv(on: U.Content, pad: 6)[
-                                    Frame.SmallWithTooltip(GameState.OfTypeId((int) item.TypeId)),
+                                    Frame.SmallWithTooltip(GameState.OfTypeId(item.TypeId)),
                                     Div(on: U.Parent)[
                                         Txt.Accent(item.Max)
                                     ]

@@ -105,9 +105,8 @@ namespace ui.scene.splashLoader
             var requiredFullSize = 0;
  
             // Each entry needs name, hash, size and remoteRelativePath.
-            foreach (var node in indexer["files"].AsArray)
+            foreach (var fileData in indexer["files"].AsArray)
             {
-                var fileData = (JSONNode) node;
                 var localPath = relativePath + fileData["name"].Value;
                 // Names that resolve outside the assets folder, for example through "..", are
                 // skipped.

@@ -100,7 +100,7 @@ namespace ui.x.raw {
 
             // A tag must be set before configure; tags set later are not registered.
             if (_tag != null) {
-                TagStorage.Create(this, _tag as string);
+                TagStorage.Create(this, _tag);
             }
         }
 

@@ -120,7 +120,7 @@ namespace ui.layout.windows.config
         (IObj) X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[new IObj[2]
         {
           (IObj) Txt.Accent(L.Wnd.Config.Id),
-          (IObj) Txt.Accent(L.Fixed((string) system.storage.LocalStorage.UserId))
+          (IObj) Txt.Accent(L.Fixed(system.storage.LocalStorage.UserId))
         }],
         (IObj) WinBlock.Spacer(4),
         (IObj) Txt.Accent(L.Wnd.Config.Useragreement),

@@ -69,7 +69,7 @@ namespace ui.q.lego.alias
 		public static IObj Green(L title, bool enabled, UnityAction handler, U width = null, string tag = null, U maxWidth = null)
 		{
 			return enabled
-				? (IObj) X.BtnSliced("splash.btn.green", handler, width ?? maxWidth).Tag(tag)[Txt.BtnGreen(title)]
+				? X.BtnSliced("splash.btn.green", handler, width ?? maxWidth).Tag(tag)[Txt.BtnGreen(title)]
 				: X.ImgSliced("ui.btn.dark", width ?? maxWidth)[Txt.BtnDisabled(title)];
 		}
 		
@@ -79,7 +79,7 @@ namespace ui.q.lego.alias
 		public static IObj WhereToGet(L title, bool enabled, UnityAction handler, U width, string tag = null)
 		{
 			return enabled
-				? (IObj) X.BtnSliced("splash.btn.green", handler, width).Tag(tag)[Txt.BtnGreen(title)]
+				? X.BtnSliced("splash.btn.green", handler, width).Tag(tag)[Txt.BtnGreen(title)]
 				: X.ImgSliced("ui.btn.dark", width).WithTooltip(L.Wnd.Howtoget.Mission.Locked)[Txt.BtnDisabled(title)];
 		}
 		
