@@ -106,8 +106,7 @@ namespace ui.layout {
                             string name = m.AssetKey(AssetSize.Normal);
                             double x = m.LibItem.X;
                             double y = m.LibItem.Y;
-                            var test = TagStorage.Tag(X.BtnFixed(name, () => MWindow.MissionPreview(m), null, null, null, x, y, 1, 1, null, true), "mission_icon_" + m.TypeId);
-                            return test [
+                            return TagStorage.Tag(X.BtnFixed(name, () => MWindow.MissionPreview(m), null, null, null, x, y, 1, 1, null, true), "mission_icon_" + m.TypeId) [
                                 X.DivFixed(200, 40, Anchor.Middle, 0, -60)[Txt.MapText(m.Name())],
                                 X.ImgFixed("mission.marker.check", Ext.Bool(m.NumValue.Get() == 1), null, null, 0, 0, 0, 0,
                                     Anchor.RightBottom, null, 0, 0, 1, 1, 0, 1) // bottom of icon

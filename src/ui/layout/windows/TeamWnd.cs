@@ -317,15 +317,14 @@ namespace ui.layout.windows
                 // The button stays clickable when resources are short. A dedicated window for the
                 // resource is tried first, and the generic missing-resources window opens only
                 // when none was shown.
-                IBtn res = X.BtnSliced("ui.btn.dark", () => {
+                return X.BtnSliced("ui.btn.dark", () => {
                     SResource resource = GameState.OfTypeId<SResource>(cost.TypeId);
                     bool specialWindow = HeroRuneFinder.ShowSpecialWindow(resource);
                     if (!specialWindow)
                     {
                         MWindow.MissingForHero(hero);
                     }
-                }, U.Parent, null, 0, 0, 0, 4);
-                return res[
+                }, U.Parent, null, 0, 0, 0, 4)[
                     X.ImgFixed("ui.marker.info", null, null, 0, 0, 0, 0, Anchor.RightTop, null, -10, -10),
                     Txt.BtnDisabled(L.Btn.Hero.Hire)
                 ];
@@ -352,7 +351,7 @@ namespace ui.layout.windows
 
         private static IObj Inventory()
         {
-            IObj result = X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)
+            return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)
             [
                 // playerbased items
                 Area.Light(null, 262)
@@ -397,8 +396,6 @@ namespace ui.layout.windows
                     ]
                 ]
             ];
-
-            return result;
         }
 
         private static IObj Lawka()

@@ -41,8 +41,7 @@ namespace ui.x.support
         {
             var node = _nodes[id];
             UnlinkNode(node);
-            var index = PutNode(node, z);
-            return index;
+            return PutNode(node, z);
         }
 
         private void UnlinkNode(Node node)
