@@ -59,14 +59,14 @@ namespace ui.layout.windows
             // Type 3 is the resource charged on the upgrade button itself, and it is also what the
             // button's available amount is read from. Every other cost entry is listed as a
             // requirement instead.
-            System.Func<RejectEntry, bool> isStardust = (el) => el.Item.TypeId == 3;
+            System.Func<RejectEntry, bool> isGold = (el) => el.Item.TypeId == 3;
 			List<RejectEntry> upgradeCost = _collection.LevelInfo.NextLevelCost.Get();
             // If there is no type-3 entry, FirstOrDefault yields the default value, so the button
             // shows that default as its cost.
-            var costInStardust = upgradeCost.Filter(isStardust).Select(el => el.Needed.GetSingleValue()).FirstOrDefault();
+            var costInGold = upgradeCost.Filter(isGold).Select(el => el.Needed.GetSingleValue()).FirstOrDefault();
             // When no other resources are needed, that area instead shows the hint text, with the
             // same content size of 166 so the layout stays in place.
-            List<RejectEntry> resourcesCost = upgradeCost.FilterNot(isStardust).ToList();
+            List<RejectEntry> resourcesCost = upgradeCost.FilterNot(isGold).ToList();
  
             return X.VDiv(
                 p: U.Parent,
@@ -148,7 +148,7 @@ namespace ui.layout.windows
                         handler: () => { RpcLock.CollectionUpgrade(_collection, MWindow.PopAll); },
                         disabledHandler: () => {MWindow.MissingForCollection(_collection.LevelInfo.NextLevelMainReject.Get(), false);},
                         cost: GameState.OfTypeId(3),
-                        required: costInStardust,
+                        required: costInGold,
                         width: 260,
                         tag: "col_btn_upgrade")];
                         

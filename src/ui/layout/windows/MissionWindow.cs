@@ -368,10 +368,10 @@ namespace ui.layout.windows
             hero.ToggleInTeam,
             144, "add_to_team_" + hero.TypeId);
 
-        private IObj ClassSelector(AVar<bool> showSupport, string assetKey) =>
+        private IObj ClassSelector(AVar<bool> show, string assetKey) =>
             X.BtnSliced("ui.area.light", () =>
             {
-                showSupport.Set(!showSupport.Get());
+                show.Set(!show.Get());
                 // The hero list is a stored snapshot, not a live query, so it must be rebuilt
                 // after each filter toggle.
                 UpdateHeroList();
@@ -380,7 +380,7 @@ namespace ui.layout.windows
                 X.HDiv(84, null, 0, 0, 0, 0, 12)[
                     X.Img(assetKey),
                     X.ImgSliced("ui.area.light", 24, 24)[
-                        X.Img("mission.marker.check", showSupport)
+                        X.Img("mission.marker.check", show)
                     ]
                 ]
             ];

@@ -260,8 +260,8 @@ namespace ui.layout.windows
             // Level above zero is what counts as hired here. It drives the clickable frame, the
             // level and tier row, and the improve button, whereas the check marker follows
             // IsInTeam.
-            bool inTeam = hero.Level.NumValue.Get() > 0;
-            IImg root = inTeam ? X.Btn("ui.frame.metal", () => MWindow.HeroInfo(hero, false)) : X.Img("ui.frame.metal");
+            bool hired = hero.Level.NumValue.Get() > 0;
+            IImg root = hired ? X.Btn("ui.frame.metal", () => MWindow.HeroInfo(hero, false)) : X.Img("ui.frame.metal");
             root.Add(X.Img(hero.IsFake ? "ui.frame.locked" : hero.AssetKey(AssetSize.Normal)));
             root.Add(X.ImgFixed("ui.marker.check", hero.IsInTeam, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 0, 0, 1, 1, 0, 2));
             root.Add(X.ImgFixed("ui.marker.exclaim", hero.GlobalMarker, null, null, 0, 0, 0, 0, Anchor.LeftTop, null, 10, 0, 1, 1, 0, 2));
@@ -271,7 +271,7 @@ namespace ui.layout.windows
                 root.Add(X.ImgSlicedFixed("village.level_bar", 128, null, 0, 0, 0, 0, Anchor.MiddleBottom, 0, 4, 1, 1, 2)
                 [
                     X.ImgFixed(hero.ClassAssetKey, null, null, 0, 0, 0, 0, Anchor.LeftMiddle, null, 2, -2),
-                    inTeam ? X.HDivFixed(U.Parent, null, 20, 0, 0, 4, 6)
+                    hired ? X.HDivFixed(U.Parent, null, 20, 0, 0, 4, 6)
                     [
                         X.Img("ui.rating.lightstar"),
                         Txt.SmallerLight(hero.Level.ValueFormatted),
@@ -296,8 +296,8 @@ namespace ui.layout.windows
             {
                 return Btn.Disabled(L.Wnd.Soon0, U.Parent);
             }
-            bool inTeam = hero.Level.NumValue.Get() > 0;
-            if (inTeam)
+            bool hired = hero.Level.NumValue.Get() > 0;
+            if (hired)
             {
                 return TagStorage.Tag(Btn.AlwaysGreen(L.Btn.Improve, () => MWindow.HeroInfo(hero, false), U.Parent), "upgrade_hero_" + hero.TypeId);
             }
@@ -331,11 +331,11 @@ namespace ui.layout.windows
             }
         }
 
-        private IObj ClassSelector(AVar<bool> showSupport, string assetKey, L textKey)
+        private IObj ClassSelector(AVar<bool> show, string assetKey, L textKey)
         {
             // Flipping a flag must be followed by a rebuild, since the list is not refreshed from
             // the flag by itself.
-            return X.BtnSliced("ui.area.light", () => { showSupport.Set(!showSupport.Get()); UpdateHeroList(); }, U.Parent, U.Content, 12, 12, 12, 12, null, 1, 1, 1, 1, null, false)
+            return X.BtnSliced("ui.area.light", () => { show.Set(!show.Get()); UpdateHeroList(); }, U.Parent, U.Content, 12, 12, 12, 12, null, 1, 1, 1, 1, null, false)
             [
                 X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)
                 [
@@ -343,7 +343,7 @@ namespace ui.layout.windows
                     Txt.Accent(textKey),
                     X.ImgSliced("ui.area.light", 24, 24)
                     [
-                        X.Img("mission.marker.check", showSupport)
+                        X.Img("mission.marker.check", show)
                     ]
                 ]
             ];

@@ -37,11 +37,11 @@ namespace ui.q.utils {
 
       // This counts frame intervals, not samples. Example: a full buffer gives 179 intervals, and
       // 179 intervals over 2.98 s gives 60.
-      var time                                    = _newest > _oldest
+      var intervals                               = _newest > _oldest
         ? _newest - _oldest
         : _newest + 180 - _oldest;
       var val                                     = (_times[_newest] - _times[_oldest]);
-      Fps.Set((int) (time / val));
+      Fps.Set((int) (intervals / val));
     }
   }
 }

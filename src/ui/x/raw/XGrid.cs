@@ -162,10 +162,9 @@ namespace ui.x.raw {
             for (var i = 0; i < BChildren.Count; i++) {
                 var c = BChildren[i];
                 if (!Active(c)) continue;
-                // Despite its name, this is the row index.
-                var col = iCur / _nCols;
+                var row = iCur / _nCols;
                 // The top edge is taken as -H/2, so y grows downward in this layout.
-                var c0 = -_realH / 2.0 + _padT + _childH / 2.0 + col * (_childH + _padY);
+                var c0 = -_realH / 2.0 + _padT + _childH / 2.0 + row * (_childH + _padY);
                 if (_alignment.IsTop) {
                     RealY(c, c0);
                 } else if (_alignment.IsBottom) {

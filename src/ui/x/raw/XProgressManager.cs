@@ -33,7 +33,7 @@ public class XProgressManager : XObj {
 		if (value > _realW) value = _realW;
 		// For a width of 100, caps of 10 and a value of 0.05, the filled length is 5, so the left
 		// cap is half full and the middle and right are empty.
-		var	leftValue = (IImg) BChildren[0]; leftValue.FillPercent = value > left ? 1 : value / left;
+		var	leftRef = (IImg) BChildren[0]; leftRef.FillPercent = value > left ? 1 : value / left;
 		var	middleValue = value - left;
 		if (middleValue > _realW - left - right) middleValue = _realW - left - right;
 		if (middleValue < 0) middleValue = 0;

@@ -142,11 +142,11 @@ public class XvGrid : XObj {
 			if (!Active(child)) continue;
 			
 			// The index of the first child in the current column, not a count.
-			var	nChildrenInRow = yBlockIndex / this._nRows * this._nRows;
+			var	firstInColumn = yBlockIndex / this._nRows * this._nRows;
 			// The last column may be partly filled. Its cells are aligned vertically on their own
 			// count, so 7 children in 3 rows gives 1 cell in column 2.
-			var	nActualRows = Math.Min(this._nRows, nChildren - nChildrenInRow);
-			var	xTaken = yBlockIndex - nChildrenInRow;
+			var	nActualRows = Math.Min(this._nRows, nChildren - firstInColumn);
+			var	xTaken = yBlockIndex - firstInColumn;
 			var	yPad = nActualRows == 0 ? 0 : (nActualRows - 1) * this._padY;
 			var	yPad0 = this._realH - this._padT - this._padB - nActualRows * this._childH - yPad;
 

@@ -42,8 +42,8 @@ namespace ui.layout.windows.arena
             _defence = defence;
             // Every hero's mark is reset here, not only the ones listed, so marks left over from
             // an earlier window are cleared.
-            foreach (var gameStateListAll in GameState.ListAll<SHero>())
-                gameStateListAll.ArenaTeamMark.Set(src.Contains(gameStateListAll.TypeId));
+            foreach (var hero in GameState.ListAll<SHero>())
+                hero.ArenaTeamMark.Set(src.Contains(hero.TypeId));
             // Missing entries and zero ids become empty slots, so a list shorter than five is
             // accepted.
             for (var i = 0; i < 5; i++)

@@ -132,8 +132,8 @@ namespace ui.layout.windows.equipment {
                     Horizontal(0, null)[
                         Btn.WithInfo(L.Btn.Increase,
                             AFunc<ButtonState>.Of(hero.Level.LevelInfo.IsMaxLevel, hero.Level.NeedExp,
-                                GameState.OfTypeId(16).NumValue, hero.Level.LevelInfo.IsNextLevelRejected, (isMaxLvl, needXp, haxXp, nextLvlRejected) =>
-                                    isMaxLvl ? ButtonState.Max : (needXp > 0 && haxXp == 0) || (needXp == 0 && nextLvlRejected) ? ButtonState.Info : ButtonState.Active),
+                                GameState.OfTypeId(16).NumValue, hero.Level.LevelInfo.IsNextLevelRejected, (isMaxLvl, needXp, hasXp, nextLvlRejected) =>
+                                    isMaxLvl ? ButtonState.Max : (needXp > 0 && hasXp == 0) || (needXp == 0 && nextLvlRejected) ? ButtonState.Info : ButtonState.Active),
                             () => RpcLock.UpgradeHeroLevel(hero),
                             () => MWindow.MissingMasteryOrLevel(hero.Level, hero.Level.LevelInfo.NextLevelMainReject.Get() ?? new RejectEntry(GameState.OfTypeId(16), hero.Level.NeedExp.Get())),
                             144, "hero_level_upgrade"),
