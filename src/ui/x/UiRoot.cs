@@ -64,7 +64,7 @@ namespace ui.x {
       ((XObj)_instance).Add(child);
     }
     /// <returns>Component type of the root.</returns>
-    public override int GetComponentType() { return 5; }
+    public override int GetComponentType() { return XType.Root; }
     /// <summary>Reset the static instance.</summary>
     public static void ResetInstance() { _instance = null; }
     /// <summary>Get RectTransform of root.</summary>

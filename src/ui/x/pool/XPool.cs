@@ -55,7 +55,7 @@ namespace ui.x.pool {
         private XWrap MakeNew(int type, int z) {
             GameObject go = new GameObject();
             RectTransform rectTransform = go.AddComponent<RectTransform>();
-            if (type != 5) {
+            if (type != XType.Root) {
                 rectTransform.SetParent(UiRoot.GetRootRt());
             }
 
@@ -63,19 +63,19 @@ namespace ui.x.pool {
             SButton btn = null;
             TextMeshProUGUI textMeshProUGui = null;
             RectMask2D mask = null;
-            if (type == 0 || type == 4 || type == 3) {
+            if (type == XType.Image || type == XType.Button || type == XType.Scroll) {
                 image = go.AddComponent<Image>();
             }
 
-            if (type == 4 || type == 3) {
+            if (type == XType.Button || type == XType.Scroll) {
                 btn = go.AddComponent<SButton>();
             }
 
-            if (type == 2) {
+            if (type == XType.Text) {
                 textMeshProUGui = go.AddComponent<TextMeshProUGUI>();
             }
 
-            return new XWrap(type, go, rectTransform, image, btn, textMeshProUGui, z, type == 5 ? null : _zTree, this);
+            return new XWrap(type, go, rectTransform, image, btn, textMeshProUGui, z, type == XType.Root ? null : _zTree, this);
         }
 
         public static void PrintStat() {

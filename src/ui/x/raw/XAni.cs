@@ -106,7 +106,7 @@ namespace ui.x.raw {
         }
         
         public override int GetComponentType() {
-            return 0;
+            return XType.Image;
         }
     }
 }

@@ -84,7 +84,7 @@ namespace ui.x.raw {
         }
 
         public override int GetComponentType() {
-            return 4;
+            return XType.Button;
         }
 
         protected override void OnConfigure(XWrap wrap) {

@@ -1,6 +1,7 @@
 using System;
 using ui.q.types;
 using ui.x.core;
+using ui.x.pool;
 using ui.x.support;
 
 namespace ui.x.raw {
@@ -28,7 +29,7 @@ namespace ui.x.raw {
         }
 
         public override int GetComponentType() {
-            return -1;
+            return XType.None;
         }
 
         /// <summary>

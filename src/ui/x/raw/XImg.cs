@@ -131,7 +131,7 @@ public class XImg : XObj, IImg {
 		if (CurScroll != null) CurScroll.UnregisterClippable(this._image);
 	}
 
-	public override		int		GetComponentType () { return 0; }
+	public override		int		GetComponentType () { return XType.Image; }
 	protected virtual	bool		RaycastTarget () { return false; }
 
 	static Image.Type	ToImageType (ImageMode mode) {

@@ -1,6 +1,7 @@
 using ui.q.types;
 using ui.x.core;
 using ui.x.iface;
+using ui.x.pool;
 using ui.x.prop;
 using ui.x.support;
 
@@ -19,7 +20,7 @@ public class XProgressManager : XObj {
 		_value = value;
 	}
 
-	public override int GetComponentType () { return -1; }
+	public override int GetComponentType () { return XType.None; }
 
 	protected override	double	ProcessWidth (double parentValue) {
 		system.Assert.True(BChildren.Count == 3, "_blockChildren.Count == 3");

@@ -64,7 +64,7 @@ public class XScroll : XObj, IScroll {
 		btn.SetScroll(_x, _y);
 	}
 	
-	public override int GetComponentType () { return 3; }
+	public override int GetComponentType () { return XType.Scroll; }
 	
 	protected override void ProcessX() {
 		for (var i = 0; i < BChildren.Count; i++) {

@@ -79,5 +79,5 @@ public class XTxt : XObj {
 		if (this.CurScroll != null) this.CurScroll.UnregisterClippable(this._tmpro);
 	}
 
-	public override int GetComponentType()				{ return 2; }
+	public override int GetComponentType()				{ return XType.Text; }
 }}

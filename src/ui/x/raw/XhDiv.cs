@@ -1,6 +1,7 @@
 using ui.q.helpers;
 using ui.q.types;
 using ui.x.core;
+using ui.x.pool;
 using ui.x.prop;
 using ui.x.support;
 
@@ -26,7 +27,7 @@ public class XhDiv : XObj {
 		_padX = padX;
 	}
 
-	public override	int	GetComponentType () { return -1; }
+	public override	int	GetComponentType () { return XType.None; }
 
 	/// <summary>
 	/// Two passes are needed. Children sized to their parent only get a width once this row's width

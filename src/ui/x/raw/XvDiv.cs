@@ -1,6 +1,7 @@
 using ui.q.helpers;
 using ui.q.types;
 using ui.x.core;
+using ui.x.pool;
 using ui.x.prop;
 using ui.x.support;
 
@@ -26,7 +27,7 @@ public class XvDiv : XObj {
 		_padY = padY;
 	}
 	
-	public override int GetComponentType () { return -1; }
+	public override int GetComponentType () { return XType.None; }
 
 	protected override	double	ProcessHeight (double parentHeight) {
 		var	nBlockNormalChildren = 0;
