@@ -390,7 +390,7 @@ namespace ui.managers
         public static void Quests()
         {
             PopAll();
-            Push(new QuestsWindow(0));
+            Push(new QuestsWindow(QuestsWindow.QuestsTabMain));
             system.stat.StatEvents.Show.Window("Quests",
                 new Dictionary<string, object>()
             );
@@ -399,7 +399,7 @@ namespace ui.managers
         public static void DailyQuests()
         {
             PopAll();
-            Push(new QuestsWindow(1));
+            Push(new QuestsWindow(QuestsWindow.QuestsTabDailyQuests));
             system.stat.StatEvents.Show.Window("Quests",
                 new Dictionary<string, object>()
             );
@@ -569,7 +569,7 @@ namespace ui.managers
 
         public static void DailyBonus()
         {
-            Push(new QuestsWindow(2));
+            Push(new QuestsWindow(QuestsWindow.QuestsTabDailyBonus));
             
             system.stat.StatEvents.Show.Window("DailyBonus",
                 new Dictionary<string, object>()

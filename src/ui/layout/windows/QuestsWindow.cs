@@ -119,11 +119,11 @@ namespace ui.layout.windows
                             Txt.Accent(quest.Progress.CastToT()),
                             Txt.Accent(L.Fixed("/")),
                             Txt.Accent(quest.LibItem.RequiredAmount),
-                            ui.q.lego.alias.Btn.AlwaysGreen((quest.NumValue.Get() >= 3) ? L.Btn.Quest.Complete : L.Btn.Quest.Start, () => {
+                            ui.q.lego.alias.Btn.AlwaysGreen((quest.NumValue.Get() >= SQuest.REWARD_READY) ? L.Btn.Quest.Complete : L.Btn.Quest.Start, () => {
                                 // The label switches to Complete at NumValue >= 3, but completion
                                 // is only sent at exactly 3; any value above 3 shows Complete yet
                                 // runs the start path instead.
-                                if (quest.NumValue.Get() == 3)
+                                if (quest.NumValue.Get() == SQuest.REWARD_READY)
                                 {
                                     RpcLock.CompleteQuest(quest);
                                 }
