@@ -44,7 +44,7 @@ namespace ui.layout
                     X.HDiv(U.Parent, null, 20, 20, 0, 0, 14)[
                         X.Div((U)70d, null, 0, 0, 0, 0, Anchor.RightTop)[
                             X.Btn("res.playerlevel.header", ToPlayer, null, null, 0, 0, 0, 0, null, 1, "[Btn]", 1, false)[
-                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(6).NumValue))
+                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue))
                             ]
                         ],
                         X.HDiv(U.Parent, null, 0, 0, 2, 0, 10)[
@@ -52,7 +52,7 @@ namespace ui.layout
                                 X.ImgFixed("res.food.header", null, null, 0, 0, 0, 0, Anchor.LeftMiddle, null, 0, 0, 1, 1),
                                 X.ImgSliced("ui.bar.light", U.Parent, U.Content, 0, 4, 4, 6)[
                                     X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[
-                                        Txt.Header(Ext.CastToT(GameState.OfTypeId(33).NumValue)),
+                                        Txt.Header(Ext.CastToT(GameState.OfTypeId(PermanentId.IdFood).NumValue)),
                                         X.Btn("ui.btn.plus", () => MWindow.BuyFood(true))
                                     
                                     ]
@@ -101,7 +101,7 @@ namespace ui.layout
                     X.HDiv(U.Parent, null, 20, 20, 0, 0, 14)[
                         X.Div((U)70d, null, 0, 0, 0, 0, Anchor.RightTop)[
                             X.Btn("res.playerlevel.header", ToPlayer, null, null, 0, 0, 0, 0, null, 1, "[Btn]", 1, false)[
-                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(6).NumValue))
+                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue))
                             ]
                         ],
                         X.HDiv(U.Parent, null, 0, 0, 2, 0, 10)[
@@ -109,7 +109,7 @@ namespace ui.layout
                                 X.ImgFixed("res.pvptoken.header", null, null, 0, 0, 0, 0, Anchor.LeftMiddle, null, 0, 0, 1, 1),
                                 X.ImgSliced("ui.bar.light", U.Parent, U.Content, 0, 4, 4, 6)[
                                     X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[
-                                        Txt.Header(Ext.CastToT(GameState.OfTypeId(1428).NumValue)),
+                                        Txt.Header(Ext.CastToT(GameState.OfTypeId(PermanentId.IdArenaToken).NumValue)),
                                         X.Btn("ui.btn.plus", MWindow.BuyArenaTokens, default, default, 0, 0, 0, 0, default, 1, "[Btn]", 1, true)
                                     
                                     ]
@@ -120,7 +120,7 @@ namespace ui.layout
                                 X.ImgSliced("ui.bar.light", U.Parent, U.Content, 0, 4, 4, 6)[
                                     X.HDiv(U.Parent, null, 0, 0, 0, 0, 4)[
                                         Txt.Header(Ext.CastToT(_smoothArenaCoin)),
-                                        X.Btn("ui.btn.plus", () => MWindow.Notify(GameState.OfTypeId(1429).Name(), L.Wnd.Arenacoin.Info), default, default, 0, 0, 0, 0, default, 1, "[Btn]", 1, true)
+                                        X.Btn("ui.btn.plus", () => MWindow.Notify(GameState.OfTypeId(PermanentId.IdArenaCoin).Name(), L.Wnd.Arenacoin.Info), default, default, 0, 0, 0, 0, default, 1, "[Btn]", 1, true)
                                     
                                     ]
                                 ]
@@ -159,7 +159,7 @@ namespace ui.layout
                     X.HDiv(U.Parent, null, 20, 20, 0, 0, 14)[
                         X.Div((U)70d, null, 0, 0, 0, 0, Anchor.RightTop)[
                             X.Btn("res.playerlevel.header", ToPlayer, null, null, 0, 0, 0, 0, null, 1, "[Btn]", 1, false)[
-                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(6).NumValue))
+                                Txt.HeaderPlayerLvl(Ext.CastToT(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue))
                             ]
                         ],
                         X.HDiv(U.Parent, null, 0, 0, 2, 0, 10)[
@@ -203,18 +203,18 @@ namespace ui.layout
                 // Each smoothed var starts at the current balance, so the first header shows the
                 // real value with no roll-up from zero. DependOn plus the Smoother then keep it
                 // following later changes of the source.
-                var gold = GameState.OfTypeId(3).NumValue;
+                var gold = GameState.OfTypeId(PermanentId.IdGold).NumValue;
                 _smoothGold = new AVar<int>(gold.Get());
                 _smoothGold.DependOn(gold);
                 // The Smoother is never stored; nothing here keeps a reference to it.
                 new Smoother(gold, _smoothGold);
                 
-                var gem = GameState.OfTypeId(2).NumValue;
+                var gem = GameState.OfTypeId(PermanentId.IdGem).NumValue;
                 _smoothGem = new AVar<int>(gem.Get());
                 _smoothGem.DependOn(gem);
                 new Smoother(gem, _smoothGem);
                 
-                var arenacoin = GameState.OfTypeId(1429).NumValue;
+                var arenacoin = GameState.OfTypeId(PermanentId.IdArenaCoin).NumValue;
                 _smoothArenaCoin = new AVar<int>(arenacoin.Get());
                 _smoothArenaCoin.DependOn(arenacoin);
                 new Smoother(arenacoin, _smoothArenaCoin);

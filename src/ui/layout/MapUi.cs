@@ -70,7 +70,7 @@ namespace ui.layout {
             container.Add(X.BtnFixed("ui.pvp.mapicon", () => {
                 // The arena unlocks only when the value of type id 6 reaches 15. Below that, a
                 // notice is shown instead.
-                if (GameState.OfTypeId(6).NumValue.Get() < 15) {
+                if (GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get() < 15) {
                     MWindow.Notify(L.Wnd.Title.Arena, L.Wnd.Arena.Unavailable);
                 } else if (GameState.ArenaState.TournamentExpired()) {
                     RpcLock.ArenaGet(MWindow.Arena);

@@ -39,7 +39,7 @@ namespace ui.layout{
         public static IObj VillagePane(){
 			// The ship is the collection with type id 609; its value is the ship level that
 			// selects which parts and which position are shown.
-			var ship = GameState.OfTypeId<SCollection>(609);
+			var ship = GameState.OfTypeId<SCollection>(PermanentId.IdShip);
 			var shipLevel = ship.NumValue.Get();
 			var activeCols = GameState.ListAll<SCollection>().Where(c => c.LibItem.ShipLevel == shipLevel).ToList();
 			// Find returns null when the ship's library item has no entry for the current level,

@@ -146,7 +146,7 @@ namespace ui.rpc
             MOverlay.Spinner();
             // The ship is upgraded as collection 609 through the same RPC as CollectionUpgrade.
             // The caller's handler runs, but no level-up window is shown.
-            R.CollectionUpgrade(609, result =>
+            R.CollectionUpgrade(PermanentId.IdShip, result =>
             {
                 MOverlay.Unspinner();
                 handler();

@@ -149,7 +149,7 @@ namespace ui.scene
             system.sound.Audio.SetSound(system.storage.LocalStorage.SoundOn.Get());
             // A value of 1 under type id 6 sends the player into the tutorial path; TryTutorial
             // may still hand control back to the village.
-            var tut = state.GameState.OfTypeId(6).NumValue.Get();
+            var tut = state.GameState.OfTypeId(state.PermanentId.IdPlayerLevel).NumValue.Get();
             if (tut == 1 && TryTutorial())
             {
                 return;

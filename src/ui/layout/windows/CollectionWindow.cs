@@ -59,7 +59,7 @@ namespace ui.layout.windows
             // Type 3 is the resource charged on the upgrade button itself, and it is also what the
             // button's available amount is read from. Every other cost entry is listed as a
             // requirement instead.
-            System.Func<RejectEntry, bool> isGold = (el) => el.Item.TypeId == 3;
+            System.Func<RejectEntry, bool> isGold = (el) => el.Item.TypeId == PermanentId.IdGold;
 			List<RejectEntry> upgradeCost = _collection.LevelInfo.NextLevelCost.Get();
             // If there is no type-3 entry, FirstOrDefault yields the default value, so the button
             // shows that default as its cost.
@@ -147,7 +147,7 @@ namespace ui.layout.windows
                         enabled: _collection.LevelInfo.IsNextLevelRejected.Not(),
                         handler: () => { RpcLock.CollectionUpgrade(_collection, MWindow.PopAll); },
                         disabledHandler: () => {MWindow.MissingForCollection(_collection.LevelInfo.NextLevelMainReject.Get(), false);},
-                        cost: GameState.OfTypeId(3),
+                        cost: GameState.OfTypeId(PermanentId.IdGold),
                         required: costInGold,
                         width: 260,
                         tag: "col_btn_upgrade")];

@@ -170,9 +170,9 @@ namespace ui.layout.windows
                 Txt.Accent( L.Wnd.Mission.Rewards),
                 X.ImgSliced("ui.area.light", U.Parent, 164)[
                     X.VDiv(U.Parent, oy: 12)[
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 3),
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 1),
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 16)
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.IdGold),
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.IdExperience),
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.TeamXp)
                     ]
                 ]
             ],
@@ -473,7 +473,7 @@ namespace ui.layout.windows
             // Types 3, 1 and 16 are already shown with their min-max ranges in the fixed column,
             // so they are left out of the chance grid.
             var ids = rw.Select(r => r.TypeId)
-                .Where(id => id != 3 && id != 1 && id != 16).ToList();
+                .Where(id => id != PermanentId.IdGold && id != PermanentId.IdExperience && id != PermanentId.TeamXp).ToList();
             if (_isSlot)
             {
                 ids.AddRange(EquipUtils.LeveledRewardsForSlot(_slot));

@@ -115,7 +115,7 @@ namespace ui.layout.windows
             int nextLevelXp = PlayerLevelsInfo.NextLevelXp();
             // Progress is measured from the start of the current level, so gainedXp counts only
             // the XP earned since this level began.
-            int gainedXp = GameState.OfTypeId(1).NumValue.Get() - curLevelXp;
+            int gainedXp = GameState.OfTypeId(PermanentId.IdExperience).NumValue.Get() - curLevelXp;
             int neededXp = nextLevelXp - curLevelXp;
             // When nextLevelXp is negative the bar is drawn full instead of dividing by a level
             // span. The "gained/needed" row shows only while nextLevelXp is above zero; otherwise
@@ -134,7 +134,7 @@ namespace ui.layout.windows
                             X.VDiv(U.Parent, U.Parent, 0, 0, 0, 0, 6)[
                                 X.HDiv(U.Parent)[
                                     Txt.AccentLeft(L.Wnd.Player.Level),
-                                    ResInfo.Of(GameState.OfTypeId(6))
+                                    ResInfo.Of(GameState.OfTypeId(PermanentId.IdPlayerLevel))
                                 ],
                                 X.ProgressBar(464, new AVar<double>((nextLevelXp < 0) ? 1 : (((double) gainedXp) / ((double) neededXp))), 1),
                                 X.HDiv(Ext.Bool(nextLevelXp > 0))[
@@ -179,25 +179,25 @@ namespace ui.layout.windows
                                                         select new Pair<SBonus, double>(SBonus.Of(p.Key),
                                                             p.Value.Get());
             List<Pair<SBonus, double>> list = collectionBonuses.Concat(bonuses).ToList<Pair<SBonus, double>>();
-            List<Pair<int, double>> bonusesForLevel = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(6).NumValue.Get());
+            List<Pair<int, double>> bonusesForLevel = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get());
             // The order of the ids here is the order of cells in the three-column grid, left to
             // right and then row by row. Any id listed is shown even when both of its totals are
             // zero.
             _playerBonuses.Set(new List<Triplet<SBonus, L, L>>
             {
-                Calc(40, bonusesForLevel, list),
-                Calc(38, bonusesForLevel, list),
-                Calc(39, bonusesForLevel, list),
-                Calc(44, bonusesForLevel, list),
-                Calc(45, bonusesForLevel, list),
-                Calc(46, bonusesForLevel, list),
-                Calc(47, bonusesForLevel, list),
-                Calc(41, bonusesForLevel, list),
-                Calc(48, bonusesForLevel, list),
-                Calc(49, bonusesForLevel, list),
-                Calc(50, bonusesForLevel, list),
-                Calc(51, bonusesForLevel, list),
-                Calc(43, bonusesForLevel, list)
+                Calc(PermanentId.BonusStrength, bonusesForLevel, list),
+                Calc(PermanentId.BonusStamina, bonusesForLevel, list),
+                Calc(PermanentId.BonusAgility, bonusesForLevel, list),
+                Calc(PermanentId.BonusHealth, bonusesForLevel, list),
+                Calc(PermanentId.BonusAttack, bonusesForLevel, list),
+                Calc(PermanentId.BonusArmor, bonusesForLevel, list),
+                Calc(PermanentId.BonusCrit, bonusesForLevel, list),
+                Calc(PermanentId.BonusCritMultiplier, bonusesForLevel, list),
+                Calc(PermanentId.BonusDodge, bonusesForLevel, list),
+                Calc(PermanentId.BonusAntiCrit, bonusesForLevel, list),
+                Calc(PermanentId.BonusAntiDodge, bonusesForLevel, list),
+                Calc(PermanentId.BonusIgnoreArmor, bonusesForLevel, list),
+                Calc(PermanentId.BonusMovementSpeed, bonusesForLevel, list)
             });
         }
 

@@ -34,17 +34,17 @@ public class AhoyLevelUp : Ahoy {
   /// _hero.BaseBonuses. Each value therefore has to be a valid index there.
   /// </summary>
   private static int[] BaseBonuses = {
-    40,
-    38,
-    39,
-    44,
-    45,
-    46,
-    47,
-    48,
-    49,
-    50,
-    51,
+    PermanentId.BonusStrength,
+    PermanentId.BonusStamina,
+    PermanentId.BonusAgility,
+    PermanentId.BonusHealth,
+    PermanentId.BonusAttack,
+    PermanentId.BonusArmor,
+    PermanentId.BonusCrit,
+    PermanentId.BonusDodge,
+    PermanentId.BonusAntiCrit,
+    PermanentId.BonusAntiDodge,
+    PermanentId.BonusIgnoreArmor,
   };
 
   protected override L Title() {

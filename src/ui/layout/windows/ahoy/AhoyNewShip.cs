@@ -29,7 +29,7 @@ namespace ui.layout.windows.ahoy {
         protected override IObj AhoyContent() {
             // The level read from type 609 picks both the preview image key and the ship name, so
             // the two always match.
-            int lvl = state.GameState.OfTypeId(609).NumValue.Get();
+            int lvl = state.GameState.OfTypeId(state.PermanentId.IdShip).NumValue.Get();
 
             // Order is preview, tape, scrolling bonus row, then buttons. The bonus area is fixed
             // at 114 high and scrolls sideways when many bonuses are shown.

@@ -29,7 +29,7 @@ namespace ui.layout.windows.ahoy {
         protected override IObj TapeValue() {
             // Type 6 is the same resource that AhoyContent reads for the level, so the tape and
             // the list show one level.
-            SResource level = GameState.OfTypeId<SResource>(6);
+            SResource level = GameState.OfTypeId<SResource>(PermanentId.IdPlayerLevel);
             return X.HDiv(U.Content, null, 0, 0, 0, 0, 8)[new IObj[] {
                 Txt.AhoyYellow(L.Wnd.Level.Full),
                 X.Img(level.AssetKey(AssetSize.Tiny)),
@@ -40,11 +40,11 @@ namespace ui.layout.windows.ahoy {
         protected override IObj AhoyContent() {
             // Each library bonus id is resolved to its state item so that it can get a tooltip
             // frame and a name. Types 43 and 42 are dropped from the list.
-            var bonus = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(6).NumValue.Get())
+            var bonus = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get())
                 .Select(b => new Pair<SBonus, double>(GameState.OfTypeId<SBonus>(b.First), b.Second))
                 .Where(b =>
-                    b.First.LibItem.TypeId != 43 &&
-                    b.First.LibItem.TypeId != 42
+                    b.First.LibItem.TypeId != PermanentId.BonusMovementSpeed &&
+                    b.First.LibItem.TypeId != PermanentId.BonusAttackSpeed
                 );
 
             // The bonus list sits in a dark area 284 high that scrolls vertically. Unlike the

@@ -225,7 +225,7 @@ namespace ui.layout.windows.clans {
 
 			// Joining is allowed only if the clan has a free slot and the player's level is at
 			// least the entry level. Both are checked once, when the preview is built.
-			var canJoin = new AVar<bool>(membersCount < ClanState.MaxMembers && GameState.OfTypeId(6).NumValue.Get() >= needLevel);
+			var canJoin = new AVar<bool>(membersCount < ClanState.MaxMembers && GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get() >= needLevel);
 
 			return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12, null, 1, 1)[
 				X.HDiv(U.Parent, U.Content, 0, 0, 0, 0, 12, Anchor.MiddleTop)[

@@ -45,7 +45,7 @@ namespace ui.layout.windows.collection
 		{
 			// The title is taken from the level of the item with type 609, so it changes whenever
 			// that level changes.
-			return L.Item.Ship.Name(GameState.OfTypeId(609).NumValue.Get());
+			return L.Item.Ship.Name(GameState.OfTypeId(PermanentId.IdShip).NumValue.Get());
 		}
 
 		protected override void MakeTabs()
@@ -119,7 +119,7 @@ namespace ui.layout.windows.collection
 		{
 			// Moving to the next ship is allowed only when every collection of the current ship is
 			// maxed and the ship item (type 609) itself is not yet at its max level.
-			bool toUpgrade = SCollection.ListForCurrentShip().All(c => c.LevelInfo.IsMaxLevel.Get()) && !GameState.OfTypeId<SCollection>(609).LevelInfo.IsMaxLevel.Get();
+			bool toUpgrade = SCollection.ListForCurrentShip().All(c => c.LevelInfo.IsMaxLevel.Get()) && !GameState.OfTypeId<SCollection>(PermanentId.IdShip).LevelInfo.IsMaxLevel.Get();
 
 			return X.VDiv(
 				p: U.Parent,

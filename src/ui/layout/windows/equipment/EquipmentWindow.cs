@@ -34,7 +34,7 @@ namespace ui.layout.windows.equipment {
         /// These bonus type ids fill the left "Parameters" column, one row each with its extra
         /// value; the arena grid on the right takes its ids from PermanentId.Bonuses instead.
         /// </summary>
-        private int[] _displayedBonuses = { 44, 45, 46, 47, 48, 49, 50, 51 };
+        private int[] _displayedBonuses = { PermanentId.BonusHealth, PermanentId.BonusAttack, PermanentId.BonusArmor, PermanentId.BonusCrit, PermanentId.BonusDodge, PermanentId.BonusAntiCrit, PermanentId.BonusAntiDodge, PermanentId.BonusIgnoreArmor };
 
         public EquipmentWindow(SHero hero) : base(true) {
             // The forge filter is global state on GameState.Forge, so opening this window
@@ -111,7 +111,7 @@ namespace ui.layout.windows.equipment {
                     ],
                     Horizontal(12, Anchor.LeftMiddle)[
                         L.Wnd.Hero.Teamxp.AccentLeft(240),
-                        ResInfo.Of(GameState.OfTypeId(16))
+                        ResInfo.Of(GameState.OfTypeId(PermanentId.TeamXp))
                     ]
                 ]
             ];
@@ -132,10 +132,10 @@ namespace ui.layout.windows.equipment {
                     Horizontal(0, null)[
                         Btn.WithInfo(L.Btn.Increase,
                             AFunc<ButtonState>.Of(hero.Level.LevelInfo.IsMaxLevel, hero.Level.NeedExp,
-                                GameState.OfTypeId(16).NumValue, hero.Level.LevelInfo.IsNextLevelRejected, (isMaxLvl, needXp, hasXp, nextLvlRejected) =>
+                                GameState.OfTypeId(PermanentId.TeamXp).NumValue, hero.Level.LevelInfo.IsNextLevelRejected, (isMaxLvl, needXp, hasXp, nextLvlRejected) =>
                                     isMaxLvl ? ButtonState.Max : (needXp > 0 && hasXp == 0) || (needXp == 0 && nextLvlRejected) ? ButtonState.Info : ButtonState.Active),
                             () => RpcLock.UpgradeHeroLevel(hero),
-                            () => MWindow.MissingMasteryOrLevel(hero.Level, hero.Level.LevelInfo.NextLevelMainReject.Get() ?? new RejectEntry(GameState.OfTypeId(16), hero.Level.NeedExp.Get())),
+                            () => MWindow.MissingMasteryOrLevel(hero.Level, hero.Level.LevelInfo.NextLevelMainReject.Get() ?? new RejectEntry(GameState.OfTypeId(PermanentId.TeamXp), hero.Level.NeedExp.Get())),
                             144, "hero_level_upgrade"),
                         FillSpacer(),
                         X.Div(hero.Level.LevelInfo.IsMaxLevel.Not())[ResInfo.Of("res.xpteam.tiny", hero.Level.NeedExp)]
