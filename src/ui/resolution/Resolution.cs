@@ -18,8 +18,8 @@ namespace ui.resolution {
     public int                                                    ScreenHeight    { get; private set; }
 
     /// <summary>
-    /// Buckets by width in pixels: 1340 and up is SuperXhd, 1080–1339 is Xxhd, 720–1079 is Xhd,
-    /// 600–719 is iHd, and below 600 is Hdr.
+    /// Buckets by width in pixels: 1340 and up is Xxxhd, 1080–1339 is Xxhd, 720–1079 is Xhd,
+    /// 600–719 is iHd, and below 600 is Hd.
     /// </summary>
     private ResolutionList                                        DetermineResolution() {
       if        (Screen.width >= 1080) {

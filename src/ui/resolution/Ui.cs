@@ -24,7 +24,7 @@ namespace ui.resolution {
           case ResolutionList.iHd:                               return 0.75;
           case ResolutionList.Xhd:                               return 1d;
           case ResolutionList.Xxhd:                              return 1.5;
-          // The default branch covers SuperXhd.
+          // The default branch covers Xxxhd.
           default:                                               return 2d;
         }
       }

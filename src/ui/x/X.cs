@@ -370,7 +370,7 @@ namespace ui.x {
         /// <param name="y">'double' Specifies how far up or down this element positions itself in the viewport. Analogous to "Bottom/Top" CSS rules.</param>
         /// <param name="scaleX">'double' Determines this element's scale in the horizontal.</param>
         /// <param name="scaleY">'double' Determines this element's scale in the vertical.</param>
-        /// <param name="angle">'double' Specifies the angle at which this element should be rotated; 1.0 is 360 degrees; i.e. angle = 90 deg. * Mathf.Deg2Rad</param>
+        /// <param name="angle">'double' Specifies the angle at which this element should be rotated, in degrees.</param>
         /// <param name="z">'int' Determines where this element will be rendered in "Z space"; typically nested elements will using this value to indicate their proper rendering position.</param>
         /// <param name="id">'string' Used as our element's name in the editor.</param>        
         public static IImg ImgFixed(
@@ -708,7 +708,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="id">Button_2d name in the editor</param>
         /// <param name="z">'int' Determines where this element will be rendered in "Z space"; typically nested elements will using this value to indicate their proper rendering position.</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn Btn(
             Prop<string> assetKey,
@@ -753,7 +753,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="id">Button_2d name in the editor</param>
         /// <param name="z">'int' Determines where this element will be rendered in "Z space"; typically nested elements will using this value to indicate their proper rendering position.</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn Btn(
             Prop<string> assetKey,
@@ -797,7 +797,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="id">Button_2d name in the editor</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn Btn(
             string assetKey,
@@ -843,7 +843,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="id">Button_2d name in the editor</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn Btn(
             string assetKey,
@@ -886,7 +886,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnFixed(
             Prop<string> assetKey,
@@ -928,7 +928,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnFixed(
             Prop<string> assetKey,
@@ -969,7 +969,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnFixed(
           string assetKey,
@@ -1011,7 +1011,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnFixed(
           string assetKey,
@@ -1060,7 +1060,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnSliced(
             string assetKey,
@@ -1112,7 +1112,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnSliced(
             string assetKey,
@@ -1162,7 +1162,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnSlicedFixed(
             string assetKey,
@@ -1212,7 +1212,7 @@ namespace ui.x {
         /// <param name="opacity">Button_2d render opacity.  Typically used to create a 'disabled/enabled' visual effect on a button.</param>
         /// <param name="z">'int' Determines where this element will be rendered in Z space; typically nested elements will using this value to render</param>
         /// <param name="id">Button_2d name in the editor</param>
-        /// <param name="animate">Not used.  Ignore for now</param>
+        /// <param name="animate">Grows the button while it is pressed.</param>
         /// <returns></returns>
         public static IBtn BtnSlicedFixed(
             string assetKey,

@@ -22,8 +22,7 @@ namespace ui.layout.windows
 
         protected override IObj MakeContent()
         {
-            // The sliced background sizes to its text, capped at the parent width when content is
-            // wider; the text wraps at 400 units.
+            // The sliced background sizes to its text; the text wraps at 400 units.
             return X.ImgSlicedFixed(
                 "ui.area.popup", U.Content ?? U.Parent, U.Content, 12, 12, 12, 12, null, 0, _targetY, 1, 1, 1)[
                 Txt.AccentMultilineCenter(_text, 400)

@@ -69,7 +69,7 @@ namespace ui.q.helpers
         }
 
         /// <summary>
-        /// Returns a shared vector; the caller must copy it before the next call if it keeps it.
+        /// Fills and returns a cached vector; being a struct, it reaches the caller as a copy.
         /// </summary>
         public Vector3 GetPosCached(double scale)
         {

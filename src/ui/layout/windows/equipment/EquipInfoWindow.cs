@@ -27,8 +27,8 @@ namespace ui.layout.windows.equipment
     }
 
     /// <summary>
-    /// The item picture stacks the background, the item and the stars image, the stars shifted by 2
-    /// units. The level and stock rows sit at the top and bottom of the column beside it, kept
+    /// The item picture stacks the background, the item and the stars image, the stars at z 2.
+    /// The level and stock rows sit at the top and bottom of the column beside it, kept
     /// apart by a fill spacer. Bonus rows follow the library item's bonus list in order; an empty
     /// list shows none.
     /// </summary>
