@@ -106,7 +106,7 @@ namespace ui.layout{
 
 			// One exclamation marker on the menu header shows while any part for the current ship
 			// can be upgraded.
-			var questMarker = AList<bool>
+			var upgradeMarker = AList<bool>
 				.Of(activeCols.Select(p => p.LevelInfo.CanUpgrade).ToList())
 				.Map(l => l.Any(v => v));
 
@@ -121,7 +121,7 @@ namespace ui.layout{
 									Txt.AhoyAccent(L.Item.Ship.Name(shipLevel))
 								]
 							],
-							X.ImgFixed("ui.marker.exclaim", questMarker, crossAnchor: Anchor.RightTop, xpad: 20, z: 4)
+							X.ImgFixed("ui.marker.exclaim", upgradeMarker, crossAnchor: Anchor.RightTop, xpad: 20, z: 4)
 						],
 						X.VDiv(expanded,U.Parent,gap:12)[
 							activeCols.Select(c=>

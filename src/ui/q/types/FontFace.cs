@@ -15,7 +15,7 @@ namespace ui.q.types {
     /// missing, Resources.Load returns null, the cache stays null, and every later access tries the
     /// load again.
     /// </summary>
-    public                                                        TMP_FontAsset  AssetAsset {
+    public                                                        TMP_FontAsset  FontAsset {
       get {
         if (_cache == null) {
           _cache                                  = Resources.Load<TMP_FontAsset>(_asset);

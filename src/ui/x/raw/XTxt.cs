@@ -56,7 +56,7 @@ public class XTxt : XObj {
 	
 	protected override void OnConfigure (XWrap wrap) {
 		this._tmpro = wrap.TmPro;
-		this._tmpro.font = _style.FontFace.AssetAsset;
+		this._tmpro.font = _style.FontFace.FontAsset;
 		this._tmpro.fontMaterial = TextManager.instance.Materials[_style.MatIndex];
 		this._tmpro.fontSize = (float) (_style.FontSize * Ui.Scale);
 		this._tmpro.color = new Color(_style.Color.r, _style.Color.g, _style.Color.b, (float) RealOpacity);
