@@ -170,9 +170,9 @@ namespace ui.layout.windows
                 Txt.Accent( L.Wnd.Mission.Rewards),
                 X.ImgSliced("ui.area.light", U.Parent, 164)[
                     X.VDiv(U.Parent, oy: 12)[
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 3),
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 1),
-                        GetFixedRewardElement(_mission.LibItem.Rewards, 16)
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.IdGold),
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.IdExperience),
+                        GetFixedRewardElement(_mission.LibItem.Rewards, PermanentId.TeamXp)
                     ]
                 ]
             ],
@@ -368,10 +368,10 @@ namespace ui.layout.windows
             hero.ToggleInTeam,
             144, "add_to_team_" + hero.TypeId);
 
-        private IObj ClassSelector(AVar<bool> showSupport, string assetKey) =>
+        private IObj ClassSelector(AVar<bool> show, string assetKey) =>
             X.BtnSliced("ui.area.light", () =>
             {
-                showSupport.Set(!showSupport.Get());
+                show.Set(!show.Get());
                 // The hero list is a stored snapshot, not a live query, so it must be rebuilt
                 // after each filter toggle.
                 UpdateHeroList();
@@ -380,7 +380,7 @@ namespace ui.layout.windows
                 X.HDiv(84, null, 0, 0, 0, 0, 12)[
                     X.Img(assetKey),
                     X.ImgSliced("ui.area.light", 24, 24)[
-                        X.Img("mission.marker.check", showSupport)
+                        X.Img("mission.marker.check", show)
                     ]
                 ]
             ];
@@ -473,7 +473,7 @@ namespace ui.layout.windows
             // Types 3, 1 and 16 are already shown with their min-max ranges in the fixed column,
             // so they are left out of the chance grid.
             var ids = rw.Select(r => r.TypeId)
-                .Where(id => id != 3 && id != 1 && id != 16).ToList();
+                .Where(id => id != PermanentId.IdGold && id != PermanentId.IdExperience && id != PermanentId.TeamXp).ToList();
             if (_isSlot)
             {
                 ids.AddRange(EquipUtils.LeveledRewardsForSlot(_slot));

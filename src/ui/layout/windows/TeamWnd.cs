@@ -115,7 +115,7 @@ namespace ui.layout.windows
             int nextLevelXp = PlayerLevelsInfo.NextLevelXp();
             // Progress is measured from the start of the current level, so gainedXp counts only
             // the XP earned since this level began.
-            int gainedXp = GameState.OfTypeId(1).NumValue.Get() - curLevelXp;
+            int gainedXp = GameState.OfTypeId(PermanentId.IdExperience).NumValue.Get() - curLevelXp;
             int neededXp = nextLevelXp - curLevelXp;
             // When nextLevelXp is negative the bar is drawn full instead of dividing by a level
             // span. The "gained/needed" row shows only while nextLevelXp is above zero; otherwise
@@ -134,7 +134,7 @@ namespace ui.layout.windows
                             X.VDiv(U.Parent, U.Parent, 0, 0, 0, 0, 6)[
                                 X.HDiv(U.Parent)[
                                     Txt.AccentLeft(L.Wnd.Player.Level),
-                                    ResInfo.Of(GameState.OfTypeId(6))
+                                    ResInfo.Of(GameState.OfTypeId(PermanentId.IdPlayerLevel))
                                 ],
                                 X.ProgressBar(464, new AVar<double>((nextLevelXp < 0) ? 1 : (((double) gainedXp) / ((double) neededXp))), 1),
                                 X.HDiv(Ext.Bool(nextLevelXp > 0))[
@@ -179,25 +179,25 @@ namespace ui.layout.windows
                                                         select new Pair<SBonus, double>(SBonus.Of(p.Key),
                                                             p.Value.Get());
             List<Pair<SBonus, double>> list = collectionBonuses.Concat(bonuses).ToList<Pair<SBonus, double>>();
-            List<Pair<int, double>> bonusesForLevel = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(6).NumValue.Get());
+            List<Pair<int, double>> bonusesForLevel = PlayerLevelsInfo.GetBonusesForLevel(GameState.OfTypeId(PermanentId.IdPlayerLevel).NumValue.Get());
             // The order of the ids here is the order of cells in the three-column grid, left to
             // right and then row by row. Any id listed is shown even when both of its totals are
             // zero.
             _playerBonuses.Set(new List<Triplet<SBonus, L, L>>
             {
-                Calc(40, bonusesForLevel, list),
-                Calc(38, bonusesForLevel, list),
-                Calc(39, bonusesForLevel, list),
-                Calc(44, bonusesForLevel, list),
-                Calc(45, bonusesForLevel, list),
-                Calc(46, bonusesForLevel, list),
-                Calc(47, bonusesForLevel, list),
-                Calc(41, bonusesForLevel, list),
-                Calc(48, bonusesForLevel, list),
-                Calc(49, bonusesForLevel, list),
-                Calc(50, bonusesForLevel, list),
-                Calc(51, bonusesForLevel, list),
-                Calc(43, bonusesForLevel, list)
+                Calc(PermanentId.BonusStrength, bonusesForLevel, list),
+                Calc(PermanentId.BonusStamina, bonusesForLevel, list),
+                Calc(PermanentId.BonusAgility, bonusesForLevel, list),
+                Calc(PermanentId.BonusHealth, bonusesForLevel, list),
+                Calc(PermanentId.BonusAttack, bonusesForLevel, list),
+                Calc(PermanentId.BonusArmor, bonusesForLevel, list),
+                Calc(PermanentId.BonusCrit, bonusesForLevel, list),
+                Calc(PermanentId.BonusCritMultiplier, bonusesForLevel, list),
+                Calc(PermanentId.BonusDodge, bonusesForLevel, list),
+                Calc(PermanentId.BonusAntiCrit, bonusesForLevel, list),
+                Calc(PermanentId.BonusAntiDodge, bonusesForLevel, list),
+                Calc(PermanentId.BonusIgnoreArmor, bonusesForLevel, list),
+                Calc(PermanentId.BonusMovementSpeed, bonusesForLevel, list)
             });
         }
 
@@ -260,8 +260,8 @@ namespace ui.layout.windows
             // Level above zero is what counts as hired here. It drives the clickable frame, the
             // level and tier row, and the improve button, whereas the check marker follows
             // IsInTeam.
-            bool inTeam = hero.Level.NumValue.Get() > 0;
-            IImg root = inTeam ? X.Btn("ui.frame.metal", () => MWindow.HeroInfo(hero, false)) : X.Img("ui.frame.metal");
+            bool hired = hero.Level.NumValue.Get() > 0;
+            IImg root = hired ? X.Btn("ui.frame.metal", () => MWindow.HeroInfo(hero, false)) : X.Img("ui.frame.metal");
             root.Add(X.Img(hero.IsFake ? "ui.frame.locked" : hero.AssetKey(AssetSize.Normal)));
             root.Add(X.ImgFixed("ui.marker.check", hero.IsInTeam, null, null, 0, 0, 0, 0, Anchor.RightTop, null, 0, 0, 1, 1, 0, 2));
             root.Add(X.ImgFixed("ui.marker.exclaim", hero.GlobalMarker, null, null, 0, 0, 0, 0, Anchor.LeftTop, null, 10, 0, 1, 1, 0, 2));
@@ -271,7 +271,7 @@ namespace ui.layout.windows
                 root.Add(X.ImgSlicedFixed("village.level_bar", 128, null, 0, 0, 0, 0, Anchor.MiddleBottom, 0, 4, 1, 1, 2)
                 [
                     X.ImgFixed(hero.ClassAssetKey, null, null, 0, 0, 0, 0, Anchor.LeftMiddle, null, 2, -2),
-                    inTeam ? X.HDivFixed(U.Parent, null, 20, 0, 0, 4, 6)
+                    hired ? X.HDivFixed(U.Parent, null, 20, 0, 0, 4, 6)
                     [
                         X.Img("ui.rating.lightstar"),
                         Txt.SmallerLight(hero.Level.ValueFormatted),
@@ -296,8 +296,8 @@ namespace ui.layout.windows
             {
                 return Btn.Disabled(L.Wnd.Soon0, U.Parent);
             }
-            bool inTeam = hero.Level.NumValue.Get() > 0;
-            if (inTeam)
+            bool hired = hero.Level.NumValue.Get() > 0;
+            if (hired)
             {
                 return TagStorage.Tag(Btn.AlwaysGreen(L.Btn.Improve, () => MWindow.HeroInfo(hero, false), U.Parent), "upgrade_hero_" + hero.TypeId);
             }
@@ -317,26 +317,25 @@ namespace ui.layout.windows
                 // The button stays clickable when resources are short. A dedicated window for the
                 // resource is tried first, and the generic missing-resources window opens only
                 // when none was shown.
-                IBtn res = X.BtnSliced("ui.btn.dark", () => {
+                return X.BtnSliced("ui.btn.dark", () => {
                     SResource resource = GameState.OfTypeId<SResource>(cost.TypeId);
                     bool specialWindow = HeroRuneFinder.ShowSpecialWindow(resource);
                     if (!specialWindow)
                     {
                         MWindow.MissingForHero(hero);
                     }
-                }, U.Parent, null, 0, 0, 0, 4);
-                return res[
+                }, U.Parent, null, 0, 0, 0, 4)[
                     X.ImgFixed("ui.marker.info", null, null, 0, 0, 0, 0, Anchor.RightTop, null, -10, -10),
                     Txt.BtnDisabled(L.Btn.Hero.Hire)
                 ];
             }
         }
 
-        private IObj ClassSelector(AVar<bool> showSupport, string assetKey, L textKey)
+        private IObj ClassSelector(AVar<bool> show, string assetKey, L textKey)
         {
             // Flipping a flag must be followed by a rebuild, since the list is not refreshed from
             // the flag by itself.
-            return X.BtnSliced("ui.area.light", () => { showSupport.Set(!showSupport.Get()); UpdateHeroList(); }, U.Parent, U.Content, 12, 12, 12, 12, null, 1, 1, 1, 1, null, false)
+            return X.BtnSliced("ui.area.light", () => { show.Set(!show.Get()); UpdateHeroList(); }, U.Parent, U.Content, 12, 12, 12, 12, null, 1, 1, 1, 1, null, false)
             [
                 X.HDiv(U.Parent, null, 0, 0, 0, 0, 12)
                 [
@@ -344,7 +343,7 @@ namespace ui.layout.windows
                     Txt.Accent(textKey),
                     X.ImgSliced("ui.area.light", 24, 24)
                     [
-                        X.Img("mission.marker.check", showSupport)
+                        X.Img("mission.marker.check", show)
                     ]
                 ]
             ];
@@ -352,7 +351,7 @@ namespace ui.layout.windows
 
         private static IObj Inventory()
         {
-            IObj result = X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)
+            return X.VDiv(U.Parent, U.Parent, 12, 12, 12, 12, 12)
             [
                 // playerbased items
                 Area.Light(null, 262)
@@ -397,8 +396,6 @@ namespace ui.layout.windows
                     ]
                 ]
             ];
-
-            return result;
         }
 
         private static IObj Lawka()
