@@ -37,17 +37,12 @@ namespace coregame.engine.kino {
 		/// </summary>
 		private Chainable OnTrigger<T>(Predicate<T> predicate, Context ctx)
 			where T : InMissionTrigger {
+			// A skill-bound scenario stays active and is skipped when the player lacks that skill
+			// (not bought in the shop), so it can fire later and does not hide the ones after it.
 			TutorialItemInMission script = _active.Find(i =>
 				i.Trigger.GetType() == typeof(T) && predicate.Invoke((T) i.Trigger)
 				&& (i.Trigger.SkillTypeId == 0 || ctx.SkillManager.SkillsList.FindIndex(s => s.SkillId == i.Trigger.SkillTypeId) >= 0));
 			if (script != null) {
-				// A skill-bound scenario stays active and is skipped when the player lacks that
-				// skill, so it can fire later.
-				if (script.Trigger.SkillTypeId != 0) {
-					int skillIdx = ctx.SkillManager.SkillsList.FindIndex(s => s.SkillId == script.Trigger.SkillTypeId);
-					// missing skill (player didn't buy it in shop)
-					if (skillIdx < 0) return ctx.Renderer.Empty();
-				}
 				StatEvents.Global.TutorialEvent(script.ScenarioId, "_", "start");
 				// Removed before the actions run, so a trigger raised by those actions cannot
 				// start the same scenario again.
