@@ -111,6 +111,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APotionWithATrapActionHurtsTheHero()
+        {
+            // A potion at x=1 whose action is a trap of 7 damage; the hero steps onto it.
+            var trapped = Plain
+                .Replace("\"radius\":1}]", "\"radius\":1},{\"prototypeId\":300,\"type\":\"potion\",\"action\":{\"type\":\"trap\",\"damage\":7}}]")
+                .Replace("\"x\":2,\"y\":0}]", "\"x\":2,\"y\":0},{\"id\":3,\"prototypeId\":300,\"x\":1,\"y\":0}]");
+
+            var stats = Battle(trapped, "R").GetJsonStatistics();
+            Assert.Contains("\"lose_hp\":-7", stats);
+        }
+
+        [Fact]
         public void HeroDeathIsDefeat()
         {
             // A monster next to the hero that one hit kills with: it waits the turn it is seen, then

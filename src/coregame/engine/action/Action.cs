@@ -12,11 +12,13 @@ namespace coregame.engine.action {
         public abstract Chainable Apply(Context ctx);
 
         public static Action FromJson(JSONNode config) {
-            // Only "heal" is recognised; any other type, including trap, throws
+            // Only "heal" and "trap" are recognised; any other type throws
             // InvalidOperationException.
             switch (config["type"].Value) {
                 case "heal":
                     return new ActionHeal(config);
+                case "trap":
+                    return new ActionTrap(config);
             }
 
             throw new InvalidOperationException();
