@@ -55,7 +55,9 @@ namespace Game.Tests
             var key = string.Join(";", env.Select(e => e.Item1 + "=" + e.Item2));
             lock (Servers)
             {
-                if (!Servers.ContainsKey(key))
+                // A port that FreePort gave back may be taken by another socket before the server binds it:
+                // the server then exits, and it is started again on another port.
+                for (var attempt = 0; !Servers.ContainsKey(key); attempt++)
                 {
                     var port = FreePort();
                     var info = new ProcessStartInfo("dotnet", "\"" + Bin("Server") + "\" " + port)
@@ -66,32 +68,39 @@ namespace Game.Tests
                         info.Environment[name] = value;
                     var process = Process.Start(info);
                     var log = new System.Text.StringBuilder();
-                    Logs["http://127.0.0.1:" + port] = log;
                     process.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
                     process.ErrorDataReceived += (s, e) => { };
                     process.BeginOutputReadLine();
                     process.BeginErrorReadLine();
+                    if (!WaitUntilUp(port, process))
+                    {
+                        if (attempt == 3)
+                            throw new InvalidOperationException("the server stand-in exited at start");
+                        continue;
+                    }
+                    Logs["http://127.0.0.1:" + port] = log;
                     Servers[key] = process;
                     Ports[key] = port;
-                    WaitUntilUp(port);
                 }
                 return "http://127.0.0.1:" + Ports[key];
             }
         }
 
-        private static void WaitUntilUp(int port)
+        private static bool WaitUntilUp(int port, Process process)
         {
             using (var http = new HttpClient())
             {
-                for (var i = 0; i < 100; i++)
+                for (var i = 0; i < 600; i++)
                 {
                     try
                     {
                         http.GetStringAsync("http://127.0.0.1:" + port + "/time").Wait();
-                        return;
+                        return true;
                     }
                     catch (Exception)
                     {
+                        if (process.HasExited)
+                            return false;
                         Thread.Sleep(100);
                     }
                 }
