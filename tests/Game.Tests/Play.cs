@@ -105,6 +105,7 @@ namespace Game.Tests
                     }
                 }
             }
+            process.Kill();
             throw new TimeoutException("the server stand-in did not start");
         }
 
